@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace DevExpress.XamarinForms.Editors
+{
+    public class DXComboBoxViewer : ContentView
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DevExpress.XamarinForms.Editors
+{
+    public class Vibration
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace ZalmeDex
+{
+    public partial class Critical_NonCriticalcauseeffects : ContentPage
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ZalmeDex
+{
+    public class multiselectDropdownModel
+    {
+        public Guid? key { get; set; }
+        public string value { get; set; }
+    }
+}
