@@ -531,6 +531,7 @@ namespace ZalmeDex
             return doc;
         }
        
+#if false // left out: ZalmeDex/Views/Permits/HotWorkPermission.xaml.cs holds the built OnAppearing
         protected override void OnAppearing()
         {
             base.OnAppearing();
@@ -549,6 +550,7 @@ namespace ZalmeDex
                      });
             }
         }
+#endif
 
         private void txtAmmomia_Completed(object sender, EventArgs e)
         {

@@ -21,6 +21,7 @@ namespace ZalmeDex
         List<List<string>> lst_lstPAndId_id = new List<List<string>>();
         string Equipment = "";
         string Key1="";
+        List<string> EvaporatorTypelist, HeatTypeList, desrefCapacitylist, HeatAreaList, RefrigerantTypelist, RefrigerantFeedlist, Voltageunitlist, Powerunitlist, MotorTypelist, PlateThicknesslist, driveTypelist, Temperaturelist, DesignValuelist, DeforestTypelist, FanRotDirectionlist, testTypeList, connctionTypelist, FinMaterialList, MaxWorkingPressureunit;
         public PSIEvaporator(string Key,string equipment)
         {
             InitializeComponent();

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ZalmeDex.Service;
 using System.Text;
 using System.Threading.Tasks;
 using Xamarin.Forms;

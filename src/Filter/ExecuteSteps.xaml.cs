@@ -5,6 +5,7 @@ using DLToolkit.Forms.Controls;
 using FFImageLoading.Forms;
 using Plugin.Media;
 using Xamarin.Forms;
+using XLabs.Forms.Controls;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using static Xamarin.Essentials.Permissions;
@@ -311,7 +312,7 @@ namespace ZalmeDex
 				HorizontalOptions = LayoutOptions.CenterAndExpand,
 				HorizontalTextAlignment = TextAlignment.Center,
 				TextColor = Color.Silver,
-				FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
+				FontFamily = (OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
 				FontSize = 16,
 				Text = "No Photos Selected",
 				Margin = new Thickness(2, 10, 2, 10)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using ZalmeDex.DBModels;
 using ZalmeDex.Models;
-using ZalmeDex.Models.EntryExitModels;
 
 namespace ZalmeDex.Helpers
 {

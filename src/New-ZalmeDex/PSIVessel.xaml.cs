@@ -2,11 +2,6 @@ using Xamarin.Forms;
 using ZalmeDex.Models;
 using System.Linq;
 using ZalmeDex.Helpers;
-using ZalmeDex.InspectionPackage;
-using ZalmeDex.Styles;
-using ZalmeDex.Databases;
-using ZalmeDex.Extra_Classes;
-using MediaPopUps = ZalmeDex.Views.MediaPopUps;
 
 namespace ZalmeDex
 {

@@ -10,7 +10,6 @@ using FFImageLoading;
 using FFImageLoading.Forms;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
-using ZalmeDex.PSI;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -18,6 +17,32 @@ namespace ZalmeDex
 {
     public partial class ProcessSaftyInformation : ContentPage
     {
+        string Equipment = "";
+        string Key1 = "";
+        List<List<string>> lst_lstPAndId_pandId = new List<List<string>>();
+        List<List<string>> lst_lstPAndId_id = new List<List<string>>();
+        List<string> typelist, servicelist, MotiveDriverlist, connctionTypelist, HeadUnitslist, MaxWorkingPressureunit, Temperaturelist, Viscositylist, MotorTypelist, Powerunitlist, Voltageunitlist;
+        public ProcessSaftyInformation(string Key, string equipment)
+        {
+            InitializeComponent();
+            Equipment = equipment;
+            Key1 = Key;
+            lblPump_pandid.Text = "P&ID: ";
+            typelist = new List<string>() { "Centrifugal", "Positive Displacement", "Other" };
+            servicelist = new List<string>() { "Ammonia", "Ethylene Glycol", "Propylene Glycol", "Steam", "Water", "Other", "NG Condensate", "NG Liquids", "Caustic", "Acid", "Propane", "Butane" };
+            MotiveDriverlist = new List<string>() { "Motor", "Engine", "Turbine" };
+            connctionTypelist = new List<string>() { "Flange", "Threaded", "Weld-in-Line" };
+            HeadUnitslist = new List<string>() { "in", "ft", "mm", "m" };
+            MaxWorkingPressureunit = new List<string>() { "PSIA", "PSIG", "Pa", "kPa", "ATM", "Torr", "in-Hg", "Bar", "mBar", "mm-hg", "mm-H₂O", "in-H₂O" };
+            Temperaturelist = new List<string>() { "°C", "℉" };
+            Viscositylist = new List<string>() { "cP", "cSt", "SSU" };
+            MotorTypelist = new List<string>() { "DC", "AC", "Shunt", "Compound" };
+            Powerunitlist = new List<string>() { "HP", "W", "KW" };
+            Voltageunitlist = new List<string>() { "milivolts", "volts", "kilovolts" };
+            GetData();
+            BindData();
+        }
+
         public void GetData()
         {
             try

@@ -58,7 +58,9 @@ namespace ZalmeDex
                     test.IsVisible = false;
                     try
                     {
+#if false // foreign: WrapperPage and Global exist nowhere (MainPage is a NavigationPage, so this cast only ever failed into the empty catch)
                         await ((WrapperPage)((MasterDetailPage)Application.Current.MainPage).Detail).DisplayPage(Global.Pagenumber);
+#endif
                     }
                     catch
                     {

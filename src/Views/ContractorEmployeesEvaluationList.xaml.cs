@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Couchbase.Lite;
+using Couchbase.Lite.Query;
 using ZalmeDex.Controls;
 using ZalmeDex.Helpers;
 using ZalmeDex.Models;
-using ZalmeDex.Models.ContractorsEvaluationdataModel;
-using ZalmeDex.Servicess;
+using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using XF.Material.Forms.UI.Dialogs;
@@ -18,6 +18,7 @@ namespace ZalmeDex.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContractorEmployeesEvaluationList : ContentPage
     {
+#if false // left out: xBackup/ZalmeDex-main_Updated_11-Aug-22/ZalmeDex/Views/ContractorEmployeesEvaluationList.xaml.cs holds the built ctor
         public ContractorEmployeesEvaluationList()
         {
             InitializeComponent();
@@ -30,6 +31,7 @@ namespace ZalmeDex.Views
 
             InitialLoad().ConfigureAwait(false);
         }
+#endif
 
         public Task InitialLoad()
         {

@@ -8,9 +8,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using XLabs;
-using ZalmeDex.FeedBack;
-using ZalmeDex.Login;
-using ZalmeDex.Models.ContractorsEvaluationdataModel;
+using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 
 namespace ZalmeDex.Views
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
-using ZalmeDex.Models.ContractorsEvaluationdataModel;
+using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 
 namespace ZalmeDex.Views
 {

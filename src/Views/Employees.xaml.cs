@@ -8,13 +8,10 @@ using Rg.Plugins.Popup.Extensions;
 
 using RestSharp;
 using Newtonsoft.Json;
-using ZalmeDex.ViewModels;
 using ZalmeDex.Models;
 using static ZalmeDex.Models.ContractorsEvaluationdataModel.ContractorEvaluationsModel;
 using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 using ZalmeDex.Services;
-using ZalmeDex.CustomPopups;
-using static ZalmeDex.Models.CausesModel;
 
 namespace ZalmeDex.Views
 {

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RestSharp;
-using ZalmeDex.Views.Custom_Controls;
 using DLToolkit.Forms.Controls;
 using Xamarin.Forms.PancakeView;
 using Newtonsoft.Json;
@@ -13,9 +12,7 @@ using XF.Material.Forms.ResourceLoaders;
 using XF.Material.Forms.UI.Dialogs;
 using XLabs.Ioc;
 using XLabs.Platform.Device;
-using ZalmeDex.Common;
 using Plugin.Connectivity;
-using ZalmeDex.Views.Process;
 using Couchbase.Lite;
 using Couchbase.Lite.DI;
 

@@ -7,15 +7,12 @@ using System.IO;
 using Couchbase.Lite;
 using Couchbase.Lite.Query;
 
-using JalteLor_Api.ServiceModel;
 
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using System.Data;
 
 using Xamarin.Essentials;
-using ZalmeDex.Common;
-using ZalmeDex.ViewModels;
 using FFImageLoading.Forms;
 
 using XLabs.Forms.Extensions;
@@ -24,11 +21,8 @@ using FFImageLoading;
 using Newtonsoft.Json;
 using DLToolkit.Forms.Controls;
 using Rg.Plugins.Popup.Services;
-using ZalmeDex.Views.Custom;
 using Sharpnado.MaterialFrame;
-using ZalmeDex.Views.Popups;
 using Xamarin.Forms.Xaml;
-using JalteLor_Api.Entities;
 using Plugin.Media.Abstractions;
 
 namespace ZalmeDex
@@ -36,6 +30,7 @@ namespace ZalmeDex
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RefrigerantSampleAddLogPage : ContentPage
     {
+#if false // left out: another app's version of the page; the four other parts hold the built members (ctor, handlers, save); only InitializeComponent below is built
         private List<PickerOptions> refrigerantEquipmentList, refrigerantTagNoList;
         private List<userRefrigerantProcess> refrigerantProcessList;
 
@@ -622,6 +617,7 @@ namespace ZalmeDex
             base.OnDisappearing();
 
         }
+#endif
 
         private void InitializeComponent()
         {
@@ -668,7 +664,7 @@ namespace ZalmeDex
             txtProcessName = new Label
             {
                 Text = "Select Process Name:",
-                FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
                 FontSize = 15,
                 TextColor = Color.Black
             };

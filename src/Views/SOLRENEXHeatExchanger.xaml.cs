@@ -10,12 +10,12 @@ using Plugin.Connectivity;
 namespace ZalmeDex
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class SOLRENEXHeatExchanger : ContentPage
+    public partial class PSIHeatExchanger : ContentPage
     {
         //------------
         // Constructor
         //------------
-        public SOLRENEXHeatExchanger()
+        public PSIHeatExchanger()
         {
             
             InitializeComponent();

@@ -19,6 +19,11 @@ namespace ZalmeDex
         bool isvisiblecountZero = false;
         bool isvisiblecountnotZero;
         double listheightRequest;
+        ConnectionView test;
+        ScrollView scrollView;
+        XF.Material.Forms.UI.MaterialButton btnadd;
+        Editor SlctYear;
+        ListView MyListView;
         public CIIYearWiseReportViewPage()
         {
             InitializeComponent();
@@ -99,9 +104,11 @@ namespace ZalmeDex
 
             return new Tuple<List<string>, List<string>>(facilityidList.Distinct().ToList(), CompanyIDs.Distinct().ToList());
         }
+#if false // left out: Source/JalteLorInspectionApp/JalteLor/ZalmeDex/Pages/Report/CIIYearWiseReportViewPage.xaml.cs holds the built OnAppearing
         protected async override void OnAppearing()
         {
         }
+#endif
 
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
@@ -132,6 +139,7 @@ namespace ZalmeDex
 
         }
 
+#if false // left out: calls StaticStorgae.GetYearlyArchiveByCompanyId and string ToInt64/ToInt32 helpers, which exist nowhere (another app's web archive); ZalmeDex/ZalmeDex/CustomView/CIIYearWiseReportViewPage.xaml.cs holds the built TapGestureRecognizer_SelectYearTapped (runs SelectYears)
         private async void TapGestureRecognizer_SelectYearTapped(object sender, EventArgs e)
         {
             MyListView.IsRefreshing = true;
@@ -173,6 +181,7 @@ namespace ZalmeDex
             }
             MyListView.IsRefreshing = false;
         }
+#endif
         private void CustomFrame_ItemTapped(System.Object sender, System.EventArgs e)
         {
             try

@@ -6,19 +6,14 @@ using Xamarin.Forms;
 using System.Linq;
 using ZalmeDex.Converters;
 using ZalmeDex.CustomControl;
-using ZalmeDex.Logger;
-using ZalmeDex.Resx;
 using ZalmeDex.Views;
 using ZalmeDex.Models;
-using ZalmeDex.CustomLogger;
-using ZalmeDex.DatabaseHelper;
-using ZalmeDex.Helper;
-using ZalmeDex.Helper.Crud;
 
 namespace ZalmeDex
 {
     public partial class List : ContentPage
     {
+#if false // left out: ZalmeDex/List.xaml.cs holds the built ctor
         public List()
         {
             InitializeComponent();
@@ -33,6 +28,7 @@ namespace ZalmeDex
                 }
             };
         }
+#endif
 
         private void InitializeComponent()
         {
@@ -123,11 +119,14 @@ namespace ZalmeDex
             };
         }
 
+#if false // left out: ZalmeDex/List.xaml.cs holds the built Handle_ItemTapped
         async void Handle_ItemTapped(object sender, ItemTappedEventArgs e)
         {
             await Navigation.PushModalAsync(new NavigationPage(new MITaskDetailsView(e.Item as MechanicalIntegrityTaskExecutionModel, "1")));
         }
+#endif
 
+#if false // left out: ZalmeDex/List.xaml.cs holds the built SearchBar_OnTextChanged
         private void SearchBar_OnTextChanged(object sender, TextChangedEventArgs e)
         {
             try
@@ -151,14 +150,18 @@ namespace ZalmeDex
                 _ = CustomExceptionLogger.CreateExceptionlog(ex, "MaintenanceListing", "SearchBar_OnTextChanged");
             }
         }
+#endif
 
+#if false // left out: ZalmeDex/List.xaml.cs holds the built RefreshMIList
         public async Task RefreshMIList()
         {
             _ = new MechanicalIntegrityTaskGrid().PopulateMechanicalIntegrityTaskExecution(ref StckExceptContractUser, ref StckForContractUser, ref ContractUserMITaskGroupedView);
             ContractUserMITaskGroupedView.ItemsSource = MechanicalIntegrityTaskExecutionModel.MechanicalIntegrityExceptContractPersonnelTasks;
             refreshview.IsRefreshing = false;
         }
+#endif
 
+#if false // left out: ZalmeDex/List.xaml.cs holds the built ContractUserSearch_TextChanged
         private void ContractUserSearch_TextChanged(object sender, TextChangedEventArgs e)
         {
             try
@@ -182,5 +185,6 @@ namespace ZalmeDex
                 _ = CustomExceptionLogger.CreateExceptionlog(ex, "MaintenanceListing", "SearchBar_OnTextChanged");
             }
         }
+#endif
     }
 }

@@ -1,5 +1,4 @@
 using ZalmeDex.CustomControl;
-using ZalmeDex.Services.MITask;
 using ZalmeDex.Services;
 using System;
 using System.Collections.Generic;
@@ -8,11 +7,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using XamForms.Controls;
-using ZalmeDex.Services.User;
 using System.Collections.ObjectModel;
 using Xamarin.Essentials;
-using ZalmeDex.Services.Notification;
 using XF.Material.Forms.UI.Dialogs;
 
 namespace ZalmeDex
@@ -28,6 +24,12 @@ namespace ZalmeDex
         private double listheightRequest;
         private CancellationTokenSource _tokenSource;
         private CancellationTokenSource _tokenSource1;
+        private ZalmeDex.Views.ConnectionView test;
+        private SearchBar Searchbartext, ContractUserSearch;
+        private ListView MyListView;
+        private StackLayout StckExceptContractUser, StckForContractUser;
+        private RepeaterView ContractUserMITaskGroupedView;
+        private RefreshView refreshview;
         public List()
         {
             InitializeComponent();

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Connectivity;
-using Const;
 using ZalmeDex.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -16,6 +16,7 @@ namespace ZalmeDex
         List<List<string>> lst_lstPAndId_id = new List<List<string>>();
 
         string Equipment = "",Key1="",Fileattachment="",fileid="",Filename="",Filetitle="",Filetype="",maxSpeed="",desCode="";
+        List<string> units, InletPressure, OutletPressure, servicelist, Applicationlist, serviceTypelist, driveTypelist, DesignSucPressurelist, MaxDeignWorkingPressurelist, MaxDeignWorkingPressurelist1, DeignCapacitylist, DeignCrankcaseHousingPressurelist, DesignDischargePressureunitlist, minFlowBypass, MotorTypelist, Temperaturelist, Voltageunitlist, Powerunitlist, FuelTypelist, Flowlist, heatratelist, MotiveDriverList, BeltSizeunitlist, BoreUnitlist, EngineOPPowerlist, MaxRPM, OPPowerlist, OilchangeUnit, PistonSpeedUnit, Rotationlist;
         public PSICompressor(string Key, string equipment, string companyid)
         {
             InitializeComponent();

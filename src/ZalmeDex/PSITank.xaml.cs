@@ -1,9 +1,5 @@
 using System;
-using ZalmeDex.Controller;
 using ZalmeDex.CustomControl;
-using ZalmeDex.Database;
-using ZalmeDex.Model;
-using ZalmeDex.Service;
 using ZalmeDex.Views;
 using Plugin.Connectivity;
 using Rg.Plugins.Popup.Pages;

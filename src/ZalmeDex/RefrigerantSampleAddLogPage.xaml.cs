@@ -1,7 +1,5 @@
 using DLToolkit.Forms.Controls;
 using FFImageLoading.Forms;
-using ZalmeDex.DataAccess;
-using ZalmeDex.Service;
 using ZalmeDex.Views;
 using Plugin.Connectivity;
 using System;

@@ -3,6 +3,7 @@ using System.Linq;
 
 using ZalmeDex.Views;
 using Xamarin.Forms;
+using XLabs.Forms.Controls;
 
 namespace ZalmeDex
 {
@@ -40,6 +41,7 @@ namespace ZalmeDex
         Picker label_Manager_name;
         Button btnCompleted;
 
+#if false // left out: HotWorkPermission.xaml.cs holds the built ctor
         public HotWorkPermission()
         {
             this.BackgroundColor = Color.White;
@@ -74,6 +76,7 @@ namespace ZalmeDex
             ansPicker13.ItemSelected = "0";
             test.IsVisible = false;
         }
+#endif
 
         void InitializeComponent()
         {
@@ -295,7 +298,7 @@ namespace ZalmeDex
                 BackgroundColor = Color.FromHex("#449D44"),
                 FontSize = 15,
                 TextColor = Color.White,
-                FontFamily = FromResources<string>("SemiBoldFont"),
+                FontFamily = FromResources<OnPlatform<string>>("SemiBoldFont"),
                 CornerRadius = 5
             };
             btnCompleted.Clicked += Submit;
@@ -384,20 +387,25 @@ namespace ZalmeDex
             };
         }
 
+#if false // left out: HotWorkPermission.xaml.cs holds the built txtAmmomia_Completed
         void txtAmmomia_Completed(System.Object sender, System.EventArgs e)
         {
             
             precautionsAndLimitations.Focus();
             
         }
+#endif
 
+#if false // left out: HotWorkPermission.xaml.cs holds the built txtLELReading_Completed
         void txtLELReading_Completed(System.Object sender, System.EventArgs e)
         {
           
             txtAmmomia.Focus();
 
         }
+#endif
 
+#if false // left out: HotWorkPermission.xaml.cs holds the built txtFacility_Completed
         void txtFacility_Completed(System.Object sender, System.EventArgs e)
         {
             txteditor.Focus();
@@ -405,12 +413,15 @@ namespace ZalmeDex
 
 
         }
+#endif
 
+#if false // left out: HotWorkPermission.xaml.cs holds the built txteditor_Completed
         void txteditor_Completed(System.Object sender, System.EventArgs e)
         {
           
             txtLELReading.Focus();
 
         }
+#endif
     }
 }

@@ -6,7 +6,6 @@ using ZalmeDex.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ZalmeDex.Functions;
 using XF.Material.Forms.UI.Dialogs;
 using Couchbase.Lite.Query;
 using Couchbase.Lite;
@@ -16,7 +15,6 @@ using Plugin.Media.Abstractions;
 using Plugin.Media;
 using Plugin.Permissions.Abstractions;
 using System.Globalization;
-using ZalmeDex.Database;
 using Rg.Plugins.Popup.Extensions;
 
 namespace ZalmeDex

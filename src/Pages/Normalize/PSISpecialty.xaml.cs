@@ -1,9 +1,7 @@
-using ZalmeDex.CustomControl.RemoveErrorHanding;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ZalmeDex.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using XF.Material.Forms.UI.Dialogs;

@@ -8,7 +8,6 @@ using Plugin.Permissions.Abstractions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static ZalmeDex.Global;
 
 namespace ZalmeDex
 {

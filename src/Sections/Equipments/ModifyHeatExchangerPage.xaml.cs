@@ -1,11 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZalmeDex.ApiConnections;
-using ZalmeDex.Constants;
-using ZalmeDex.Pages;
 using ZalmeDex.Services;
-using ZalmeDex.SQlite;
-using ZalmeDex.Sqlite_Model;
 using Rg.Plugins.Popup.Services;
 using System.Collections.Generic;
 using Xamarin.Essentials;

@@ -1,9 +1,4 @@
-using ZalmeDex.ApiConnections;
-using ZalmeDex.Constants;
-using ZalmeDex.Pages;
 using ZalmeDex.Services;
-using ZalmeDex.SQlite;
-using ZalmeDex.Sqlite_Model;
 using Rg.Plugins.Popup.Services;
 using System.Collections.Generic;
 using Xamarin.Essentials;

@@ -1,7 +1,4 @@
-using ZalmeDex.ApiConnections;
 using ZalmeDex.Services;
-using ZalmeDex.SQlite;
-using ZalmeDex.Sqlite_Model;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using ZalmeDex.Class;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -77,6 +77,7 @@ namespace ZalmeDex
         public static List<RegisteredContractorData> registeredcontractordatamodel = new List<RegisteredContractorData>();
         public static List<GenericProcItem> genericprocedure = new List<GenericProcItem>();
         public static List<PandID> pandIDdata = new List<PandID>();
+        public static int pAndId = 1;
         public static List<Facility> facilitydata = new List<Facility>();
         public static List<UnitList> processdata = new List<UnitList>();
         public static List<ItemTag> Itemtaglist = new List<ItemTag>();
@@ -106,6 +107,8 @@ namespace ZalmeDex
 
         public static string selectedOPId;
         public static string selectedORlocation;
+        public static string _taskId;
+        public static string jalteLor_Android_Folder = "/storage/emulated/0/JalteLor_2_0";
 
         #endregion
 

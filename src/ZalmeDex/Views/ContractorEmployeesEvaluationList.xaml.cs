@@ -2,7 +2,6 @@ using System;
 using ZalmeDex.Controls;
 using ZalmeDex.Models;
 using ZalmeDex.Services;
-using ZalmeDex.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
@@ -32,7 +31,7 @@ namespace ZalmeDex.Views
                 {
                     TextColor = Color.Black,
                     FontSize = 16,
-                    FontFamily = (string)GetResource("BoldFont")
+                    FontFamily = (OnPlatform<string>)GetResource("BoldFont")
                 };
                 countSpan.SetBinding(Span.TextProperty, "EmployeessItemCount");
                 countLabel.FormattedText = new FormattedString { Spans = { countSpan } };
@@ -167,6 +166,18 @@ namespace ZalmeDex.Views
             });
         }
 
+        private DataTemplate CreateEmployeeItemTemplate()
+        {
+            return new DataTemplate(() => new ViewCell
+            {
+                View = new Grid
+                {
+                    Margin = new Thickness(5, 10, 5, 0),
+                    Children = { CreateInfoLabel(0, "Employee Name: ", "fullname"), CreateInfoLabel(1, "Categories: ", "categories") }
+                }
+            });
+        }
+
         private Label CreateActionLabel(string styleId, string text, int column, EventHandler tapped)
         {
             var label = new Label
@@ -185,7 +196,7 @@ namespace ZalmeDex.Views
             {
                 TextColor = (Color)GetResource("BlueColor"),
                 FontSize = 15,
-                FontFamily = (string)GetResource("BoldFont"),
+                FontFamily = (OnPlatform<string>)GetResource("BoldFont"),
                 Text = text
             };
             label.FormattedText = new FormattedString { Spans = { span } };
@@ -214,12 +225,12 @@ namespace ZalmeDex.Views
             {
                 TextColor = Color.Black,
                 FontSize = 16,
-                FontFamily = (string)GetResource("BoldFont"),
+                FontFamily = (OnPlatform<string>)GetResource("BoldFont"),
                 Text = caption
             };
             var valueSpan = new Span
             {
-                FontFamily = (string)GetResource("SemiBoldFont"),
+                FontFamily = (OnPlatform<string>)GetResource("SemiBoldFont"),
                 FontSize = 15,
                 TextColor = Color.Black
             };

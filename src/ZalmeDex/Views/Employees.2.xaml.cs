@@ -14,7 +14,6 @@ using ContractorQueeModel = ZalmeDex.Models.ContractorsEvaluationdataModel.Contr
 using ContractorEvaluationsModel = ZalmeDex.Models.ContractorsEvaluationdataModel.ContractorEvaluationsModel;
 using System.Data;
 using Couchbase.Lite;
-using ZalmeDex.Samples;
 using System.Net.Http;
 
 namespace ZalmeDex.Views

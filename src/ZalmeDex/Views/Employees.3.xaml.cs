@@ -1,7 +1,6 @@
 using Couchbase.Lite;
 using Couchbase.Lite.Mapping;
-using ZalmeDex.Extensions;
-using ZalmeDex.Models.ContractorsEvaluationdataModel;
+using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

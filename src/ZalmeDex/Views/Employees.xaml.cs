@@ -8,7 +8,7 @@ namespace ZalmeDex.Views
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using ZalmeDex.Models.ContractorsEvaluationdataModel;
+	using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 	
 	
 	[global::Xamarin.Forms.Xaml.XamlCompilation(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Diagnostics;
-using Couchbase.Lite.DB;
 using Newtonsoft.Json;
-using ZalmeDex.Database;
-using ZalmeDex.Events;
-using ZalmeDex.Requests;
 using ZalmeDex.Helpers;
 using ZalmeDex.Models;
 using Xamarin.Forms;
@@ -29,15 +25,19 @@ namespace ZalmeDex
         public bool isAllCollapsed = false;
         public Dictionary<int, Object> routeSelection = new Dictionary<int, object>();
         public Dictionary<int, Object> sectionSelection = new Dictionary<int, object>();
+#if false // left out: Route, section and operatorlog exist nowhere (another app's round model)
         public List<Route> m_equipments = new List<Route>();
         public List<section> m_sections = new List<section>();
         public Dictionary<int, List<section>> dictionarySection = new Dictionary<int, List<section>>();
         public Dictionary<int, List<operatorlog>> dictionaryLog = new Dictionary<int, List<operatorlog>>();
+#endif
         public Boolean advanceType = false;
         public Dictionary<string, ViewCell> copyd = new Dictionary<string, ViewCell>();
+#if false // left out: OperatorRoundsEvent and RepeaterViewV2 exist nowhere (another app's round model)
         public OperatorRoundsEvent opevent;
         public RepeaterViewV2 previousRepeater;
         public RepeaterViewV2 currentRepeater;
+#endif
 
         private ConnectionView test;
         private Label Label;
@@ -49,11 +49,13 @@ namespace ZalmeDex
         private Button btnImComplete;
         private Button btnComplete;
 
+#if false // left out: MobileNew/ZalmeDex/OperatorRounds.xaml.cs holds the built ctor
         public OperatorRounds()
         {
 
             InitializeComponent();
         }
+#endif
 
         private void InitializeComponent()
         {
@@ -176,7 +178,7 @@ namespace ZalmeDex
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 CornerRadius = 5,
-                FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 Text = "Previous Round Data",
                 HeightRequest = 40,
@@ -243,10 +245,12 @@ namespace ZalmeDex
             Content = rootStack;
         }
 
+#if false // left out: uses opevent (OperatorRoundsEvent exists nowhere)
         private void RoundData()
         {
             Debug.WriteLine(opevent.SkipDetails);
         }
+#endif
     }
 
 }

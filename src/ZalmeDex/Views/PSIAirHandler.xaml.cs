@@ -11,9 +11,7 @@ using Newtonsoft.Json.Linq;
 using XLabs.Forms.Mvvm;
 using Couchbase.Lite;
 using Couchbase.Lite.Query;
-using ZalmeDex.Behaviors;
 using Plugin.Connectivity;
-using ZalmeDex.DTO;
 using Plugin.Connectivity.Abstractions;
 
 namespace ZalmeDex
@@ -319,6 +317,98 @@ namespace ZalmeDex
 
             }
 
+        }
+
+        public async void BindData()
+        {
+            try
+            {
+                if (Equipment == "AirHandler")
+                {
+                    for (int i = 0; i < AppData.Process_SafetyInformation_AirHandler.Count; i++)
+                    {
+                        AirHandler airhandlerdata = AppData.Process_SafetyInformation_AirHandler[i];
+                        AirHandler_tagno.Text = airhandlerdata.tagNo;
+                        AirHandler_Pid.Text = PandIdData.GetPidList(AppData.pandIDdata, lst_lstPAndId_id, lst_lstPAndId_pandId);
+                        if (!String.IsNullOrEmpty(airhandlerdata.refrigerantType))
+                        {
+                            AirHandler_RefrigerantType.Text = HeatTransferMediaTypeTypelist[Convert.ToInt32(airhandlerdata.refrigerantType) - 1];
+                            if (AirHandler_RefrigerantType.Text == "Other")
+                                AirHandler_RefrigerantType.Text += "(" + airhandlerdata.refrigerantTypeOther + ")";
+                        }
+                        AirHandler_GeneralDescription.Text = airhandlerdata.text;
+                        if (!String.IsNullOrEmpty(airhandlerdata.driveType))
+                            AirHandler_Drive_Type.Text = driveTypelist[Convert.ToInt32(airhandlerdata.driveType) - 1];
+                        AirHandler_BeltSize.Text = airhandlerdata.beltSize;
+                        AirHandler_Manufacturer.Text = airhandlerdata.manufacturer;
+                        AirHandler_Model.Text = airhandlerdata.model;
+                        AirHandler_YearManufactured.Text = airhandlerdata.yearManufactured;
+                        AirHandler_SerialNumber.Text = airhandlerdata.serialNumber;
+                        AirHandler_MaxWorkingPressure.Text = airhandlerdata.maxWorkPress;
+                        if (!String.IsNullOrEmpty(airhandlerdata.maxWorkPressUnits))
+                            AirHandler_MaxWorkingPressure_Unit.Text = "Maximum Working Pressure (" + MaxWorkingPressureunit[Convert.ToInt32(airhandlerdata.maxWorkPressUnits) - 1] + "):";
+                        AirHandler_MaxWorkingTemperature.Text = airhandlerdata.maxWorkTemp;
+                        if (!String.IsNullOrEmpty(airhandlerdata.maxWorkTempUnits))
+                            AirHandler_MaxWorkingTemperature_Unit.Text = "Maximum Working Temperature (" + Temperaturelist[Convert.ToInt32(airhandlerdata.maxWorkTempUnits) - 1] + "):";
+                        if (!String.IsNullOrEmpty(airhandlerdata.deforestType))
+                            AirHandler_DefrostType.Text = DeforestTypelist[Convert.ToInt32(airhandlerdata.deforestType) - 1];
+                        AirHandler_DesignAirFlow.Text = airhandlerdata.designAirFlow;
+                        AirHandler_TotalInternalVolume.Text = airhandlerdata.totalInternalValume;
+                        if (!String.IsNullOrEmpty(airhandlerdata.totalInternalVolUnits))
+                            AirHandler_TotalInternalVolume_Unit.Text = "Total Internal Volume (" + DesignValuelist[Convert.ToInt32(airhandlerdata.totalInternalVolUnits) - 1] + "):";
+                        AirHandler_MaxHeatInput.Text = airhandlerdata.maxHeatInput;
+                        if (!String.IsNullOrEmpty(airhandlerdata.maxHeatInputUnits))
+                            AirHandler_MaxHeatInput_Unit.Text = "Maximum Heat Input (" + HeatTransferCapacitylist[Convert.ToInt32(airhandlerdata.maxHeatInputUnits) - 1] + "):";
+                        AirHandler_Manufacturer_Motor.Text = airhandlerdata.manufactureMotor;
+                        AirHandler_Motor_Model.Text = airhandlerdata.modelMotor;
+                        AirHandler_MotorYearManufactured.Text = airhandlerdata.yearManufacturedMotor;
+                        AirHandler_MotorSerialNumber.Text = airhandlerdata.serialNumberMotor;
+                        AirHandler_MotorFrameSize.Text = airhandlerdata.frameSize;
+                        if (!String.IsNullOrEmpty(airhandlerdata.mtype))
+                            AirHandler_MotorType.Text = MotorTypelist[Convert.ToInt32(airhandlerdata.mtype) - 1];
+                        AirHandler_Speed.Text = airhandlerdata.speed;
+                        AirHandlerSpeed_Unit.Text = "Speed(" + airhandlerdata.speedUnit + "):";
+                        AirHandler_Power.Text = airhandlerdata.power;
+                        if (!String.IsNullOrEmpty(airhandlerdata.powerUnit))
+                            AirHandlerPower_Unit.Text = "Power(" + Powerunitlist[Convert.ToInt32(airhandlerdata.powerUnit) - 1] + "):";
+                        AirHandler_Voltage.Text = airhandlerdata.voltage;
+                        if (!String.IsNullOrEmpty(airhandlerdata.voltageUnit))
+                            AirHandlerVoltage_Unit.Text = "Voltage(" + Voltageunitlist[Convert.ToInt32(airhandlerdata.voltageUnit) - 1] + "):";
+                        AirHandler_FullLoadAmps.Text = airhandlerdata.fullLoadAmps;
+                        AirHandlerFullLoadAmps_Unit.Text = "Full Load Amps(" + airhandlerdata.fullLoadAmpsUnit + "):";
+                        AirHandler_Frequency.Text = airhandlerdata.frequency;
+                        AirHandlerFrequency_Unit.Text = "Frequency(" + airhandlerdata.frequencyUnit + "):";
+                        if (airhandlerdata.singlePhase == "True")
+                            AirHandler_Phase.Text = "Single Phase";
+                        else if (airhandlerdata.threePhase == "True")
+                            AirHandler_Phase.Text = "Three Phase";
+                        if (airhandlerdata.others.Count > 0)
+                        {
+                            layoutIndicator.IsVisible = true;
+                            actInd.IsRunning = true;
+                            actInd.IsEnabled = true;
+                            await System.Threading.Tasks.Task.Delay(700);
+                            string rows = string.Concat(airhandlerdata.others.Select(f => "<tr><td align=\"left\"> " + System.Net.WebUtility.HtmlEncode(f.fieldname) + "</td><td align=\"left\"> " + System.Net.WebUtility.HtmlEncode(f.value) + "</td></tr>"));
+                            webViewAdditionFields.BackgroundColor = Color.Transparent;
+                            webViewAdditionFields.ItemsSource = new List<string> { "<!DOCTYPE html><html style='font-family:Arial'><head><style>table {border-collapse:collapse;width: 100 %;}td, th {border:1px solid #dddddd;text-align: left;padding: 2px;}</style> </head> <body> <table style='width:100%' cellpadding = '0' cellspacing = '0'>" + rows + " </ table ></ body ></ html >" };
+                        }
+                        else
+                        {
+                            webViewAdditionFields.IsVisible = false;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+
+            }
+            finally
+            {
+                layoutIndicator.IsVisible = false;
+                actInd.IsRunning = false;
+                actInd.IsEnabled = false;
+            }
         }
     }
 }

@@ -4,7 +4,7 @@ using FlowListView = DLToolkit.Forms.Controls.FlowListView;
 
 namespace ZalmeDex
 {
-    public partial class SOLRENEXEvaporator : ContentPage
+    public partial class PSIEvaporator : ContentPage
     {
         protected override void OnAppearing()
         {

@@ -41,6 +41,9 @@ namespace ZalmeDex
             catch (Exception) { }
         }
 
+        // The run-time fallback that the compiled InitializeComponent (obj/.../App.xaml.cs) calls when App.xaml is served at run time.
+        private void __InitComponentRuntime() => global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(App));
+
         public void TakePicture()
         {
             ShouldTakePicture.Invoke();

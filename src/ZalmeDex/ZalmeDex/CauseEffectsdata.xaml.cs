@@ -21,6 +21,15 @@ namespace ZalmeDex
         List<string> inputTypelst;
         string Keyid = "";
         string Equipment = "";
+        Views.ConnectionView test;
+        StackLayout CauseAndEffect, CauseAndEffectOther, stckMultipleEffects, layoutIndicator;
+        Button CauseAnd_Effect;
+        Grid CauseAndEffectlayout, stckSingleEffects;
+        Label CauseEffect_Group_Area, CauseEffect_Redundancy, CauseEffect_ActivationTag_Number, lblpandid, CauseEffect_PAndID, CauseEffect_Alarm_SetPoint, CauseEffect_Trip_SetPoint, CauseEffect_Cause, CauseEffect_Critical, CauseEffect_Functional_Description_Control, CauseEffect_Voting_Logic, CauseEffect_Time_Delay, CauseEffect_SIL_Rank;
+        Label CauseEffect_Action, SerialNumberCE, CauseEffect_Equipment_Type, Instrument_ConnectionSizeUnitCE, CauseEffect_Tag_No, TypeCE, CauseEffect_Equipment_Item_Description, Instrument_DeviceRangeUnitCE, Cause_Effect_PAndID, Instrument_CalibrationRangeUnitCE, CauseEffect_Reset;
+        CustomControl.MyListView webViewMultipleEffects;
+        ActivityIndicator actInd;
+        class l { public object[] parentValues; public CauseEffectsdata root; public object LoadDataTemplate() => CreateMultipleEffectsTemplate().CreateContent(); }
         #region Constructor
         public CauseEffectsdata(string Key, string equipment)
         {

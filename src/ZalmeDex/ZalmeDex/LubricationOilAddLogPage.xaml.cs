@@ -40,12 +40,14 @@ namespace ZalmeDex
         string unit_id = "";
         List<string> unitIdList;
         List<string> unitIdNameList;
+        protected virtual string LogTitle => "Lubrication Oil Logs";
+        protected virtual string LogDocumentType => "LubricationOilLogs";
         public LubricationOilAddLogPage()
         {
             InitializeComponent();
             try
             {
-                Title = "Lubrication Oil Logs";
+                Title = LogTitle;
                 frmSelectProcess.IsVisible = false;
                 stkSelectProcess.IsVisible = false;
 
@@ -1418,6 +1420,7 @@ namespace ZalmeDex
                 }
 
                 var doc1 = CreateLubricationOilLogDocument(lubricationOilModel);
+                doc1.SetString("documentType", LogDocumentType);
                 CouchbaseReplicator.database.Save(doc1);
                 Navigation.PopAsync();
             }

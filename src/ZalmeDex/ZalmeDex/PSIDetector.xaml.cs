@@ -11,7 +11,6 @@ using Couchbase.Lite.Query;
 using ZalmeDex.Views;
 using Rg.Plugins.Popup.Services;
 using System.Threading.Tasks;
-using ZalmeDex.DataAccessLayer;
 
 [assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 namespace ZalmeDex

@@ -1,7 +1,3 @@
-using PSILibrary.Backend;
-using PSILibrary.Common;
-using PSILibrary.Models;
-using PSILibrary.PSIServices.Response;
 using Rg.Plugins.Popup.Services;
 using System.Collections.Generic;
 using Xamarin.Essentials;
@@ -27,6 +23,7 @@ namespace ZalmeDex
         string Filetitle = "";
         string Filetype = "";
         string conType = "";
+        List<string> Evaporator_CondenserTypeList, servicelist, refrigerateMassUnitunitlist, MotorTypelist, HeatTypeList, HeatAreaList, testTypeList, FanRotDirectionlist, Voltageunitlist, Powerunitlist, PlateThicknesslist, driveTypelist, Temperaturelist, DesignValuelist, DesignCondensingPressureunit, RefCapacityunitlist, CoilOrTubeVolumeunitlist, DesignwaterFlowUnits, DesigncapacityUnits, TubeDiameterunitlist, TubeLengthunitlist, TubeFinMaterialList, TubeFinMaterialTypeList, FinMaterialList, connctionTypelist, Rotationlist;
         #endregion
 
         #region Constructor

@@ -1,6 +1,5 @@
 using Couchbase.Lite.Mapping;
 using ZalmeDex.CustomControl;
-using ZalmeDex.CustomMenu;
 using ZalmeDex.Helpers;
 using System;
 using System.Linq;
@@ -14,9 +13,6 @@ using System.Net.Http;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json.Linq;
 using System.ComponentModel;
-using PageStyle;
-using ZalmeDex.ViewModels;
-using static ZalmeDex.Helpers.IndicatorHelper;
 
 namespace ZalmeDex
 {

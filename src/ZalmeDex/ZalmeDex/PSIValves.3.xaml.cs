@@ -1,5 +1,4 @@
 using ZalmeDex.CustomControl;
-using ZalmeDex.Helper;
 using ZalmeDex.Views;
 using Rg.Plugins.Popup.Extensions;
 using System;

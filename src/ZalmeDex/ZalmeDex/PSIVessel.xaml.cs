@@ -441,7 +441,7 @@ namespace ZalmeDex
             }
             MessagingCenter.Subscribe<App>(App.Current as App, "OnConnectionChanged", async (sender) =>
             {
-                Application.Current.MainPage = new StartUpPage();
+                Application.Current.MainPage = new Login();
             });
             #endregion
 

@@ -3,7 +3,6 @@ using Couchbase.Lite.Query;
 using FFImageLoading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZalmeDex.Converter;
 using ZalmeDex.Helpers;
 using Rg.Plugins.Popup.Services;
 using System;

@@ -15,7 +15,6 @@ using System.IO;
 using System.ComponentModel;
 using Xamarin.Essentials;
 using XF.Material.Forms.UI;
-using static ZalmeDex.MechanicalIntegrityEquipmentActiveCheck;
 
 namespace ZalmeDex
 {

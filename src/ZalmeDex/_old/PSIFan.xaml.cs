@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZalmeDex.CustomControl;
 using ZalmeDex.Models;
-using ZalmeDex.DataAccess;
 using XF.Material.Forms.UI.Dialogs;
 using Plugin.Connectivity;
 

@@ -6,7 +6,6 @@ using Newtonsoft.Json.Linq;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions;
-using ZalmeDex.DataModel;
 using Rg.Plugins.Popup.Extensions;
 using RestSharp;
 using System;

@@ -1,11 +1,7 @@
-using ZalmeDex.Dependencies;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZalmeDex.CustomControl;
-using ZalmeDex.ManageData;
-using ZalmeDex.ManageData.ViewModels;
-using ZalmeDex.Service;
 using Plugin.Connectivity;
 using XF.Material.Forms.UI.Dialogs;
 using Plugin.Connectivity.Abstractions;
@@ -25,7 +21,7 @@ namespace ZalmeDex
             {
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    var loadingPage = await MaterialDialog.Instance.LoadingDialogAsync(message: "Please wait...", configuraiton: AppData.loadingDialogConfiguration);
+                    var loadingPage = await MaterialDialog.Instance.LoadingDialogAsync(message: "Please wait...", configuration: AppData.loadingDialogConfiguration);
                     ExceptionDispatchInfo capturedException = null;
                     try
                     {

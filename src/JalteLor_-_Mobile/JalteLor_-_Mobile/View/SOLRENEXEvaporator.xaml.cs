@@ -7,7 +7,7 @@ using ZalmeDex.CustomControl;
 
 namespace ZalmeDex
 {
-    public partial class SOLRENEXEvaporator : ContentPage
+    public partial class PSIEvaporator : ContentPage
     {
         private async void SetText()
         {

@@ -1,21 +1,17 @@
 using System;
 using DLToolkit.Forms.Controls;
 using ZalmeDex.CustomControl;
-using ZalmeDex.Extensions;
 using ZalmeDex.Models;
 using ZalmeDex.Services;
-using ZalmeDex.Utilities;
-using ZalmeDex.ViewModels;
 using Rg.Plugins.Popup.Services;
 using XF.Material.Forms.UI.Dialogs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ZalmeDex.DataAccess;
 using Plugin.Connectivity;
 
 namespace ZalmeDex.Views
 {
-    public partial class SOLRENEXReliefDevice : ContentPage
+    public partial class PSIReliefDevice : ContentPage
     {
         private async void Record_Search_Clicked(object sender, EventArgs e)
         {

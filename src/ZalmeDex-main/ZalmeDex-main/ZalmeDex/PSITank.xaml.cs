@@ -4,7 +4,6 @@ using ZalmeDex.Models;
 using ZalmeDex.Views;
 using System;
 using System.Linq;
-using System.Web.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -9,7 +9,6 @@ using Couchbase.Lite;
 using Couchbase.Lite.Mapping;
 using Couchbase.Lite.Query;
 using System.IO;
-using ZalmeDex.SqliteModel;
 using static ZalmeDex.AppData;
 using FFImageLoading.Forms;
 using Plugin.Media;

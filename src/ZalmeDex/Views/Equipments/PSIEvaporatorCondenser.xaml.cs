@@ -1,7 +1,6 @@
 using Couchbase.Lite;
 using Couchbase.Lite.Query;
 using ZalmeDex.Helpers;
-using ZalmeDex.ViewModels;
 using System;
 using System.Collections.Generic;
 

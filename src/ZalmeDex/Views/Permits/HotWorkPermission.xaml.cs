@@ -4,7 +4,6 @@ using Couchbase.Lite;
 using Couchbase.Lite.Query;
 using Newtonsoft.Json;
 using XF.Material.Forms.UI.Dialogs;
-using Couchbase.Lite.Replicator;
 using DLToolkit.Forms.Controls;
 using Plugin.Connectivity;
 

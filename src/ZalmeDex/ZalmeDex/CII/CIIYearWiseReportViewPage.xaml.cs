@@ -1,13 +1,11 @@
 using System;
 using FFImageLoading;
 using Plugin.Connectivity;
-using SOLRENEX.PCI.EntryForms.Device.DataOperationsRegistration.MRDevice;
 using XF.Material.Forms.UI.Dialogs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Runtime.Serialization.Formatters.Binary;
 using FFImageLoading.Forms;
-using ZalmeDex.View;
 
 namespace ZalmeDex
 {

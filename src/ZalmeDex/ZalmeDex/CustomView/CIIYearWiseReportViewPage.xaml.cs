@@ -1,5 +1,4 @@
 using DLToolkit.Forms.Controls;
-using ZalmeDex.Class;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +11,7 @@ namespace ZalmeDex
 {
     public partial class CIIYearWiseReportViewPage : ContentPage
     {
+        private void TapGestureRecognizer_SelectYearTapped(object sender, EventArgs e) => SelectYears();
         private async void SelectYears()
         {
             IMaterialModalPage ClsPopup = await MaterialDialog.Instance.LoadingDialogAsync("Loading...", AppData.loadingDialogConfiguration);

@@ -1,16 +1,11 @@
 using System;
 using FFImageLoading.Forms;
-using ZalmeDex.Core.Implementations;
-using ZalmeDex.Core.Interfaces;
-using ZalmeDex.ViewModel;
 using RestSharp;
 using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;
-using ZalmeDex.Core.Utils;
 using System.IO;
 using System.Net.Http;
 using Xamarin.Forms;
-using ZalmeDex.Core.Models;
 
 namespace ZalmeDex
 {

@@ -9,7 +9,6 @@ using Plugin.Media.Abstractions;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using Xamarin.Essentials;
-using ZalmeDex.Integrations;
 using Rg.Plugins.Popup.Services;
 
 namespace ZalmeDex.Views

@@ -7,10 +7,7 @@ using Xamarin.Forms.Xaml;
 using Couchbase.Lite;
 using Couchbase.Lite.Query;
 using ZalmeDex.Models;
-using ZalmeDex.Data.SQLite;
-using ZalmeDex.Views.Login;
 using static ZalmeDex.Models.ContractorsEvaluationdataModel;
-using ZalmeDex.Models.QCModels;
 using XF.Material.Forms.UI.Dialogs;
 
 namespace ZalmeDex.Views

@@ -1,11 +1,9 @@
 using ZalmeDex.Models;
-using ZalmeDex.CustomExtension;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using ZalmeDex.Models.ContractorsEvaluationdataModel;
+using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 using ZalmeDex.Services;
 using ZalmeDex.Helpers;
-using ZalmeDex.SQLite;
 using SQLite;
 using System;
 using System.Collections.Generic;

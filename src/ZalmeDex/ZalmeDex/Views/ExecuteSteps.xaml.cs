@@ -1,12 +1,8 @@
-using ModalPopUps;
 using FFImageLoading.Forms;
 using Plugin.Connectivity;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using ZalmeDex.CbLite;
-using ZalmeDex.Data;
 using ZalmeDex.Models;
-using ZalmeDex.Utils;
 using ZalmeDex.Views;
 using System;
 using System.Linq;

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
+using XLabs.Forms.Controls;
 using Xamarin.Forms.Xaml;
 using System.Globalization;
 using Newtonsoft.Json.Linq;

@@ -21,6 +21,7 @@ namespace ZalmeDex
     {
         ContractorInjuryOrIllnessModel CIImodel;
         ContractorInjuryOrIllnessModel CIIReportmodel;
+        public Contractor_InjuryIllnesslogDetails(ContractorInjuryOrIllnessModel model) : this(model, null, false) { }
         public Contractor_InjuryIllnesslogDetails(ContractorInjuryOrIllnessModel model, ContractorInjuryOrIllnessModel contractorInjuryOrIllnessModel, bool isfromReport)
         {
             InitializeComponent();

@@ -316,17 +316,21 @@ namespace ZalmeDex
                     {
                         if (CrossConnectivity.Current.IsConnected)
                         {
+#if false // foreign sync engine: App.DBhelper and DatabaseInitiallizeAssistant exist nowhere; this app restarts its Couchbase replication instead
                             await App.DBhelper.push_ButtonClikedEvent(0);
                             if (DatabaseInitiallizeAssistant.database != null)
                             {
                                 await DatabaseInitiallizeAssistant.database.ChangeHttpsServerstatus(true);
                             }
+#endif
+                            RestartReplicationIfNeeded();
 
                             test.IsVisible = false;
                         }
                         else
                         {
                             test.IsVisible = true;
+#if false // foreign sync engine: DatabaseInitiallizeAssistant, App.livestage and App.DBhelper exist nowhere
 
                             if (DatabaseInitiallizeAssistant.database != null)
                             {
@@ -339,6 +343,7 @@ namespace ZalmeDex
                                 App.livestage = "Stage2userslctrecvry";
                                 await Application.Current.SavePropertiesAsync();
                             }
+#endif
                         }
 
                     }

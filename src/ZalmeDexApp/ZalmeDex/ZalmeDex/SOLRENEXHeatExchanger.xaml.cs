@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ZalmeDex.Classes;
-using ZalmeDex.Database;
-using ZalmeDex.Model;
 using ZalmeDex.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -13,7 +10,7 @@ using Color = System.Drawing.Color;
 
 namespace ZalmeDex
 {
-    public partial class SOLRENEXHeatExchanger : ContentPage
+    public partial class PSIHeatExchanger : ContentPage
     {
         private string getHtmlstring(List<FieldModel> fieldsdata)
         {
@@ -74,7 +71,10 @@ namespace ZalmeDex
 
             MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
             {
+#if false // AlertHelper exists nowhere; the page's own PageLoadAsync (Views/SOLRENEXHeatExchanger.xaml.cs) shows the offline banner and restarts replication
                 await AlertHelper.CreateConnectionChangedAlert(true);
+#endif
+                PageLoadAsync();
             });
             #endregion
         }

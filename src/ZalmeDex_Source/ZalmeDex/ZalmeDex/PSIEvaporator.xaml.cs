@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using ZalmeDex.CommonPopUps;
 using System.Text;
 using System.Linq;
 

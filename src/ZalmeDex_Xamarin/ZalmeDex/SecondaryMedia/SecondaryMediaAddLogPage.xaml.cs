@@ -3,7 +3,6 @@ using Couchbase.Lite.Query;
 using FFImageLoading.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZalmeDex.Helper;
 using Plugin.Connectivity;
 using Rg.Plugins.Popup.Extensions;
 using System;
@@ -505,7 +504,7 @@ namespace ZalmeDex
                 if (isConnected)
                 {
                     test.IsVisible = false;
-                    await setData();
+                    LoadInitialData(); // the page's replication restart (setData exists nowhere)
                 }
                 else
                 {

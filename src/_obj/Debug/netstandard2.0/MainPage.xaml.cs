@@ -6,7 +6,6 @@ using Plugin.Connectivity;
 using Xamarin.Forms;
 using ZalmeDex.Views;
 using System.Net.Http;
-using System.Web.Services;
 
 using XF.Material.Forms.UI.Dialogs;
 using System.Threading.Tasks;

@@ -1,11 +1,7 @@
 using Couchbase.Lite;
 using Newtonsoft.Json;
-using ZalmeDex.API;
 using ZalmeDex.CustomControl;
 using ZalmeDex.Helpers;
-using ZalmeDex.Model;
-using ZalmeDex.Utils;
-using ZalmeDex.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Linq;
@@ -29,10 +25,12 @@ namespace ZalmeDex.Views
         private CollectionView ContractEditGroupedView;
 
         int tap = 0;
+#if false // left out: xBackup/ZalmeDex-main_Updated_11-Aug-22/ZalmeDex/Views/ContractorEmployeesEvaluationList.xaml.cs holds the built ctor
         public ContractorEmployeesEvaluationList()
         {
             InitializeComponent();
         }
+#endif
 
         private void InitializeComponent()
         {
@@ -62,7 +60,7 @@ namespace ZalmeDex.Views
                 AutoSize = EditorAutoSizeOption.TextChanges,
                 FontSize = 16,
                 TextColor = (Color)Application.Current.Resources["ToolbarBlueColor"],
-                FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
                 VerticalOptions = LayoutOptions.CenterAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
@@ -107,7 +105,7 @@ namespace ZalmeDex.Views
                 {
                     ItemSpacing = 15
                 },
-                ItemTemplate = new DataTemplate(CreateEmployeeItemView)
+                ItemTemplate = CreateEvaluationTemplate()
             };
 
             refreshview = new RefreshView
@@ -188,6 +186,7 @@ namespace ZalmeDex.Views
             Content = pageLayout;
         }
 
+#if false // left out: Views/ContractorEmployeesEvaluationList.xaml.cs and xBackup/ZalmeDex-main_Updated_11-Aug-22/ZalmeDex/Views/ContractorEmployeesEvaluationList.xaml.cs hold the built OnAppearing, SelectContractor_Focused and list loading (these use MongoStitch, FilterPopup, ContractorsPopup of another app)
         protected override void OnAppearing()
         {
             base.OnAppearing();
@@ -289,6 +288,7 @@ namespace ZalmeDex.Views
             }
 
         }
+#endif
     }
 
     public delegate void OnSimpleAlert_ContractorEval(object sender);

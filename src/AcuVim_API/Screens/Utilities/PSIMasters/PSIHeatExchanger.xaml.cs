@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using ZalmeDex.Classes;
-using ZalmeDex.Databases;
 using RestSharp;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Essentials;
@@ -21,6 +19,7 @@ namespace ZalmeDex
       string Key1 = "";
       List<List<string>> lst_lstPAndId_pandId = new List<List<string>>();
       List<List<string>> lst_lstPAndId_id = new List<List<string>>();
+      List<string> refrigerateMassUnitunitlist, MotorTypelist, HeatTypeList, HeatAreaList, testTypeList, FanRotDirectionlist, Voltageunitlist, typelist, MaxWorkingPressureunit, RefCapacityunitlist, Connectionlist, Tubemateriallist, sideMedium, Temperaturelist, driveTypelist, DesignCondensingPressureunit, DesignValuelist, HeatTransferCapacitylist, HeatTransferCapacitylist1, HeatTransferArealist, TubeOdlist, FinMaterialList;
       #endregion
       public PSIHeatExchanger (string Key, string equipment)
 		{
@@ -194,6 +193,7 @@ namespace ZalmeDex
          BindData();
       }
       #region functions
+#if false // left out: ZalmeDex/ZalmeDex/ZalmeDex/PSIHeatExchanger.xaml.cs holds the built BindData
       public void BindData()
       {
          SfComboHeatExchanger_refrigerantMassUnit.DataSource = refrigerateMassUnitunitlist;
@@ -229,6 +229,8 @@ namespace ZalmeDex
          SfComboHeatExchanger_finmaterial.DataSource = FinMaterialList;
          SfComboHeatExchanger_FinThicknessUnit.DataSource = TubeOdlist;
       }
+#endif
+#if false // left out: ZalmeDex/ZalmeDex/PSI/PSIHeatExchanger.xaml.cs holds the built GetData
       public async void GetData()
       {
          List<PSIEquipment> lst_pSIEquipment_Tag = new List<PSIEquipment>();
@@ -508,8 +510,10 @@ namespace ZalmeDex
          HeatExchanger_Grid.IsVisible = false;
          DependencyService.Get<CrudInterface>().HideLoader();
       }
+#endif
       #endregion
       #region event
+#if false // left out: the AcuVim edit screen's handlers (no view of this page wires them; PickerLoop's popup page ZalmeDex.Xamarin_Material_Design.Screens.Utilities.PickerLoop exists nowhere)
       async void imgHeatExchanger_close_Tapped(object sender, EventArgs e)
       {
          await Navigation.PopAsync();
@@ -543,6 +547,7 @@ namespace ZalmeDex
          var test = new ZalmeDex.Xamarin_Material_Design.Screens.Utilities.PickerLoop();
          Navigation.PushPopupAsync(test);
       }
+#endif
       #endregion
    }
 }

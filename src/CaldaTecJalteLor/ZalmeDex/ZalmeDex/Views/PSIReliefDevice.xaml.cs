@@ -12,6 +12,30 @@ namespace ZalmeDex.Views
 {
     public partial class PSIReliefDevice : ContentPage
     {
+        string ItemKey = "";
+        string Equipment = "";
+        List<List<string>> lst_lstPAndId_pandId = new List<List<string>>();
+        List<List<string>> lst_lstPAndId_id = new List<List<string>>();
+        List<List<string>> lst_EqupProtected_Id = new List<List<string>>();
+        List<List<string>> lst_EqupProtected_Name = new List<List<string>>();
+        List<string> APISizeUnitList, InletAndOutletSizeUnitList, connectionTypelist, SetPressureunitlist, CapacityUnitslist, DiskTypeList, TemperatureUnitlist, HolderTypelist, TapSizeList;
+        public PSIReliefDevice(string Key, string equipment)
+        {
+            InitializeComponent();
+            ItemKey = Key;
+            Equipment = equipment;
+            APISizeUnitList = new List<string>() { "in²", "cm²", "mm²" };
+            InletAndOutletSizeUnitList = new List<string>() { "in", "mm" };
+            connectionTypelist = new List<string>() { "Flange", "Threaded", "Weld-in-Line" };
+            SetPressureunitlist = new List<string>() { "PSIA", "PSIG", "Pa", "kPa", "ATM", "Torr", "in-Hg", "Bar", "mBar", "mm-hg", "mm-H₂O", "in-H₂O" };
+            CapacityUnitslist = new List<string>() { "SCFM", "SCFH", "SCMM", "SCMH", "lb/m", "lb/hr", "g/m", "g/hr", "kg/m", "kg/hr" };
+            DiskTypeList = new List<string>() { "Forward Acting", "Reverse Acting", "Graphite" };
+            TemperatureUnitlist = new List<string>() { "°C", "℉" };
+            HolderTypelist = new List<string>() { "Insert", "Bolted", "Threaded" };
+            TapSizeList = new List<string>() { "1/4 in", "1/2 in" };
+            getReliefsystemDeviceslist();
+        }
+
         //method for getting  relief devices list
         public void getReliefsystemDeviceslist()
         {

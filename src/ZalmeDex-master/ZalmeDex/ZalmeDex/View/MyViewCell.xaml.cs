@@ -6,7 +6,6 @@ using Xamarin.Essentials;
 using System.Net.Http;
 using XLabs.Forms.Controls;
 using FFImageLoading.Forms;
-using ZalmeDex.Service;
 
 namespace ZalmeDex
 {

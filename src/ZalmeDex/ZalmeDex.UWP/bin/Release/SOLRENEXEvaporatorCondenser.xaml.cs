@@ -15,7 +15,7 @@ using Device = Xamarin.Forms.Device;
 using ZalmeDex;
 using Newtonsoft.Json;
 
-public partial class SOLRENEXEvaporatorCondenser : ContentPage
+public partial class PSIEvaporatorCondenser : ContentPage
 {
     private string getHtmlstring(List<FieldModel> fieldsdata)
     {

@@ -39,6 +39,16 @@ namespace ZalmeDex
         private string unit_id = "";
         private bool busy;
         private bool isbusy2;
+        private Views.ConnectionView test;
+        private StackLayout panel, stkSelectProcess;
+        private Frame frmSelectProcess;
+        private Label txtProcessName;
+        private Picker ProcessPicker, EquipmentPicker, TagNumPicker;
+        private Entry txtSampleSize, txtColor, txtContaminationType, txtPercentImpurity;
+        private DatePicker txtDate;
+        private FlowListView listItems;
+        private ListView attFileList;
+        private Button btnSave, btnClose;
 
         public RefrigerantSampleAddLogPage()
         {

@@ -12,10 +12,12 @@ namespace ZalmeDex
 {
     public partial class CIIYearWiseReportViewPage : ContentPage
     {
+#if false // left out: ZalmeDex/CIIYearWiseReportViewPage.xaml.cs holds the built ctor
         public CIIYearWiseReportViewPage()
         {
             InitializeComponent();
         }
+#endif
 
         private void InitializeComponent()
         {
@@ -107,6 +109,7 @@ namespace ZalmeDex
             Content = mainLayout;
         }
 
+#if false // left out: another app's page (App.DB_Portal, App.DB_CII, App.APIServices, CIIYearWisePage, CIIFormPage, ArrayEventArgs exist nowhere); ZalmeDex/CIIYearWiseReportViewPage.xaml.cs holds the built TapGestureRecognizer_SelectYearTapped and MyListView_ItemTapped
         async void App_NewConnectionInternet(object sender, System.EventArgs e) => await CheckInternet();
 
         async void App_ConnectionClosedInternet(object sender, System.EventArgs e) => await CheckInternet();
@@ -312,5 +315,6 @@ namespace ZalmeDex
             }
 
         }
+#endif
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using XLabs.Forms.Controls;
 using Xamarin.Forms.Xaml;
 
 namespace ZalmeDex
@@ -31,6 +32,24 @@ namespace ZalmeDex
 
         List<string> _images = new List<string>();
         public string stepResult1 = "Yes";
+
+        private Views.ConnectionView test;
+        private StackLayout swapdata, s;
+        private Label stepsId, text, found, left, lblAdditionalInformation, Lbl_Attachments, empty_placeholder, step_Id;
+        private Grid gridLayout, isfound, imagegrid;
+        private BindableRadioGroup ansPicker;
+        private Entry isFound, isLeft, action;
+        private Editor txtAdditionalInformation, Comment;
+        private Image link, camera, GallaryImage;
+        private DLToolkit.Forms.Controls.FlowListView listItems;
+        private Button btn_prev, btn_next;
+
+        sealed class AttachmentTemplateLoader
+        {
+            internal object[] parentValues;
+            internal ExecuteSteps root;
+            internal object LoadDataTemplate() => root.CreateAttachmentImageTemplate().CreateContent();
+        }
 
         public ExecuteSteps(MechanicalIntegrityTaskExecutionModel miTaskModel)
         {
@@ -92,7 +111,7 @@ namespace ZalmeDex
                     }
                 }
                 ansPicker.ItemsSource = checklistsourceForAll;
-                ansPicker.CheckedChanged += ansPicker_CheckedChanged;
+                ansPicker.CheckedChanged += AnsPicker_CheckedChanged;
                 //Method to Check permission
                 GetPermission("Storage");
                 GetPermission("Camera");

@@ -149,6 +149,7 @@ namespace ZalmeDex {
             }
 
         }
+#if false // left out: ZalmeDex/Views/TaskExecutionModelPage.xaml.cs holds the built OnAppearing
         protected async override void OnAppearing()
         {
             try
@@ -210,6 +211,7 @@ namespace ZalmeDex {
             {
             }
         }
+#endif
 
     }
 }

@@ -1,8 +1,5 @@
-using ZalmeDex.Configuration;
-using ZalmeDex.Helper;
 using ZalmeDex.Models;
-using ZalmeDex.Models.ContractorsEvaluationdataModel;
-using ZalmeDex.ViewModels;
+using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

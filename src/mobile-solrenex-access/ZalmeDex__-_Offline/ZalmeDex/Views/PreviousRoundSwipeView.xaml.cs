@@ -142,6 +142,61 @@ namespace ZalmeDex.Views
                 Title = "Previous Round Data";
             }
         }
+        public void BindData()
+        {
+            try
+            {
+                opRoundExecution = AppData.OperatorRoundExecutionList.Where(s => s.round.id == AppData.selectedOPId && s.round.location == AppData.selectedORlocation).FirstOrDefault();
+                List<string> executed = opRoundExecution.round.previousRoundExecuted;
+                int count = opRoundExecution.round.previousRoundsCount;
+                previousExecution_id = new List<string>();
+                if (executed.Count >= count)
+                {
+                    for (int i = executed.Count - 1; i >= executed.Count - count; i--)
+                        previousExecution_id.Add(executed[i]);
+                }
+                else
+                {
+                    for (int i = 0; i < executed.Count; i++)
+                        previousExecution_id.Add(string.IsNullOrEmpty(executed[i]) ? "Data not generated yet." : executed[i]);
+                    for (int i = executed.Count; i < count; i++)
+                        previousExecution_id.Add("Data not generated yet.");
+                }
+                previousroundCount = previousExecution_id.Count;
+                isEmpty = previousroundCount == 0;
+                if (isEmpty)
+                {
+                    Children.Add(new ContentPage { Title = Round_Title, BackgroundColor = Color.White, Content = new Label { Text = "*Previous Round Not Completed.", FontSize = 20, TextColor = Color.Red } });
+                }
+                for (int i = 0; i < previousroundCount; i++)
+                {
+                    var roundData = getdata(previousExecution_id[i]);
+                    Children.Add(new ContentPage
+                    {
+                        StyleId = (i + 1).ToString(),
+                        Title = Round_Title,
+                        BackgroundColor = Color.White,
+                        Content = new StackLayout
+                        {
+                            Margin = new Thickness(5),
+                            Children =
+                            {
+                                new Label { Text = Round_Title + " (" + (i + 1) + " / " + previousroundCount + ")", FontSize = 16, FontAttributes = FontAttributes.Bold, TextColor = Color.Black },
+                                new CustomControl.AutoWebView { Source = new HtmlWebViewSource { Html = roundData.Item1.ToString() }, VerticalOptions = LayoutOptions.FillAndExpand },
+                                new Label { Text = "Date Created: " + roundData.Item3, TextColor = Color.FromHex("#EE7600"), FontAttributes = FontAttributes.Bold, FontSize = 15 },
+                                new Label { Text = "Created: " + roundData.Item2, TextColor = Color.FromHex("#EE7600"), FontAttributes = FontAttributes.Bold, FontSize = 15 }
+                            }
+                        }
+                    });
+                }
+                CurrentPageChanged -= PreviousRoundSwipeView_CurrentPageChanged;
+                CurrentPageChanged += PreviousRoundSwipeView_CurrentPageChanged;
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
         public Tuple<StringBuilder, string, string, string> getdata(string id)
         {
             builderMember = new StringBuilder();

@@ -11,7 +11,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZalmeDex.Models;
-using ZalmeDex.Models.ContractorsEvaluationdataModel;
+using static ZalmeDex.Models.ContractorsEvaluationdataModel;
 using Rg.Plugins.Popup.Extensions;
 using XF.Material.Forms.UI.Dialogs;
 using ZalmeDex.Helpers;
@@ -93,6 +93,7 @@ namespace ZalmeDex.Views
 
         #endregion
 
+#if false // left out: Views/ContractorEmployeesEvaluationList.xaml.cs holds the built RefreshContractorList
         protected async void RefreshContractorList()
         {
             try
@@ -187,6 +188,7 @@ namespace ZalmeDex.Views
             {
             }
         }
+#endif
 
         protected override async void OnAppearing()
         {

@@ -1,18 +1,17 @@
 using Couchbase.Lite;
 using Couchbase.Lite.Query;
-using ZalmeDex.Repositoy.Couchbase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using XF.Material.Forms.UI.Dialogs.Configurations;
-using ZalmeDex.Pages.Report;
 using Plugin.Connectivity;
 
 namespace ZalmeDex
 {
     public partial class CIIYearWiseReportViewPage : ContentPage
     {
+#if false // left out: ZalmeDex/CIIYearWiseReportViewPage.xaml.cs holds the built currentyear, yearList and ctor
         public int currentyear { get; set; }
         public List<string> yearList { get; set; }
         public CIIYearWiseReportViewPage()
@@ -20,6 +19,7 @@ namespace ZalmeDex
             InitializeComponent();
 
         }
+#endif
         protected override async void OnAppearing()
         {
             if (CrossConnectivity.Current.IsConnected)
@@ -33,7 +33,7 @@ namespace ZalmeDex
             MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) => {
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    if (await App.CouchbaseController.StartBiDirectionalReplicationForSync())
+                    Handle_NHCI_9YearTests_Clicked(sender, EventArgs.Empty); // this app's replication restart (App.CouchbaseController exists nowhere)
                     {
                         test.IsVisible = false;
                     }

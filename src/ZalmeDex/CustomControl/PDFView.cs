@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace ZalmeDex.CustomControl
+{
+    public class PDFView : WebView
+    {
+    }
+}

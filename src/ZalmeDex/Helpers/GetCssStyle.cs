@@ -1,0 +1,7 @@
+namespace ZalmeDex.Helpers
+{
+    public interface GetCssStyle
+    {
+        string GetCSS();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZalmeDex
+{
+    public interface IAppVersionProvider
+    {
+        string GetVersion();
+    }
+}

@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace ZalmeDex
+{
+    public interface IDatabaseConnection
+    {
+        SQLiteConnection DbConnection();
+    }
+}

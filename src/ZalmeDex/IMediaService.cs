@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace ZalmeDex
+{
+    public interface IMediaService
+    {
+        Task OpenGallery();
+    }
+}

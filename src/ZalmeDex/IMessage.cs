@@ -1,0 +1,7 @@
+namespace ZalmeDex
+{
+    public interface IMessage
+    {
+        void ShortAlert(string message);
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZalmeDex
+{
+    public interface IServiceStartStop
+    {
+        void StartBackgroundService();
+        void StopBackgroundService();
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Couchbase.Lite;
+using Plugin.Connectivity;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace ZalmeDex
+{
+    public partial class UploadHotworkPermit : ContentPage
+    {
+        string SelectedFilePath = "", filetype = "";
+
+        public UploadHotworkPermit()
+        {
+            InitializeComponent();
+            Title = "Upload Hot Work Permit";
+            txtFacility.Text = AppData.Facilityname;
+            btnUpload.IsEnabled = false;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            test.IsVisible = !CrossConnectivity.Current.IsConnected;
+        }
+
+        async void SelectFile_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                var file = await FilePicker.PickAsync();
+                if (file != null)
+                {
+                    SelectedFilePath = file.FullPath;
+                    filetype = file.ContentType;
+                    lblFileName.Text = file.FileName;
+                    btnUpload.IsEnabled = true;
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        async void btnUpload_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                UserModel user = AppData.RegisterUser.Where(s => s.UserName == AppData.Username).FirstOrDefault();
+                string userid = user?.Id, now = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                string fileid = Guid.NewGuid().ToString();
+                string filename = Path.GetFileName(SelectedFilePath);
+                using (var document = new MutableDocument(fileid))
+                {
+                    document.SetString("File", Convert.ToBase64String(File.ReadAllBytes(SelectedFilePath)));
+                    document.SetString("documentType", "LogAttachment");
+                    document.SetString("channels", userid);
+                    CouchbaseReplicator.database.Save(document);
+                }
+                HotWorkModel permit = new HotWorkModel()
+                {
+                    id = Guid.NewGuid().ToString(),
+                    permitDate = now,
+                    facilityName = AppData.Facilityid,
+                    facilityId = AppData.Facilityid,
+                    companyId = user?.CompanyId,
+                    document = new FilesModel { attachmenttype = "mobile", fileid = fileid, filename = filename, filetitle = filename, filetype = filetype },
+                    createdBy = userid,
+                    userId = userid,
+                    dateCreated = now,
+                    dateUpdated = now,
+                    deletedBy = string.Empty,
+                    isDeleted = false
+                };
+                CouchbaseReplicator.database.Save(HotWorkPermission.CreateHotworkpermitDocument(permit));
+                await Navigation.PopAsync();
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+    }
+}
