@@ -23,6 +23,15 @@ namespace ZalmeDex.ConsoleHead
         public static void Register()
         {
             DependencyService.Register<IDatabaseConnection, DatabaseConnection>();
+            DependencyService.Register<IAppVersionProvider, AppVersionProvider>();
+            DependencyService.Register<IAppVersion, AppVersionProvider>();
+            DependencyService.Register<IServiceStartStop, ServiceStartStop>();
+            DependencyService.Register<IMediaService, MediaService>();
+            DependencyService.Register<Helpers.IImageIos, ImageStore>();
+            DependencyService.Register<IMessage, ScreenMessages>();
+            DependencyService.Register<CrudInterface, ScreenMessages>();
+            DependencyService.Register<IKeyboardHelper, ScreenMessages>();
+            DependencyService.Register<Helpers.GetCssStyle, CssStyle>();
         }
     }
 }

@@ -39,13 +39,9 @@ namespace XF.Material.Forms.UI.Dialogs
         public async Task<int> SelectChoiceAsync(string title, IList<string> choices, int selectedIndex, string confirmingText = "Ok",
             string dismissiveText = "Cancel", MaterialConfirmationDialogConfiguration configuration = null)
         {
-            var message = "Answer a choice (its text or number)" + (selectedIndex >= 0 && selectedIndex < choices.Count ? "; selected: " + choices[selectedIndex] : "");
-            var answer = await TextScreen.Ask("choice", title, message, choices.ToArray());
-            if (answer == null || Same(answer, dismissiveText))
-                return -1;
-            if (Same(answer, confirmingText))
-                return selectedIndex;
-            return IndexOf(choices, answer);
+            var message = "Answer a choice (its text or number), or cancel" + (selectedIndex >= 0 && selectedIndex < choices.Count ? "; selected: " + choices[selectedIndex] : "");
+            var answer = await TextScreen.AskChoice("choice", title, message, choices.ToArray(), null);
+            return answer == null ? -1 : choices.IndexOf(answer);
         }
 
         public Task<int[]> SelectChoicesAsync(string title, IList<string> choices, IList<int> selectedIndices, string confirmingText = "Ok",
@@ -59,18 +55,26 @@ namespace XF.Material.Forms.UI.Dialogs
         // The answer lists the checked choices (texts or numbers, separated by commas); the confirming text keeps the checked ones.
         async Task<int[]> SelectChoices(string title, IList<string> choices, IList<int> selectedIndices, string confirmingText, string dismissiveText)
         {
-            var selected = (selectedIndices ?? new List<int>()).Where(i => i >= 0 && i < choices.Count).ToArray();
-            var message = "Answer the choices to check (texts or numbers, separated by commas)"
+            var selected = (selectedIndices ?? new List<int>()).Where(i => i >= 0 && i < choices.Count).Distinct().ToArray();
+            var prompt = "Answer the choices to check (texts or numbers, separated by commas), " + confirmingText + " or " + dismissiveText
                 + (selected.Length > 0 ? "; checked: " + string.Join(", ", selected.Select(i => choices[i])) : "");
-            var answer = await TextScreen.Ask("choices", title, message, choices.ToArray());
-            if (answer == null || Same(answer, dismissiveText))
-                return new int[0];
-            if (Same(answer, confirmingText))
-                return selected;
-            var whole = IndexOf(choices, answer);
-            if (whole >= 0 && !answer.Contains(','))
-                return new[] { whole };
-            return answer.Split(',').Select(a => IndexOf(choices, a)).Where(i => i >= 0).Distinct().ToArray();
+            var message = prompt;
+            while (true)
+            {
+                var answer = await TextScreen.Ask("choices", title, message, choices.ToArray());
+                if (answer == null || Same(answer, dismissiveText))
+                    return new int[0];
+                if (Same(answer, confirmingText))
+                    return selected;
+                var whole = IndexOf(choices, answer);
+                if (whole >= 0)
+                    return new[] { whole };
+                var parts = answer.Split(',').Select(a => a.Trim()).Where(a => a.Length > 0).ToList();
+                var unknown = parts.FirstOrDefault(a => IndexOf(choices, a) < 0);
+                if (unknown == null)
+                    return parts.Select(a => IndexOf(choices, a)).Distinct().ToArray();
+                message = "'" + unknown + "' is not a choice. " + prompt;
+            }
         }
 
         public Task<bool> SnackbarAsync(string message, string actionButtonText, int msDuration = SnackbarDurationLong,

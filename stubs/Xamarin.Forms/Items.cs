@@ -292,7 +292,8 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty IsPullToRefreshEnabledProperty = BindableProperty.Create(nameof(IsPullToRefreshEnabled), typeof(bool), typeof(ListView), false);
         public static readonly BindableProperty IsRefreshingProperty = BindableProperty.Create(nameof(IsRefreshing), typeof(bool), typeof(ListView), false, BindingMode.TwoWay);
-        public static readonly BindableProperty RefreshCommandProperty = BindableProperty.Create(nameof(RefreshCommand), typeof(ICommand), typeof(ListView), null);
+        public static readonly BindableProperty RefreshCommandProperty = BindableProperty.Create(nameof(RefreshCommand), typeof(ICommand), typeof(ListView), null,
+            propertyChanged: (b, o, n) => ((ListView)b).OnRefreshCommandChanged((ICommand)o, (ICommand)n));
         public static readonly BindableProperty HeaderProperty = BindableProperty.Create(nameof(Header), typeof(object), typeof(ListView), null,
             propertyChanged: (b, o, n) => ((ListView)b).OnHeaderFooterChanged(o, n));
         public static readonly BindableProperty HeaderTemplateProperty = BindableProperty.Create(nameof(HeaderTemplate), typeof(DataTemplate), typeof(ListView), null);
@@ -329,17 +330,13 @@ namespace Xamarin.Forms
         public ListViewCachingStrategy CachingStrategy { get; set; }
         public bool IsPullToRefreshEnabled { get => (bool)GetValue(IsPullToRefreshEnabledProperty); set => SetValue(IsPullToRefreshEnabledProperty, value); }
         public bool IsRefreshing { get => (bool)GetValue(IsRefreshingProperty); set => SetValue(IsRefreshingProperty, value); }
-        public ICommand RefreshCommand
+        public ICommand RefreshCommand { get => (ICommand)GetValue(RefreshCommandProperty); set => SetValue(RefreshCommandProperty, value); }
+
+        void OnRefreshCommandChanged(ICommand o, ICommand n)
         {
-            get => (ICommand)GetValue(RefreshCommandProperty);
-            set
-            {
-                var old = RefreshCommand;
-                if (old != null) old.CanExecuteChanged -= RefreshCanExecuteChanged;
-                SetValue(RefreshCommandProperty, value);
-                if (value != null) value.CanExecuteChanged += RefreshCanExecuteChanged;
-                RefreshCanExecuteChanged(this, EventArgs.Empty);
-            }
+            if (o != null) o.CanExecuteChanged -= RefreshCanExecuteChanged;
+            if (n != null) n.CanExecuteChanged += RefreshCanExecuteChanged;
+            RefreshCanExecuteChanged(this, EventArgs.Empty);
         }
         public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
         public DataTemplate HeaderTemplate { get => (DataTemplate)GetValue(HeaderTemplateProperty); set => SetValue(HeaderTemplateProperty, value); }

@@ -379,8 +379,12 @@ namespace Xamarin.Forms
             }
             foreach (var l in LoadingMessages) sb.AppendLine("Loading: " + l);
             var lines = new List<string>();
-            if (leaf is ContentPage cp && cp.Content != null) RenderElement(cp.Content, 1, lines);
-            else foreach (var c in leaf.LogicalChildren) RenderElement(c, 1, lines);
+            try
+            {
+                if (leaf is ContentPage cp && cp.Content != null) RenderElement(cp.Content, 1, lines);
+                else foreach (var c in leaf.LogicalChildren) RenderElement(c, 1, lines);
+            }
+            catch (Exception e) { ReportException(e); }
             foreach (var l in lines) sb.AppendLine(l);
             foreach (var n in TakeNotices()) sb.AppendLine(n);
             AppendQuestion(sb);
@@ -540,10 +544,17 @@ namespace Xamarin.Forms
             foreach (var c in OrderedChildren(e).ToList()) RenderElement(c, show ? depth + 1 : depth, lines);
         }
 
+        // The rows of a list; a template that throws is reported (the phone would have crashed) and shows no rows.
+        static IReadOnlyList<ItemRow> SafeRows(IItemRows rows)
+        {
+            try { return rows.Rows.ToList(); }
+            catch (Exception e) { ReportException(e); return new ItemRow[0]; }
+        }
+
         static void RenderRows(Element e, IItemRows rows, int depth, List<string> lines)
         {
             var indent = new string(' ', depth * 2);
-            var list = rows.Rows;
+            var list = SafeRows(rows);
             int count = list.Count(r => !r.IsHeader);
             var extra = "";
             if (e is ListView lv && lv.IsRefreshing) extra = " (refreshing)";
@@ -591,7 +602,7 @@ namespace Xamarin.Forms
                 if (!Visible(e)) return;
                 if (e is IItemRows rows && e is View)
                 {
-                    foreach (var r in rows.Rows) { var t = FlattenVisual(r.Visual); if (t.Length > 0) parts.Add(t); }
+                    foreach (var r in SafeRows(rows)) { var t = FlattenVisual(r.Visual); if (t.Length > 0) parts.Add(t); }
                     return;
                 }
                 var leaf = LeafText(e);
@@ -643,7 +654,7 @@ namespace Xamarin.Forms
                 var lv = e as ListView;
                 if (lv?.HeaderView != null) foreach (var t in Walk(lv.HeaderView, rows, rowIndex)) yield return t;
                 int n = 0;
-                foreach (var r in ir.Rows.ToList())
+                foreach (var r in SafeRows(ir))
                 {
                     if (r.IsHeader) continue;
                     if (r.Visual is Element ve) foreach (var t in Walk(ve, ir, n)) yield return t;
@@ -743,7 +754,7 @@ namespace Xamarin.Forms
                     return true;
                 }
                 if (e is Expander ex2 && prev != null && prev == ex2.Header) { ex2.Toggle(); return true; }
-                if (t.Rows != null && e is BindableObject bo && t.Rows.Rows.Any(r => r.Visual == bo))
+                if (t.Rows != null && e is BindableObject bo && SafeRows(t.Rows).Any(r => r.Visual == bo))
                 {
                     t.Rows.TapItem(t.RowIndex);
                     return true;
@@ -875,7 +886,7 @@ namespace Xamarin.Forms
             if (!Enabled(list.Obj)) { Message("! that list is disabled"); return; }
             if (list.Obj is IItemRows rows)
             {
-                var items = rows.Rows.Where(r => !r.IsHeader).ToList();
+                var items = SafeRows(rows).Where(r => !r.IsHeader).ToList();
                 if (n < 0 || n >= items.Count) { Message("! the list has " + items.Count + " items"); return; }
                 if (!string.IsNullOrEmpty(inner))
                 {

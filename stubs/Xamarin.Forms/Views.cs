@@ -746,6 +746,8 @@ namespace Xamarin.Forms
             foreach (var i in ItemsSource) items.Add(GetDisplayMember(i));
             resetting = false;
             itemsFromSource = true;
+            var keep = SelectedItem == null ? -1 : IndexOf(ItemsSource, SelectedItem);
+            if (keep >= 0) SelectedIndex = keep;
             ClampAndUpdate();
         }
 

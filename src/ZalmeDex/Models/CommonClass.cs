@@ -16,7 +16,7 @@ namespace ZalmeDex
     public static class AppData
     {
         #region Global Declaration
-        internal static string baseUrl = "https://api.safetyportal.example/api";
+        internal static string baseUrl = System.Environment.GetEnvironmentVariable("ZALMEDEX_API_URL") ?? "https://api.safetyportal.example/api";
         internal static string getContractorDetails = baseUrl + "/contarctorInjury/getContractorDetailsFacilityWise";
         internal static string getContractorApprovedclientFacilityList = baseUrl + "/contarctorInjury/getApprovedclientFacilityList";
         internal static string getfile = baseUrl + "/file/download";

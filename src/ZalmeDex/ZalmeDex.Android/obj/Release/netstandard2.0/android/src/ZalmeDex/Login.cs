@@ -229,7 +229,7 @@ namespace ZalmeDex
 						deviceOS = "android";
 					}
 
-					var client = new RestClient("https://api.loginservice.example/api/User/MobileLogin/" + HttpUtility.UrlEncode(Entry_Username.Text) + "/" + HttpUtility.UrlEncode(Entry_Password.Text) + "/" + deviceOS);
+					var client = new RestClient((Environment.GetEnvironmentVariable("ZALMEDEX_LOGIN_URL") ?? "https://api.loginservice.example") + "/api/User/MobileLogin/" + HttpUtility.UrlEncode(Entry_Username.Text) + "/" + HttpUtility.UrlEncode(Entry_Password.Text) + "/" + deviceOS);
 					var request = new RestRequest(RestSharp.Method.POST);
 					request.AddHeader("cache-control", "no-cache");
 					request.Timeout = 15000; //15 seconds
