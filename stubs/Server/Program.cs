@@ -48,7 +48,12 @@ namespace ZalmeDex.Server
             string dataDir = Path.GetDirectoryName(dataFile);
             string bucket = data["bucket"].ToString();
             var users = data["users"]?.AsArray() ?? new JsonArray();
-            var store = new BucketStore(bucket, Path.Combine(stateDir, bucket + ".json"), data["documents"]?.AsArray(), reset);
+            var documents = data["documents"]?.AsArray() ?? new JsonArray();
+            // More of the bucket's start documents, one file an area: data/*.json, each a JSON array.
+            if (Directory.Exists(Path.Combine(dataDir, "data")))
+                foreach (var file in Directory.GetFiles(Path.Combine(dataDir, "data"), "*.json").OrderBy(f => f, StringComparer.Ordinal))
+                    foreach (var doc in JsonNode.Parse(File.ReadAllText(file)).AsArray()) documents.Add(doc?.DeepClone());
+            var store = new BucketStore(bucket, Path.Combine(stateDir, bucket + ".json"), documents, reset);
 
             var builder = WebApplication.CreateBuilder(rest.ToArray());
             builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);

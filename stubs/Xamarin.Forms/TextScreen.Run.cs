@@ -200,7 +200,7 @@ namespace Xamarin.Forms
             }
             ctx.Post(_ =>
             {
-                try { Perform(line, ctx); }
+                try { NameFields(); Perform(line, ctx); }
                 catch (Exception e) { ReportException(e); }
             }, null);
             if (!ctx.Settle(SettleCap, SettleGrace)) Message("(still working after " + SettleCap.TotalSeconds + " s)");
@@ -208,6 +208,17 @@ namespace Xamarin.Forms
         }
 
         static void Message(string m) { lock (gate) messages.Add(m); }
+
+        // A screen built in code has no x:Names: its page's control fields name them, as XamlG's fields do.
+        static void NameFields()
+        {
+            var top = TopPage();
+            if (top == null) return;
+            foreach (var page in Path(top))
+                for (var t = page.GetType(); t != null && t.Assembly != typeof(Page).Assembly; t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (f.GetValue(page) is Element e && string.IsNullOrEmpty(e.StyleId) && !(e is Page)) e.StyleId = f.Name;
+        }
 
         static List<string> Args(string rest)
         {
@@ -352,6 +363,7 @@ namespace Xamarin.Forms
                 AppendQuestion(sb);
                 return sb.ToString();
             }
+            NameFields();
             var path = Path(top);
             var leaf = path[path.Count - 1];
             var nav = path.OfType<NavigationPage>().LastOrDefault();

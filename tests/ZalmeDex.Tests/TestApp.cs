@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Couchbase.Lite;
 using Newtonsoft.Json;
+using Xamarin.Forms;
 using Xunit;
 using ZalmeDex;
 using ZalmeDex.ConsoleHead;
@@ -11,17 +14,28 @@ using ZalmeDex.ConsoleHead;
 
 namespace ZalmeDex.Tests
 {
-    // Starts the app's services as the head does, on a data folder of the test run.
+    // Starts the stand-in server on a free loopback port and the app's services as the head does, on a data folder of the test run.
     public static class TestApp
     {
-        static bool registered;
+        static bool started;
+        public static string ServerUrl { get; private set; }
+        public static string Folder { get; private set; }
 
         public static void Start()
         {
-            if (registered) return;
-            Environment.SetEnvironmentVariable("ZALMEDEX_DATA", Path.Combine(Path.GetTempPath(), "zalmedex-tests-" + Guid.NewGuid().ToString("N")));
+            if (started) return;
+            started = true;
+            Folder = Path.Combine(Path.GetTempPath(), "zalmedex-tests-" + Guid.NewGuid().ToString("N"));
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            ServerUrl = "http://127.0.0.1:" + port;
+            ZalmeDex.Server.Program.Create(new[] { "--urls", ServerUrl, "--state", Path.Combine(Folder, "server"), "--reset" }).StartAsync().Wait();
+            Environment.SetEnvironmentVariable("ZALMEDEX_DATA", Path.Combine(Folder, "app"));
+            Environment.SetEnvironmentVariable("ZALMEDEX_LOGIN_URL", ServerUrl);
+            Environment.SetEnvironmentVariable("ZALMEDEX_API_URL", ServerUrl + "/api");
             Head.Register();
-            registered = true;
         }
 
         // A fresh local Couchbase database, opened as CouchbaseReplicator opens it after login.
@@ -48,5 +62,27 @@ namespace ZalmeDex.Tests
         }
 
         public static string Day(int days) => DateTime.UtcNow.Date.AddDays(days).AddHours(12).ToString("yyyy-MM-ddTHH:mm:ss");
+
+        // The phone: a new start of the real App on the text screen, with the network on.
+        public static string Launch()
+        {
+            Start();
+            TextScreen.Reset();
+            TextScreen.NetworkOn = true;
+            TextScreen.Start(new App());
+            return TextScreen.Render();
+        }
+
+        // Types one command of the text screen and returns the screen after its work has settled.
+        public static string Do(string command) => TextScreen.Execute(command);
+
+        // Starts the app and logs in online (demo.user of the server's data.json), ending on the main menu.
+        public static string LogIn(string user = "demo.user", string password = "demo123")
+        {
+            Launch();
+            Do("enter Entry_Username " + user);
+            Do("enter Entry_Password " + password);
+            return Do("tap Button_Login");
+        }
     }
 }

@@ -30,15 +30,15 @@ namespace ZalmeDex
             lbl_pidInstruments.Text = "P&ID: ";
             lbl_pidEstopInstruments.Text = "P&ID: ";
             stckConfigureAdditionFields.IsVisible = false;
-            var ConnectionSizelist = new List<string>() { "in", "mm" };
-            var DeviceRangeunitlist = new List<string>() { "in", "cm", "%" };
-            var ConnectionTypelist = new List<string>() { "Flange", "Weld-in line", "Threaded", "Other", "N/A" };
-            var ApplicationTypelist = new List<string>() { "Pressure", "Temperature", "Flow", "Other", "EStop", "Level", "Speed", "Vibration", "NA", "Current" };
-            var FlowDeviceRangeUnits = new List<string>() { "SCFM", "SCFH", "SCMM", "SCMH", "lb/m", "lb/hr", "g/m", "g/hr", "kg/m", "kg/hr" };
-            var SafeWorkingPressureunit = new List<string>() { "PSIA", "PSIG", "Pa", "kPa", "ATM", "Torr", "in-Hg", "Bar", "mBar", "mm-hg", "mm-H₂O", "in-H₂O" };
-            var opSignallist = new List<string>() { "Amps", "milli Amps", "milli Volts", "Volts", "Other" };
-            var servicelist = new List<string>() { "Ammonia", "Ethlene Glycol", "Propylene Glycol", "Stream", "Water", "Other", "NG Condensate", "NGL Liquids", "Caustic", "Acid", "Propane", "Butane" };
-            var Temperaturelist = new List<string>() { "°C", "℉" };
+            ConnectionSizelist = new List<string>() { "in", "mm" };
+            DeviceRangeunitlist = new List<string>() { "in", "cm", "%" };
+            ConnectionTypelist = new List<string>() { "Flange", "Weld-in line", "Threaded", "Other", "N/A" };
+            ApplicationTypelist = new List<string>() { "Pressure", "Temperature", "Flow", "Other", "EStop", "Level", "Speed", "Vibration", "NA", "Current" };
+            FlowDeviceRangeUnits = new List<string>() { "SCFM", "SCFH", "SCMM", "SCMH", "lb/m", "lb/hr", "g/m", "g/hr", "kg/m", "kg/hr" };
+            SafeWorkingPressureunit = new List<string>() { "PSIA", "PSIG", "Pa", "kPa", "ATM", "Torr", "in-Hg", "Bar", "mBar", "mm-hg", "mm-H₂O", "in-H₂O" };
+            opSignallist = new List<string>() { "Amps", "milli Amps", "milli Volts", "Volts", "Other" };
+            servicelist = new List<string>() { "Ammonia", "Ethlene Glycol", "Propylene Glycol", "Stream", "Water", "Other", "NG Condensate", "NGL Liquids", "Caustic", "Acid", "Propane", "Butane" };
+            Temperaturelist = new List<string>() { "°C", "℉" };
             GetData();
             BindData();
         }
