@@ -41,6 +41,7 @@ namespace ZalmeDex
                     AppData.Username_list = new List<string>();
                     MainPage main = new MainPage();
                     main.getUsersData();
+                    AppData.HotWorkPermit.Clear();
                     for (int i = 0; i < AppData.RegisterUser.Count; i++)
                     {
                         if (AppData.Username == AppData.RegisterUser[i].UserName)

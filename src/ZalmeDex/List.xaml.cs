@@ -33,6 +33,7 @@ namespace ZalmeDex
         public List()
         {
             InitializeComponent();
+            MyListView.ItemTemplate = new DataTemplate(LoadTaskTemplate);
             Title = "MI Tasks";
             MainPage page = new MainPage();
             page.getUsersData();

@@ -452,6 +452,7 @@ namespace ZalmeDex
                     var selectedItem = (OperatorRoundExecutionModel)e.Item;
                     AppData.selectedOPId = Guid.Parse(selectedItem.round.id).ToString();
                     AppData.selectedORlocation = selectedItem.round.location;
+                    AppData._taskId = selectedItem.round.roundId;
                     await Navigation.PushAsync(new OperatorRounds()
                     {
                     });
@@ -583,6 +584,7 @@ namespace ZalmeDex
                 {
                     AppData.selectedOPId = Guid.Parse(selectedItem.round.id).ToString();
                     AppData.selectedORlocation = selectedItem.round.location;
+                    AppData._taskId = selectedItem.round.roundId;
                     await Navigation.PushAsync(new OperatorRounds()
                     {
                     });

@@ -304,7 +304,7 @@ namespace ZalmeDex.Views
 
         private async void SelectCategory_Focused(object sender, FocusEventArgs e)
         {
-
+            SelectCategory_Filled(sender, null);
         }
     }
 }

@@ -267,7 +267,7 @@ namespace ZalmeDex
                 AppData.ORCompletebuttontapped = true;
                 if (completed == true)
                 {
-                    if (opRoundExecution.id == null)
+                    if (opRoundExecution.id == null || opRoundExecution.id == opRoundExecution.round.id)
                     {
                         opRoundExecution.id = Guid.NewGuid().ToString();
                     }
@@ -289,6 +289,7 @@ namespace ZalmeDex
                             if (Type == "")
                             {
                                 mutableDocument.SetString("currentExecutionDocumentId", opRoundExecution.id);
+                                opRoundExecution.round.currentExecutionDocumentId = opRoundExecution.id;
                                 CouchbaseReplicator.database.Save(mutableDocument);
                             }
                             else

@@ -165,6 +165,7 @@ namespace ZalmeDex
             var repeaterResources = new ResourceDictionary();
             repeaterResources.Add("equipmentnameConverter", new EquipmentNameConverter());
             rview.Resources = repeaterResources;
+            rview.ItemTemplate = new DataTemplate(CreateEquipmentItemView);
 
             refreshview = new RefreshView { Content = rview };
             contentStack.Children.Add(refreshview);
@@ -243,6 +244,36 @@ namespace ZalmeDex
             rootStack.Children.Add(footerStack);
 
             Content = rootStack;
+        }
+
+        // An equipment or section of rview (the Microphone/OperatorRounds.xaml item), its readings by SectionItemTemplate.
+        View CreateEquipmentItemView()
+        {
+            var equipmentName = new Label { TextColor = Color.White, Style = (Style)Application.Current.Resources["CollectionHeader"] };
+            equipmentName.SetBinding(Label.TextProperty, "equipmentName", BindingMode.TwoWay, (IValueConverter)rview.Resources["equipmentnameConverter"]);
+            var itemTag = new Label { TextColor = Color.White, Style = (Style)Application.Current.Resources["AuthorTitle"] };
+            itemTag.SetBinding(Label.TextProperty, "itemTag.tagname", BindingMode.TwoWay);
+            var GDescription = new Label { TextColor = Color.White, Style = (Style)Application.Current.Resources["AuthorTitle"] };
+            GDescription.SetBinding(Label.TextProperty, "text");
+            GDescription.SetBinding(VisualElement.IsVisibleProperty, "isvisibleOutofserviceandoffstck");
+            var switchMember = new ImageButton { StyleId = "switchMember", HeightRequest = 35, WidthRequest = 35 };
+            switchMember.SetBinding(ImageButton.SourceProperty, "IsOutofserviceImageSource");
+            switchMember.SetBinding(VisualElement.TabIndexProperty, "RoundItemindex", BindingMode.OneWay);
+            switchMember.Clicked += switchMember_CheckedChanged;
+            var outOfService = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { switchMember, new Label { Text = "Out of Service/Off", TextColor = Color.White } } };
+            outOfService.SetBinding(VisualElement.IsVisibleProperty, "isvisibleOutofserviceandoffstck");
+            var link = new Image { StyleId = "link", HeightRequest = 40, WidthRequest = 40, Source = "DownArrow.png" };
+            link.SetBinding(VisualElement.TabIndexProperty, "index", BindingMode.OneWay);
+            link.SetBinding(Element.AutomationIdProperty, "RoundItemindex", BindingMode.TwoWay);
+            var linkTap = new TapGestureRecognizer();
+            linkTap.Tapped += Gridheadertapped;
+            link.GestureRecognizers.Add(linkTap);
+            var readings = new RepeaterView { ItemTemplate = SectionItemTemplate };
+            readings.SetBinding(RepeaterView.ItemsSourceProperty, "items");
+            var readingsStack = new StackLayout { Children = { readings } };
+            readingsStack.SetBinding(VisualElement.IsVisibleProperty, "visiable");
+            var header = new StackLayout { BackgroundColor = Color.FromHex("#254D8C"), Children = { equipmentName, itemTag, GDescription, outOfService, link } };
+            return new ContentView { Padding = new Thickness(1, 0, 1, 1), Content = new StackLayout { Children = { header, readingsStack } } };
         }
 
 #if false // left out: uses opevent (OperatorRoundsEvent exists nowhere)

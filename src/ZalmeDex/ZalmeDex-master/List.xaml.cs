@@ -5,7 +5,6 @@ using ZalmeDex.CustomControl;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using FM = ZalmeDex.FileManager;
 
 namespace ZalmeDex
 {
@@ -20,6 +19,7 @@ namespace ZalmeDex
         /// <summary>
         /// Initalize the List object
         /// </summary>
+#if false // left out: ZalmeDex/List.xaml.cs holds the built ctor
         public List()
         {
             InitializeComponent();
@@ -27,6 +27,7 @@ namespace ZalmeDex
             NavigationPage.SetBackButtonTitle(this, "");
             NavigationPage.SetHasNavigationBar(this, true);
         }
+#endif
 
         /// <summary>
         /// Builds the cell that shows one task of the list.

@@ -452,7 +452,7 @@ namespace ZalmeDex
                 }
                 if (completed)
                 {
-                    if (opRoundExecution.id == null)
+                    if (opRoundExecution.id == null || opRoundExecution.id == opRoundExecution.round.id)
                     {
                         opRoundExecution.id = Guid.NewGuid().ToString();
                     }

@@ -297,6 +297,7 @@ namespace ZalmeDex
             try
             {
                 FileAttachmentsDataAccessService databaseService = new FileAttachmentsDataAccessService();
+                fileModelList = new ObservableCollection<FilesModel>(AttachmentFileModel.GetFilesModelList(CouchbaseReplicator.database.GetDocument(id).GetArray("mobilefiles")));
                 string fileN = fileModelList[0].filename;
                 if (fileModelList != null)
                 {

@@ -131,6 +131,8 @@ namespace ZalmeDex
                 GetPermission("Camera");
                 AppData.SecondaryMediaLogImagesAttachments = new List<string>();
                 AppData.SecondaryMediaLogFilesAttachments = new List<FileAttachments>();
+                listItems.FlowColumnTemplate = CreateAttachedImageTemplate();
+                attFileList.ItemTemplate = CreateAttachedFileTemplate();
                 listItems.IsVisible = false;
                 attFileList.IsVisible = false;
             }

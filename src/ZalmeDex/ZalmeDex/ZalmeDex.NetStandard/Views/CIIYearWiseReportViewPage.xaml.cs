@@ -101,6 +101,15 @@ namespace ZalmeDex
             MyListView.VerticalOptions = LayoutOptions.FillAndExpand;
             MyListView.HasUnevenRows = true;
             MyListView.HorizontalOptions = LayoutOptions.FillAndExpand;
+            MyListView.ItemTemplate = new DataTemplate(() => // a year's row: its name, and its records (ZalmeDex/Views part's template) while expanded
+            {
+                var reportName = new Label { TextColor = Color.Black, FontAttributes = FontAttributes.Bold };
+                reportName.SetBinding(Label.TextProperty, "ReportName");
+                var records = new CollectionView { ItemTemplate = CreateReportItemTemplate() };
+                records.SetBinding(ItemsView.ItemsSourceProperty, "injuryOrIllnessModels");
+                records.SetBinding(IsVisibleProperty, "isExpand");
+                return new ViewCell { View = new StackLayout { Children = { reportName, records } } };
+            });
             contentLayout.Children.Add(MyListView);
 
             scrollView.Content = contentLayout;
