@@ -19,9 +19,8 @@ namespace ZalmeDex
 
         string Keyid = "";
         string Equipment = "";
-        public Critical_NonCriticalcauseeffects(string Key, string equipment)
+        public Critical_NonCriticalcauseeffects(string Key, string equipment) : this()
         {
-            InitializeComponent();
             Keyid = Key;
             Equipment = equipment;
             lbl_CriticalPID.Text = "P&ID: ";

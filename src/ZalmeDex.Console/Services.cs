@@ -33,7 +33,10 @@ namespace ZalmeDex.ConsoleHead
     // The gallery: asks the screen for a picture's path and hands it to the app as the Android gallery does.
     public class MediaService : IMediaService
     {
-        public async Task OpenGallery()
+        // The Android gallery starts its activity and returns at once; the picture comes later, with "ImagesSelected".
+        public Task OpenGallery() { Pick(); return Task.CompletedTask; }
+
+        async void Pick()
         {
             string path = await TextScreen.Ask("gallery", "Gallery", "Path of a picture");
             if (!string.IsNullOrEmpty(path) && File.Exists(path))

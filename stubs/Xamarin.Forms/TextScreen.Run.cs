@@ -683,7 +683,7 @@ namespace Xamarin.Forms
         {
             switch (o)
             {
-                case ToolbarItem ti: return ti.Text;
+                case ToolbarItem ti: return !string.IsNullOrEmpty(ti.Text) ? ti.Text : Describe(ti.IconImageSource);
                 case MenuItem mi: return mi.Text;
                 case Label l: return l.DisplayText;
                 case Button b: return b.Text;

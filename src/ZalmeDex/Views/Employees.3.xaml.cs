@@ -138,6 +138,7 @@ namespace ZalmeDex.Views
 
 					foreach (var item in update.contractorQuestionnaire)
 					{
+						correctPoints = 0; totalPoints = 0;
 						foreach (var itemName in item.listmultiplechoicequestions)
 						{
 							if (itemName.isCorrect == true)
@@ -205,6 +206,7 @@ namespace ZalmeDex.Views
 
 					foreach (var item in save.contractorQuestionnaire)
 					{
+						correctPoints1 = 0; totalPoints1 = 0;
 						foreach (var itemName in item.listmultiplechoicequestions)
 						{
 							if (itemName.isCorrect == true)

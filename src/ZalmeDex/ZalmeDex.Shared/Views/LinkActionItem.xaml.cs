@@ -479,7 +479,7 @@ namespace ZalmeDex
                 {
                     int idx = itemid + 1;
                     AppData.OperatorRoundExecutionList[ind].items[indexid].items[itemid].actionItems.Add("AI-" + AppData.OperatorRoundExecutionList[ind].round.roundId + "-" + indexid.ToString() + (idx));
-                    for (int i = 0; i < AppData.OperatorRoundExecutionList[ind].items[itemid].items.Count; i++)
+                    for (int i = 0; i < AppData.OperatorRoundExecutionList[ind].items[indexid].items.Count; i++)
                     {
                         for (int j = 0; j < AppData.OperatorRoundExecutionList[ind].items[indexid].items[i].actionItems.Count; j++)
                         {
