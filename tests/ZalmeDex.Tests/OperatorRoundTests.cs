@@ -170,7 +170,8 @@ namespace ZalmeDex.Tests
             TestApp.Do("enter Data no");
             TestApp.Do("tap btnComplete");
             Assert.Equal("Task Executed.", TextScreen.Pending.Message);
-            Assert.DoesNotContain("Complete-Round", TestApp.Do("answer Done"));
+            Assert.Contains("OpListView", TestApp.Do("answer Done"));
+            Assert.DoesNotContain(AppData.OperatorRoundExecutionList, r => r.round.title == "Complete-Round");
 
             string executionId = Local(id, "currentExecutionDocumentId");
             Assert.True(CouchbaseReplicator.database.GetDocument(id).GetBoolean("isExecuted"));

@@ -36,7 +36,7 @@ namespace ZalmeDex.Tests
         const string Pids = "PID-101, PID-102", Others = "Insulation 2 in foam Paint Safety yellow";
 
         [Fact]
-        public void Pump() => Shows("P-101", () => new ProcessSaftyInformation(Key(1), "Pump"),
+        public void Pump() => Shows("P-150", () => new ProcessSaftyInformation(Key(1), "Pump"),
             "Pump_Type1: Centrifugal", "Pump_Service: Ammonia", "Pump_Pid: " + Pids, "Pump_MotorType: DC", "PumpVoltage: Voltage(milivolts):", Others);
 
         [Fact]
@@ -120,7 +120,7 @@ namespace ZalmeDex.Tests
             TestApp.LogIn();
             TestApp.Do("tap Button_MITasks");
             var pages = new[] {
-                ("P-101", "ProcessSaftyInformation", "Ammonia transfer pump"), ("V-201", "PSIVessel", "High pressure receiver"), ("XV-301", "PSIValves", "King valve"),
+                ("P-150", "ProcessSaftyInformation", "Ammonia transfer pump"), ("V-201", "PSIVessel", "High pressure receiver"), ("XV-301", "PSIValves", "King valve"),
                 ("EV-401", "PSIEvaporator", "Freezer evaporator coil"),
                 ("EC-501", "PSIEvaporatorCondenser", "Roof evaporative condenser"), ("C-601", "PSICompressor", "High stage screw compressor"),
                 ("TK-701", "PSITank", "Glycol storage tank"), ("HX-801", "PSIHeatExchanger", "Oil cooler"),
@@ -134,7 +134,7 @@ namespace ZalmeDex.Tests
                 string screen = TestApp.Do("tap btnOpenPSI");
                 var nav = Application.Current.MainPage.Navigation;
                 Assert.Equal(page, nav.NavigationStack.Last().GetType().Name);
-                System.IO.File.WriteAllText("/tmp/J8/dispatch.txt", screen); Assert.Contains(description, screen);
+                Assert.Contains(description, screen);
                 TestApp.Do("back");
                 TestApp.Do("back");
             }
