@@ -159,7 +159,7 @@ namespace ZalmeDex.Tests
             TestApp.Do("tap Complete");
             Assert.Contains("Please Enter As Found.", TestApp.Do("tap btn_next"));
             TestApp.Do("answer OK");
-            Assert.Contains("1 / 3", TestApp.Render());
+            Assert.Contains("1 / 3", TextScreen.Render());
         }
 
         [Fact]
@@ -194,7 +194,7 @@ namespace ZalmeDex.Tests
             TestApp.Do("pick papicker 0");
             Assert.Contains("Accountable person cannot be same as Responsible person.", TestApp.Do("pick prpicker 0"));
             TestApp.Do("answer OK");
-            Assert.Contains("[Save] (disabled)", TestApp.Render());
+            Assert.Contains("[Save] (disabled)", TextScreen.Render());
             TestApp.Do("pick prpicker 1");
             Assert.Contains("Entry action: \"AI-WO-1001-1\"", TestApp.Do("tap save"));
             var rows = QueryBuilder.Select(SelectResult.All()).From(DataSource.Database(CouchbaseReplicator.database))

@@ -115,7 +115,7 @@ namespace ZalmeDex.Views
                                 AllApprovedContractorslist = new List<ContractorDashboardDBModel>(contractorDashboardDataAccessService.SearchedContractorsByContractorCompanyName(ContractorsSearch.Text, ContractorsSearch.Text, getCompanyFacility.Item2));
                             }
 
-                            if (AllApprovedContractorslist.Count > 0 && AllApprovedContractorslist != null)
+                            if (AllApprovedContractorslist != null)
                             {
                                 AppData.Approved_ContractorGroup = new List<ApprovedContractorEmployeeGroup>();
                                 _expandedGroups = new List<ApprovedContractorEmployeeGroup>();
