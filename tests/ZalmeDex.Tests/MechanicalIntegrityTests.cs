@@ -7,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Couchbase.Lite;
 using Couchbase.Lite.Query;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using Xunit;
@@ -46,7 +47,7 @@ namespace ZalmeDex.Tests
                 http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("demo.user:demo123")));
                 for (int i = 0; i < 20; i++)
                 {
-                    var changes = JObject.Parse(http.GetStringAsync(TestApp.ServerUrl + "/zalmedex/_changes?since=0").Result);
+                    var changes = JsonConvert.DeserializeObject<JObject>(http.GetStringAsync(TestApp.ServerUrl + "/zalmedex/_changes?since=0").Result, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
                     var doc = changes["results"].Select(r => r["doc"] is JObject d ? new JObject(d) { ["_id"] = r["id"] } : null).FirstOrDefault(d => d != null && match(d));
                     if (doc != null) return doc;
                     TestApp.Do("wait 0.5");
