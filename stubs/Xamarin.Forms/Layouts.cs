@@ -115,10 +115,6 @@ namespace Xamarin.Forms
     {
         void Add(View view, int left, int top);
         void Add(View view, int left, int right, int top, int bottom);
-        void AddHorizontal(IEnumerable<View> views);
-        void AddHorizontal(View view);
-        void AddVertical(IEnumerable<View> views);
-        void AddVertical(View view);
     }
 
     public class Grid : Layout<View>
@@ -153,11 +149,9 @@ namespace Xamarin.Forms
         public static void SetColumn(BindableObject bindable, int value) => bindable.SetValue(ColumnProperty, value);
         public static void SetColumnSpan(BindableObject bindable, int value) => bindable.SetValue(ColumnSpanProperty, value);
 
-        sealed class GridList : IGridList<View>
+        sealed class GridList : ChildList, IGridList<View>
         {
-            readonly Grid grid;
-            public GridList(Grid grid) { this.grid = grid; }
-            IList<View> Inner => grid.InternalChildren;
+            public GridList(Grid grid) : base(grid) { }
 
             public void Add(View view, int left, int top)
             {
@@ -177,33 +171,30 @@ namespace Xamarin.Forms
                 Inner.Add(view);
             }
 
-            int NextRow() => Inner.Count == 0 ? 0 : Inner.Max(v => GetRow(v) + GetRowSpan(v));
-            int NextColumn() => Inner.Count == 0 ? 0 : Inner.Max(v => GetColumn(v) + GetColumnSpan(v));
-            public void AddHorizontal(View view) { var c = NextColumn(); Add(view, c, c + 1, 0, Math.Max(1, NextRow())); }
-            public void AddHorizontal(IEnumerable<View> views) { foreach (var v in views.ToList()) AddHorizontal(v); }
-            public void AddVertical(View view) { var r = NextRow(); Add(view, 0, Math.Max(1, NextColumn()), r, r + 1); }
-            public void AddVertical(IEnumerable<View> views) { foreach (var v in views.ToList()) AddVertical(v); }
-
-            public void Add(View item) => Inner.Add(item);
-            public void Clear() => Inner.Clear();
-            public bool Contains(View item) => Inner.Contains(item);
-            public void CopyTo(View[] array, int arrayIndex) => Inner.CopyTo(array, arrayIndex);
-            public int Count => Inner.Count;
-            public bool IsReadOnly => false;
-            public bool Remove(View item) => Inner.Remove(item);
-            public IEnumerator<View> GetEnumerator() => Inner.GetEnumerator();
-            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-            public int IndexOf(View item) => Inner.IndexOf(item);
-            public void Insert(int index, View item) => Inner.Insert(index, item);
-            public View this[int index] { get => Inner[index]; set => Inner[index] = value; }
-            public void RemoveAt(int index) => Inner.RemoveAt(index);
         }
     }
 
-    public interface IAbsoluteList<T> : IList<T> where T : View
+    public interface IAbsoluteList<T> : IList<T> where T : View { }
+
+    // The children of a layout, kept in its InternalChildren (Grid's and AbsoluteLayout's Children).
+    abstract class ChildList : IList<View>
     {
-        void Add(View view, Rectangle bounds, AbsoluteLayoutFlags flags = AbsoluteLayoutFlags.None);
-        void Add(View view, Point position);
+        readonly Layout<View> layout;
+        protected ChildList(Layout<View> layout) { this.layout = layout; }
+        protected IList<View> Inner => layout.InternalChildren;
+        public void Add(View item) => Inner.Add(item);
+        public void Clear() => Inner.Clear();
+        public bool Contains(View item) => Inner.Contains(item);
+        public void CopyTo(View[] array, int arrayIndex) => Inner.CopyTo(array, arrayIndex);
+        public int Count => Inner.Count;
+        public bool IsReadOnly => false;
+        public bool Remove(View item) => Inner.Remove(item);
+        public IEnumerator<View> GetEnumerator() => Inner.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public int IndexOf(View item) => Inner.IndexOf(item);
+        public void Insert(int index, View item) => Inner.Insert(index, item);
+        public View this[int index] { get => Inner[index]; set => Inner[index] = value; }
+        public void RemoveAt(int index) => Inner.RemoveAt(index);
     }
 
     public class AbsoluteLayout : Layout<View>
@@ -221,35 +212,9 @@ namespace Xamarin.Forms
         public static void SetLayoutFlags(BindableObject bindable, AbsoluteLayoutFlags flags) => bindable.SetValue(LayoutFlagsProperty, flags);
         public static void SetLayoutBounds(BindableObject bindable, Rectangle bounds) => bindable.SetValue(LayoutBoundsProperty, bounds);
 
-        sealed class AbsoluteList : IAbsoluteList<View>
+        sealed class AbsoluteList : ChildList, IAbsoluteList<View>
         {
-            readonly AbsoluteLayout layout;
-            public AbsoluteList(AbsoluteLayout layout) { this.layout = layout; }
-            IList<View> Inner => layout.InternalChildren;
-            public void Add(View view, Rectangle bounds, AbsoluteLayoutFlags flags = AbsoluteLayoutFlags.None)
-            {
-                SetLayoutBounds(view, bounds);
-                SetLayoutFlags(view, flags);
-                Inner.Add(view);
-            }
-            public void Add(View view, Point position)
-            {
-                SetLayoutBounds(view, new Rectangle(position.X, position.Y, AutoSize, AutoSize));
-                Inner.Add(view);
-            }
-            public void Add(View item) => Inner.Add(item);
-            public void Clear() => Inner.Clear();
-            public bool Contains(View item) => Inner.Contains(item);
-            public void CopyTo(View[] array, int arrayIndex) => Inner.CopyTo(array, arrayIndex);
-            public int Count => Inner.Count;
-            public bool IsReadOnly => false;
-            public bool Remove(View item) => Inner.Remove(item);
-            public IEnumerator<View> GetEnumerator() => Inner.GetEnumerator();
-            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-            public int IndexOf(View item) => Inner.IndexOf(item);
-            public void Insert(int index, View item) => Inner.Insert(index, item);
-            public View this[int index] { get => Inner[index]; set => Inner[index] = value; }
-            public void RemoveAt(int index) => Inner.RemoveAt(index);
+            public AbsoluteList(AbsoluteLayout layout) : base(layout) { }
         }
     }
 

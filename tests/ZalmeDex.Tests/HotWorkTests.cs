@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text;
-using System.Threading;
 using Couchbase.Lite;
 using Couchbase.Lite.Query;
 using Newtonsoft.Json.Linq;
@@ -25,22 +22,6 @@ namespace ZalmeDex.Tests
             QueryBuilder.Select(SelectResult.Expression(Meta.ID)).From(DataSource.Database(CouchbaseReplicator.database))
                 .Where(Expression.Property("documentType").EqualTo(Expression.String("Hot Work"))).Execute().AllResults()
                 .Select(r => CouchbaseReplicator.database.GetDocument(r.GetString(0))).ToList();
-
-        // A document as the stand-in Sync Gateway holds it, once the replicator has pushed it (null if it never arrives).
-        static JObject OnServer(string id)
-        {
-            using (var http = new HttpClient())
-            {
-                http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("demo.user:demo123")));
-                for (int i = 0; i < 50; i++)
-                {
-                    var answer = http.GetAsync(TestApp.ServerUrl + "/zalmedex/" + id).Result;
-                    if (answer.IsSuccessStatusCode) return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
-                    Thread.Sleep(100);
-                }
-                return null;
-            }
-        }
 
         static string FillPermit(string workArea, int person, int manager)
         {
@@ -96,7 +77,7 @@ namespace ZalmeDex.Tests
             screen = TestApp.Do("tap btnCompleted");
 
             Assert.Contains("=== < Hot Work Permit ===", screen);
-            var permit = OnServer(AppData.HotWorkPermit[0].id);
+            var permit = TestApp.OnServer(AppData.HotWorkPermit[0].id);
             Assert.NotNull(permit);
             Assert.Equal("Hot Work", (string)permit["documentType"]);
             Assert.Equal(("Compressor room weld", 4.5, "10 ppm"), ((string)permit["workArea"], (double)permit["lelReading"], (string)permit["ammonia"]));
@@ -155,7 +136,7 @@ namespace ZalmeDex.Tests
             Assert.Contains("=== < Hot Work Permit ===", screen);
             var permit = Permits().Single(p => p.GetDictionary("document")?.GetString("filename") == "permit-0042.pdf");
             Assert.Equal(North, permit.GetString("facilityId"));
-            var attachment = OnServer(permit.GetDictionary("document").GetString("fileid"));
+            var attachment = TestApp.OnServer(permit.GetDictionary("document").GetString("fileid"));
             Assert.Equal("%PDF-1.4 hot work permit scan", Encoding.UTF8.GetString(Convert.FromBase64String((string)attachment["File"])));
             Assert.Equal("application/pdf", permit.GetDictionary("document").GetString("filetype"));
         }

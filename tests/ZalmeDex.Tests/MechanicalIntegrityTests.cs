@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
 using System.Text.RegularExpressions;
 using Couchbase.Lite;
 using Couchbase.Lite.Query;
@@ -42,12 +39,11 @@ namespace ZalmeDex.Tests
         // The bucket's document on the stand-in Sync Gateway, once the app has pushed it (waits up to 10 s).
         static JObject ServerDoc(Func<JObject, bool> match)
         {
-            using (var http = new HttpClient())
+            using (var http = TestApp.Server())
             {
-                http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("demo.user:demo123")));
                 for (int i = 0; i < 20; i++)
                 {
-                    var changes = JsonConvert.DeserializeObject<JObject>(http.GetStringAsync(TestApp.ServerUrl + "/zalmedex/_changes?since=0").Result, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
+                    var changes = JsonConvert.DeserializeObject<JObject>(http.GetStringAsync("/zalmedex/_changes?since=0").Result, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
                     var doc = changes["results"].Select(r => r["doc"] is JObject d ? new JObject(d) { ["_id"] = r["id"] } : null).FirstOrDefault(d => d != null && match(d));
                     if (doc != null) return doc;
                     TestApp.Do("wait 0.5");

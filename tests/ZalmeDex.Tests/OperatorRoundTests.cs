@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
@@ -13,25 +12,15 @@ namespace ZalmeDex.Tests
     // Operator Rounds (jobs 38-46) as demo.user runs them; rounds of data/rounds.json, daily ones posted to the server with today's date.
     public class OperatorRoundTests
     {
-        static HttpClient Server()
-        {
-            TestApp.Start();
-            var http = new HttpClient { BaseAddress = new Uri(TestApp.ServerUrl) };
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("demo.user:demo123")));
-            return http;
-        }
-
-        static JObject Get(string id) => JObject.Parse(Server().GetStringAsync("/zalmedex/" + id).Result);
-
         // A copy of the daily round of rounds.json, due today, posted to the server as the round's planner would.
         static string PostDailyRound(string title)
         {
-            var round = Get("72000000-0000-4000-8000-000000000001");
+            var round = TestApp.OnServer("72000000-0000-4000-8000-000000000001");
             round["id"] = Guid.NewGuid().ToString();
             round["title"] = title;
             round["roundId"] = "OR-" + title;
             round["roundDueDate"] = DateTime.Now.ToString("yyyy-MM-dd") + "T12:00:00";
-            Server().PostAsync("/zalmedex/_bulk_docs", new StringContent(new JObject { ["docs"] = new JArray(round) }.ToString(), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            TestApp.Server().PostAsync("/zalmedex/_bulk_docs", new StringContent(new JObject { ["docs"] = new JArray(round) }.ToString(), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
             return (string)round["id"];
         }
 
@@ -87,8 +76,8 @@ namespace ZalmeDex.Tests
             Assert.False(string.IsNullOrEmpty(executionId));
             Assert.Equal("Partial", Local(executionId, "status"));
             TestApp.Do("wait 2");
-            Assert.Equal("Partial", (string)Get(executionId)["status"]);
-            Assert.Equal(executionId, (string)Get(id)["currentExecutionDocumentId"]);
+            Assert.Equal("Partial", (string)TestApp.OnServer(executionId)["status"]);
+            Assert.Equal(executionId, (string)TestApp.OnServer(id)["currentExecutionDocumentId"]);
 
             OpenRound("Resume-Round");
             Assert.Contains("entryData: \"22\"", TestApp.Do("item rview 0 link"));

@@ -2,9 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Couchbase.Lite;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using Xunit;
 using ZalmeDex;
@@ -36,6 +41,30 @@ namespace ZalmeDex.Tests
             Environment.SetEnvironmentVariable("ZALMEDEX_LOGIN_URL", ServerUrl);
             Environment.SetEnvironmentVariable("ZALMEDEX_API_URL", ServerUrl + "/api");
             Head.Register();
+        }
+
+        // The stand-in Sync Gateway as demo.user reaches it.
+        public static HttpClient Server()
+        {
+            Start();
+            var http = new HttpClient { BaseAddress = new Uri(ServerUrl) };
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("demo.user:demo123")));
+            return http;
+        }
+
+        // A document as the stand-in Sync Gateway holds it, once the replicator has pushed it (null if it never arrives).
+        public static JObject OnServer(string id)
+        {
+            using (var http = Server())
+            {
+                for (int i = 0; i < 50; i++)
+                {
+                    var answer = http.GetAsync("/zalmedex/" + id).Result;
+                    if (answer.IsSuccessStatusCode) return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
+                    Thread.Sleep(100);
+                }
+                return null;
+            }
         }
 
         // A fresh local Couchbase database, opened as CouchbaseReplicator opens it after login.
