@@ -79,6 +79,24 @@ namespace ZalmeDex.Tests
         }
 
         [Fact]
+        public void Searching_contractors_by_name_or_category_filters_the_list()
+        {
+            TestApp.LogIn();
+            TestApp.Do("tap Button_Contractors");
+            TestApp.Do("tap ic_searchbar.png");
+            var s = TestApp.Do("enter ContractorsSearch Bright");
+            Assert.Contains("Company Name: Brightline Electric", s);
+            Assert.DoesNotContain("Acme", s);
+            s = TestApp.Do("enter ContractorsSearch Welding");
+            Assert.Contains("Company Name: Acme Mechanical LLC", s);
+            Assert.DoesNotContain("Brightline", s);
+            Assert.DoesNotContain("Company Name:", TestApp.Do("enter ContractorsSearch bright")); // the match is case-sensitive
+            s = TestApp.Do("enter ContractorsSearch ");
+            Assert.Contains("Acme", s);
+            Assert.Contains("Brightline", s);
+        }
+
+        [Fact]
         public void Draft_evaluations_are_listed_and_synced()
         {
             var s = Evaluations();
@@ -112,6 +130,7 @@ namespace ZalmeDex.Tests
             Assert.Contains("=== < Edit Evaluation ===", s);
             Assert.Contains("SelectEmployees: \"Lee Chen(Electrical)\"", s);
             Assert.Contains("SelectCategory: \"Electrical\"", s);
+            Assert.Contains(": \"Sam Visitor\"", s); // the draft's name not on the approved list
         }
 
         [Fact]
@@ -142,8 +161,13 @@ namespace ZalmeDex.Tests
             Assert.Contains(eval.employees, e => e.fullname == "Sam Visitor" && e.isNotApproved);
             TestApp.Do("enter \"" + entry + "\" Sam Visitors");
             Assert.Equal("Sam Visitors", eval.NotOnApprovedEmployeesList.Single().fullname);
+            s = TestApp.Do("tap ic_Add.png");
+            var rows = Regex.Matches(s, @"Entry ([0-9a-f-]+_[0-9a-f-]+):").Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(2, rows.Count);
+            TestApp.Do("enter \"" + rows[1] + "\" Ann Guest");
+            Assert.Equal(new[] { "Sam Visitors", "Ann Guest" }, eval.NotOnApprovedEmployeesList.Select(n => n.fullname));
             s = TestApp.Do("tap ic_minus.png");
-            Assert.Equal(0, Regex.Matches(s, @"Entry [0-9a-f-]+_[0-9a-f-]+:").Count);
+            Assert.Single(Regex.Matches(s, @"Entry [0-9a-f-]+_[0-9a-f-]+:"));
             TestApp.Do("back");
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Couchbase.Lite.Query;
 using Xamarin.Forms;
 using Xunit;
 using ZalmeDex;
@@ -131,6 +132,40 @@ namespace ZalmeDex.Tests
             TestApp.Do("answer OK");
             Assert.DoesNotContain("Closed Brine", TestApp.Do("tap btnClose"));
             Assert.DoesNotContain(AppData.SecMediaLogsList, l => l.typefluid == "Closed Brine");
+        }
+
+        [Fact]
+        public void The_other_four_add_pages_save_their_own_document_with_an_attachment()
+        {
+            var pages = new[]
+            {
+                ("RefOil", "RefrigerationOilLogs", "typeoil", "Test RefOil 51", new[] { "pick ActionPicker Add", "enter txtQuantity 5", "enter txtTypeOil Test RefOil 51" }),
+                ("Lubrication", "LubricationOilLogs", "typeoil", "Test Oil 54", new[] { "pick ActionPicker Add", "enter txtQuantity 5", "enter txtTypeOil Test Oil 54" }),
+                ("Refrigerant", "RefrigerantLogs", "refrigerant", "Test R-717 57", new[] { "pick ActionPicker Remove", "enter txtQuantity 12", "enter txtRefrigerant Test R-717 57" }),
+                ("RefrigerantSample", "RefrigerantSampleLogs", "colorimpurity", "Test Amber 60", new[] { "enter txtSampleSize 250", "enter txtContaminationType Oil", "enter txtPercentImpurity 0.4", "enter txtColor Test Amber 60" }),
+            };
+            foreach (var (button, documentType, field, value, entries) in pages)
+            {
+                Open(button);
+                TestApp.Do("tap Button_AddLog");
+                TestApp.Do("pick ProcessPicker Engine Room");
+                TestApp.Do("pick EquipmentPicker Pump");
+                TestApp.Do("pick TagNumPicker P-201");
+                var screens = entries.Select(TestApp.Do).ToList();
+                Assert.Contains("btnSave: [Save] (disabled)", screens[screens.Count - 2]);
+                Assert.DoesNotContain("(disabled)", screens.Last());
+                TestApp.Do("tap ic_gallary.png");
+                Assert.Contains("gallery.jpg (tap)", TestApp.Do("answer " + Picture("gallery.jpg")));
+                Assert.DoesNotContain("btnSave", TestApp.Do("tap btnSave"));
+
+                string id = QueryBuilder.Select(SelectResult.Expression(Meta.ID)).From(DataSource.Database(CouchbaseReplicator.database))
+                    .Where(Expression.Property(field).EqualTo(Expression.String(value))).Execute().AllResults().Single().GetString("id");
+                var log = TestApp.OnServer(id);
+                Assert.Equal(documentType, (string)log["documentType"]);
+                Assert.Equal("P-201", (string)log["eqpTagNo"]);
+                Assert.Equal("image/jpg", (string)log["files"].Single()["filetype"]);
+                Assert.Equal("LogAttachment", (string)TestApp.OnServer((string)log["files"][0]["fileid"])["documentType"]);
+            }
         }
     }
 }

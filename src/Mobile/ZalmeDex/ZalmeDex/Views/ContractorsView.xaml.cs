@@ -431,16 +431,17 @@ namespace ZalmeDex.Views
                 await Task.Delay(1000);
                 if (string.IsNullOrWhiteSpace(e.NewTextValue))
                 {
+                    isBusy = false;
                     RefreshContractorList();
                     return;
                 }
                 if (string.IsNullOrEmpty(getCompanyFacility.Item2) == false)
                 {
                     var AllApprovedContractorslist = new List<ContractorDashboardDBModel>(contractorDashboardDataAccessService.SearchedContractorsByContractorCompanyName(e.NewTextValue, e.NewTextValue, getCompanyFacility.Item2));
+                    AppData.Approved_ContractorGroup = new List<ApprovedContractorEmployeeGroup>();
 
                     if (AllApprovedContractorslist.Count > 0)
                     {
-                        AppData.Approved_ContractorGroup = new List<ApprovedContractorEmployeeGroup>();
                         _expandedGroups = new List<ApprovedContractorEmployeeGroup>();
                         _allGroups = new List<ApprovedContractorEmployeeGroup>();
                         bool istoggle = false;

@@ -160,6 +160,8 @@ namespace ZalmeDex
 
                 AppData.RefrigerantSampleLogImagesAttachments = new List<string>();
                 AppData.RefrigerantSampleLogFilesAttachments = new List<FileAttachments>();
+                listItems.FlowColumnTemplate = CreateImageItemTemplate();
+                attFileList.ItemTemplate = CreateAttachmentItemTemplate();
 
                 listItems.IsVisible = false;
                 attFileList.IsVisible = false;
