@@ -448,7 +448,7 @@ namespace ZalmeDex
                             Pump_Head.Text = pumpdata.head;
                             if (!string.IsNullOrEmpty(pumpdata.headUnit))
                             {
-                                Head.Text = "Head(" + Temperaturelist[Convert.ToInt32(pumpdata.headUnit) - 1] + "):";
+                                Head.Text = "Head(" + HeadUnitslist[Convert.ToInt32(pumpdata.headUnit) - 1] + "):";
                             }
                             Pump_Suction_Pressure.Text = pumpdata.suctionPressure;
                             if (!string.IsNullOrEmpty(pumpdata.suctionPressureUnits))

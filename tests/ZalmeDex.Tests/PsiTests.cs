@@ -35,17 +35,31 @@ namespace ZalmeDex.Tests
 
         const string Pids = "PID-101, PID-102", Others = "Insulation 2 in foam Paint Safety yellow";
 
+        // A PSI document as the app's database holds it after login.
+        static Couchbase.Lite.Document Document(int n) => CouchbaseReplicator.database.GetDocument(Key(n));
+
         [Fact]
-        public void Pump() => Shows("P-150", () => new ProcessSaftyInformation(Key(1), "Pump"),
-            "Pump_Type1: Centrifugal", "Pump_Service: Ammonia", "Pump_Pid: " + Pids, "Pump_MotorType: DC", "PumpVoltage: Voltage(milivolts):", Others);
+        public void Pump()
+        {
+            string screen = Shows("P-150", () => new ProcessSaftyInformation(Key(1), "Pump"),
+                "Pump_Type1: Centrifugal", "Pump_Service: Ammonia", "Pump_Pid: " + Pids, "Pump_MotorType: DC", "PumpVoltage: Voltage(milivolts):", Others);
+            // The head is a length, in the units of the inlet and outlet.
+            Assert.Contains("Head: Head(" + new[] { "in", "ft", "mm", "m" }[int.Parse(Document(1).GetString("headUnit")) - 1] + "):", screen);
+        }
 
         [Fact]
         public void Vessel() => Shows("V-201", () => new PSIVessel(Key(2), "Vessel"),
             "Vessel_Pid: " + Pids, "Vessel_Field: Insulated", "Vessel_VisualLiquidLevelIndicator: Tubular", "Vessel_NationalBoardStamp: Yes", Others);
 
         [Fact]
-        public void Valve() => Shows("XV-301", () => new PSIValves(Key(3), "Valve"),
-            "Valves_Pid: " + Pids, "Valves_Type: Hand Valve", "Valves_ConnectionType: Flange", "Valves_SealMaterialConstruction: Teflon", "<td align=\"left\"> Insulation</td>");
+        public void Valve()
+        {
+            string screen = Shows("XV-301", () => new PSIValves(Key(3), "Valve"),
+                "Valves_Pid: " + Pids, "Valves_Type: Hand Valve", "Valves_ConnectionType: Flange", "Valves_SealMaterialConstruction: Teflon");
+            var others = Document(3).GetArray("others").Select(f => (Couchbase.Lite.DictionaryObject)f);
+            Assert.Contains("#0 " + string.Join(" ", others.Select(f => f.GetString("fieldname") + " " + f.GetString("value"))), screen);
+            Assert.DoesNotContain("<!DOCTYPE", screen);
+        }
 
         [Fact]
         public void Evaporator() => Shows("EV-401", () => new PSIEvaporator(Key(4), "Evaporator"),
@@ -65,8 +79,12 @@ namespace ZalmeDex.Tests
             "Pid: " + Pids, "Type1: API", "Diameterunit: Diameter (in):", "Design_Capacity: Design Capacity: (ft³):", Others);
 
         [Fact]
-        public void Heat_exchanger() => Shows("HX-801", () => new PSIHeatExchanger(Key(8), "HeatExchanger"),
-            "HeatExchanger_Pid: " + Pids, "HeatExchanger_Type: Shell And Tube", "HeatExchanger_TubeMaterial: Carbon Steel", "HeatExchanger_National_Board_Yes: Yes", Others);
+        public void Heat_exchanger()
+        {
+            string screen = Shows("HX-801", () => new PSIHeatExchanger(Key(8), "HeatExchanger"),
+                "HeatExchanger_Pid: " + Pids, "HeatExchanger_Type: Shell And Tube", "HeatExchanger_TubeMaterial: Carbon Steel", "HeatExchanger_National_Board_Yes: Yes", Others);
+            Assert.Contains("HeatExchanger_NumberofTubes: " + Document(8).GetString("noOfTubes") + "\n", screen);
+        }
 
         [Fact]
         public void Air_handler() => Shows("AH-901", () => new PSIAirHandler(Key(9), "AirHandler"),

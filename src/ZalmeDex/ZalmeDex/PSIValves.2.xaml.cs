@@ -173,7 +173,7 @@ namespace ZalmeDex
             detailsLayout.Children.Add(separator);
             detailsLayout.Children.Add(Valves_Data);
 
-            webViewAdditionFields = new MyListView { HasUnevenRows = true };
+            webViewAdditionFields = new MyListView { HasUnevenRows = true, ItemTemplate = CreateAdditionFieldsTemplate() };
 
             stckConfigureAdditionFields = new StackLayout { VerticalOptions = LayoutOptions.FillAndExpand };
             stckConfigureAdditionFields.Children.Add(webViewAdditionFields);

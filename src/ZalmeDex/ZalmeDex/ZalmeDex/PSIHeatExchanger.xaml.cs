@@ -468,7 +468,7 @@ namespace ZalmeDex
                         {
                             HeatExchanger_Tube_OD_Unit.Text = "Tube OD" + "(" + TubeOdlist[Convert.ToInt32(HeatExchangerdata.tubeOdUnits) - 1] + ")" + ":";
                         }
-                        HeatExchanger_NumberofTubes.Text = HeatExchangerdata.tubeVol;
+                        HeatExchanger_NumberofTubes.Text = HeatExchangerdata.noOfTubes;
                         HeatExchanger_TubeVolume.Text = HeatExchangerdata.tubeVol;
                         if (!string.IsNullOrEmpty(HeatExchangerdata.tubeVolUnits))
                         {
