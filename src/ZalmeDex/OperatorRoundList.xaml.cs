@@ -72,11 +72,8 @@ namespace ZalmeDex
                         refreshview.IsRefreshing = true;
                         contractorGroup = new List<OperatorRoundsGroup>();
                         contractorGroup = await getlistForContractUser();//this method will load Contract User Sites/Units by grouping method
-                        if (contractorGroup.Count > 0)
-                        {
-                            ContractUserORGroupedView.ItemsSource = null;
-                            ContractUserORGroupedView.ItemsSource = contractorGroup;
-                        }
+                        ContractUserORGroupedView.ItemsSource = null;
+                        ContractUserORGroupedView.ItemsSource = contractorGroup;
                         refreshview.IsRefreshing = false;
                     }
                     else
@@ -87,22 +84,16 @@ namespace ZalmeDex
                         OpListView.IsRefreshing = true;
                         ResultList = new List<OperatorRoundExecutionModel>();
                         ResultList = await getlist();//Other User will see Rounds they are responsible for
-                        if (ResultList.Count > 0)
-                        {
-                            OpListView.ItemsSource = null;
-                            OpListView.ItemsSource = ResultList;
-                        }
+                        OpListView.ItemsSource = null;
+                        OpListView.ItemsSource = ResultList;
                         OpListView.IsRefreshing = false;
                         OpListView.RefreshCommand = new Command(async () =>
                         {
                             OpListView.IsRefreshing = true;
                             ResultList = new List<OperatorRoundExecutionModel>();
                             ResultList = await getlist();
-                            if (ResultList.Count > 0)
-                            {
-                                OpListView.ItemsSource = null;
-                                OpListView.ItemsSource = ResultList;
-                            }
+                            OpListView.ItemsSource = null;
+                            OpListView.ItemsSource = ResultList;
                             OpListView.IsRefreshing = false;
                         });
                     }

@@ -13,9 +13,10 @@ namespace ZalmeDex.Tests
     public class OperatorRoundTests
     {
         // A copy of the daily round of rounds.json, due today, posted to the server as the round's planner would.
-        static string PostDailyRound(string title)
+        static string PostDailyRound(string title, bool twoCompressors = false)
         {
             var round = TestApp.OnServer("72000000-0000-4000-8000-000000000001");
+            if (twoCompressors) ((JArray)round["items"][0]["itemTag"]).Add(new JObject { ["id"] = "71000000-0000-4000-8000-000000000002", ["tagname"] = "C-102" });
             round["id"] = Guid.NewGuid().ToString();
             round["title"] = title;
             round["roundId"] = "OR-" + title;
@@ -70,6 +71,7 @@ namespace ZalmeDex.Tests
             Assert.Contains("Machine Room Walkthrough", round);
             Assert.Contains("Suction Pressure (psig)", TestApp.Do("item rview 0 link"));
             TestApp.Do("enter Data 22");
+            TestApp.Do("item rview 1 switchMember");
 
             Assert.Contains("OpListView", TestApp.Do("tap btnImComplete"));
             string executionId = Local(id, "currentExecutionDocumentId");
@@ -79,8 +81,12 @@ namespace ZalmeDex.Tests
             Assert.Equal("Partial", (string)TestApp.OnServer(executionId)["status"]);
             Assert.Equal(executionId, (string)TestApp.OnServer(id)["currentExecutionDocumentId"]);
 
-            OpenRound("Resume-Round");
+            round = OpenRound("Resume-Round");
+            Assert.Contains("Ammonia recirculation pump", round);
             Assert.Contains("entryData: \"22\"", TestApp.Do("item rview 0 link"));
+            var pump = AppData.OperatorRoundExecutionList.First(r => r.round.title == "Resume-Round").items[1];
+            Assert.True(pump.IsOutofservice);
+            Assert.Equal("checked_checkbox.png", pump.IsOutofserviceImageSource);
         }
 
         [Fact]
@@ -99,15 +105,17 @@ namespace ZalmeDex.Tests
         [Fact]
         public void Job42_comment_on_a_reading()
         {
-            PostDailyRound("Comment-Round");
+            PostDailyRound("Comment-Round", twoCompressors: true);
             TestApp.LogIn();
             TestApp.Do("tap Button_OR");
             OpenRound("Comment-Round");
-            TestApp.Do("item rview 1 link");
+            TestApp.Do("item rview 2 link"); // P-201, after C-101 and C-102
             Assert.Contains("Editor Comment", TestApp.Do("tap Comments"));
             TestApp.Do("enter Comment Vibration high");
             TestApp.Do("tap Save");
-            Assert.Equal("Vibration high", AppData.OperatorRoundExecutionList.First(r => r.round.title == "Comment-Round").items[1].items[0].comment);
+            var items = AppData.OperatorRoundExecutionList.First(r => r.round.title == "Comment-Round").items;
+            Assert.Equal("Vibration high", items[2].items[0].comment);
+            Assert.Equal("", items[1].items[0].comment);
         }
 
         [Fact]
@@ -159,7 +167,7 @@ namespace ZalmeDex.Tests
             TestApp.Do("enter Data no");
             TestApp.Do("tap btnComplete");
             Assert.Equal("Task Executed.", TextScreen.Pending.Message);
-            Assert.Contains("OpListView", TestApp.Do("answer Done"));
+            Assert.Contains("OpListView: 0 items", TestApp.Do("answer Done"));
             Assert.DoesNotContain(AppData.OperatorRoundExecutionList, r => r.round.title == "Complete-Round");
 
             string executionId = Local(id, "currentExecutionDocumentId");

@@ -311,6 +311,7 @@ namespace ZalmeDex
 
                                                 var temparr1 = new RoundItem { areaName = items1.areaName, itemType = items1.itemType, equipmentName = items1.equipmentName, items = items1.items, itemTag = items1.itemTag, RoundItemindex = items1.RoundItemindex, isvisibleOutofserviceandoffstck = items1.isvisibleOutofserviceandoffstck };
 
+                                                isoutofServiceImagecs = false;
                                                 foreach (var items2 in temparr1.items)
                                                 {
                                                     if (items2.data == "OOS/OFF" && items2.comment == "OOS/OFF")
@@ -375,8 +376,7 @@ namespace ZalmeDex
                                         else
                                         {
                                             temparr.Add(new RoundItem { areaName = areaName, itemType = itemType, equipmentName = equipmentName, items = itemsdata, itemTag = box, RoundItemindex = (int.Parse(round_ItemIndex)), isvisibleOutofserviceandoffstck = false });
-                                            tempitems = new ObservableCollection<RoundItem>();
-                                            foreach (var items1 in temparr)
+                                            foreach (var items1 in temparr.Skip(tempitems.Count))
                                             {
                                                 var temparr1 = new RoundItem { areaName = items1.areaName, itemType = items1.itemType, equipmentName = items1.equipmentName, items = items1.items, itemTag = items1.itemTag, RoundItemindex = items1.RoundItemindex, isvisibleOutofserviceandoffstck = items1.isvisibleOutofserviceandoffstck, IsOutofservice = false, IsOutofserviceImage = false, text = "" };
                                                 tempitems.Add(temparr1);

@@ -450,6 +450,9 @@ namespace ZalmeDex
                     int idx1 = itemid + 1;
 
                     model.actionnameid = "AI-" + AppData.OperatorRoundExecutionList[ind].round.roundId + "-" + indexid.ToString() + (idx1);
+                    model.createdBy = userid;
+                    model.dateCreated = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ",
+                             System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {

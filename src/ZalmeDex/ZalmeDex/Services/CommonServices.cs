@@ -625,7 +625,7 @@ namespace ZalmeDex.Services
                                                                         {
                                                                             items.Add(new RoundItems
                                                                             {
-                                                                                index = item + tag,
+                                                                                index = roundItems.Count,
                                                                                 item = round.items[item].items[itm],
                                                                                 data = "",
                                                                                 comment = "",
@@ -637,7 +637,7 @@ namespace ZalmeDex.Services
                                                                         {
                                                                             items.Add(new RoundItems
                                                                             {
-                                                                                index = item + tag,
+                                                                                index = roundItems.Count,
                                                                                 item = round.items[item].items[itm],
                                                                                 data = "",
                                                                                 comment = "",
@@ -869,7 +869,7 @@ namespace ZalmeDex.Services
                                                                         {
                                                                             items.Add(new RoundItems
                                                                             {
-                                                                                index = item + itm,
+                                                                                index = roundItems.Count,
                                                                                 item = round.items[item].items[itm],
                                                                                 data = "",
                                                                                 comment = "",
@@ -881,7 +881,7 @@ namespace ZalmeDex.Services
                                                                         {
                                                                             items.Add(new RoundItems
                                                                             {
-                                                                                index = item + itm,
+                                                                                index = roundItems.Count,
                                                                                 item = round.items[item].items[itm],
                                                                                 data = "",
                                                                                 comment = "",
@@ -1021,7 +1021,7 @@ namespace ZalmeDex.Services
                                                                     {
                                                                         items.Add(new RoundItems
                                                                         {
-                                                                            index = item + tag,
+                                                                            index = roundItems.Count,
                                                                             item = round.items[item].items[itm],
                                                                             data = "",
                                                                             comment = "",
@@ -1033,7 +1033,7 @@ namespace ZalmeDex.Services
                                                                     {
                                                                         items.Add(new RoundItems
                                                                         {
-                                                                            index = item + tag,
+                                                                            index = roundItems.Count,
                                                                             item = round.items[item].items[itm],
                                                                             data = "",
                                                                             comment = "",
@@ -1271,7 +1271,7 @@ namespace ZalmeDex.Services
                                                                     {
                                                                         items.Add(new RoundItems
                                                                         {
-                                                                            index = item + itm,
+                                                                            index = roundItems.Count,
                                                                             item = round.items[item].items[itm],
                                                                             data = "",
                                                                             comment = "",
@@ -1283,7 +1283,7 @@ namespace ZalmeDex.Services
                                                                     {
                                                                         items.Add(new RoundItems
                                                                         {
-                                                                            index = item + itm,
+                                                                            index = roundItems.Count,
                                                                             item = round.items[item].items[itm],
                                                                             data = "",
                                                                             comment = "",

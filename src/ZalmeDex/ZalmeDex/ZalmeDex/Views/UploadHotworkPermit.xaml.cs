@@ -6,6 +6,7 @@ using Couchbase.Lite;
 using Plugin.Connectivity;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using XF.Material.Forms.UI.Dialogs;
 
 namespace ZalmeDex
 {
@@ -25,6 +26,49 @@ namespace ZalmeDex
         {
             base.OnAppearing();
             test.IsVisible = !CrossConnectivity.Current.IsConnected;
+
+            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
+            {
+                try
+                {
+                    LoginInfoDataAccess logininfodataaccess = new LoginInfoDataAccess();
+
+                    if (CrossConnectivity.Current.IsConnected)
+                    {
+                        var _dialog = await MaterialDialog.Instance.LoadingDialogAsync("Please wait...", configuration: AppData.loadingDialogConfiguration);
+                        try
+                        {
+                            test.IsVisible = false;
+
+                            if (AppData.ReplicationStatus == "Stopped" || AppData.ReplicationStatus == "Offline" || AppData.ReplicationStatus == "Error")
+                            {
+                                LoginInfo info = logininfodataaccess.GetLoginInfo();
+                                if (info != null)
+                                {
+                                    AppData.sgurl = info.sgurl;
+                                    CouchbaseReplicator.startCBReplicator(info.username, info.password);
+                                }
+                            }
+                        }
+                        catch (Exception)
+                        {
+
+                        }
+                        finally
+                        {
+                            await _dialog.DismissAsync();
+                        }
+                    }
+                    else
+                    {
+                        test.IsVisible = true;
+                    }
+                }
+                catch (Exception)
+                {
+
+                }
+            });
         }
 
         async void SelectFile_Clicked(object sender, EventArgs e)

@@ -157,7 +157,7 @@ namespace ZalmeDex.Views
                 }
                 else
                 {
-                    for (int i = 0; i < executed.Count; i++)
+                    for (int i = executed.Count - 1; i >= 0; i--)
                         previousExecution_id.Add(string.IsNullOrEmpty(executed[i]) ? "Data not generated yet." : executed[i]);
                     for (int i = executed.Count; i < count; i++)
                         previousExecution_id.Add("Data not generated yet.");
