@@ -39,6 +39,13 @@ namespace ZalmeDex.Models
         public bool isVisibleEmpty { get; set; }
         public bool IsArchived { get; set; }
         public double heightOfList { get; set; }
+        public string EmployeessItemCount
+        {
+            get
+            {
+                return string.Format("({0})", employees.Count);
+            }
+        }
 
     }
     public class EmployeesViewModel

@@ -172,6 +172,19 @@ namespace ZalmeDex.Tests
         }
 
         [Fact]
+        public void A_removed_name_is_gone_from_the_saved_evaluation()
+        {
+            var (s, id) = StartAcme();
+            s = TestApp.Do("tap chkNotOnApprovedListMember");
+            TestApp.Do("enter \"" + Name(s, "^[0-9a-f-]+_[0-9a-f-]+$") + "\" Sam Visitor");
+            TestApp.Do("tap ic_minus.png");
+            TestApp.Do("tap btnSave");
+            Assert.DoesNotContain(Doc(id).GetArray("employees").Cast<DictionaryObject>(), e => e.GetString("fullname") == "Sam Visitor");
+            Assert.Equal(0, Doc(id).GetArray("NotOnApprovedEmployeesList").Count);
+            var d = Doc(id).ToMutable(); d.SetBoolean("isDeleted", true); CouchbaseReplicator.database.Save(d);
+        }
+
+        [Fact]
         public void Choosing_categories_shows_their_questionnaires()
         {
             var (s, _) = StartAcme();
@@ -182,6 +195,15 @@ namespace ZalmeDex.Tests
             Assert.Contains("btnSubmit: [Submit] (disabled)", s);
             s = Answer(s, true, false, "True");
             Assert.DoesNotContain("btnSubmit: [Submit] (disabled)", s);
+            TestApp.Do("back");
+        }
+
+        [Fact]
+        public void Submit_stays_disabled_while_a_question_of_the_first_category_is_unanswered()
+        {
+            var (s, _) = StartAcme();
+            TestApp.Do("pick \"" + Name(s, "^1~[^~]*~Electrical$") + "\" Lockout/Tagout");
+            Assert.Contains("btnSubmit: [Submit] (disabled)", TestApp.Do("pick \"" + Name(s, "^2~[^~]*~Electrical$") + "\" True"));
             TestApp.Do("back");
         }
 

@@ -84,6 +84,21 @@ namespace ZalmeDex.Tests
         }
 
         [Fact]
+        public void A_second_add_in_a_session_keeps_its_camera_photo()
+        {
+            Open("SecMedia");
+            FillSecondaryMedia("First Brine 20");
+            TestApp.Do("tap ic_camera.png");
+            TestApp.Do("answer " + Picture("first.jpg"));
+            TestApp.Do("tap btnSave");
+            FillSecondaryMedia("Second Brine 20");
+            TestApp.Do("tap ic_camera.png");
+            Assert.Contains("listItems: 1 item", TestApp.Do("answer " + Picture("second.jpg")));
+            TestApp.Do("tap ic_gallary.png");
+            Assert.Contains("listItems: 2 items", TestApp.Do("answer " + Picture("gallery.jpg")));
+        }
+
+        [Fact]
         public void A_secondary_media_log_shows_its_values_and_opens_its_attachments()
         {
             Open("SecMedia");

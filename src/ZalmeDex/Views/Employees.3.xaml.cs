@@ -279,6 +279,8 @@ namespace ZalmeDex.Views
 								}
 
 							}
+							if (isTrue == false)
+								break;
 						}
 					}
 					else

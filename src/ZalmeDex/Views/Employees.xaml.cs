@@ -566,7 +566,7 @@ namespace ZalmeDex.Views
                         var Result = AppData.SaveSubmitcontractorEvaluationsList.Where(x => x.id == EvaluationId).FirstOrDefault();
                         if (Result != null)
                         {
-                            AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == Result.id).Select(S => { S.employees = _employees; return S; }).ToList();
+                            AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == Result.id).Select(S => { S.employees = _employees.Concat(S.employees.Where(o => o.isNotApproved)).ToList(); return S; }).ToList();
                         }
                     }
                 }

@@ -699,7 +699,7 @@ namespace ZalmeDex
                     }
                 }
 
-                MessagingCenter.Subscribe<App, List<string>>(Application.Current, "ImagesSelected", (sender, images) =>
+                MessagingCenter.Subscribe<App, List<string>>(this, "ImagesSelected", (sender, images) =>
                 {
 
                     if (isbuttontapped && !isAddedimg)
@@ -1166,7 +1166,7 @@ namespace ZalmeDex
                         isDocX = true;
                     }
                     else if (string.Equals(extension.ToLower(),
-                            AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.text)))
+                            AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.txt)))
                     {
                         isText = true;
                     }

@@ -300,7 +300,7 @@ namespace ZalmeDex
                 }
 
                 // Subscription to the ImagesSelected event using MessagingCenter
-                MessagingCenter.Subscribe<App, List<string>>(App.Current, "ImagesSelected", (s, images) =>
+                MessagingCenter.Subscribe<App, List<string>>(this, "ImagesSelected", (s, images) =>
                 {
                     if (isbuttontapped && !isAddedimg)
                     {

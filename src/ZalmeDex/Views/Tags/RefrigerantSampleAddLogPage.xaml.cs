@@ -291,7 +291,7 @@ namespace ZalmeDex
                     }
                 }
 
-                MessagingCenter.Subscribe<App, List<string>>((App)Application.Current, "ImagesSelected",
+                MessagingCenter.Subscribe<App, List<string>>(this, "ImagesSelected",
                     (s, images) =>
                     {
                         if (isbuttontapped && isAddedimg == false)

@@ -165,7 +165,7 @@ namespace ZalmeDex
                         isPdf = true;
                     else if (String.Equals(ext.ToLower(), AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.docxExt)))
                         isDocx = true;
-                    else if (String.Equals(ext.ToLower(), AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.text)))
+                    else if (String.Equals(ext.ToLower(), AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.txt)))
                         istxt = true;
 
                     var attachmentsbytes = Convert.FromBase64String(filesModels.fileBase64);

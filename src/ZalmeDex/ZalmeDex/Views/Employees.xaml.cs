@@ -327,13 +327,13 @@ namespace ZalmeDex.Views
 
                         AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == EvaluationId).Select(S =>
                         {
-                            S.employees.Remove(emp);
+                            S.employees.RemoveAll(o => o.isNotApproved && o.fullname == emp.fullname);
                             return S;
                         }).ToList();
 
                         AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == EvaluationId).Select(S =>
                         {
-                            S.NotOnApprovedEmployeesList.Remove(new NotOnApprovedEmp() { id = null, fullname = itemToRemove.Name });
+                            S.NotOnApprovedEmployeesList.RemoveAll(o => o.fullname == itemToRemove.Name);
                             return S;
                         }).ToList();
                     }

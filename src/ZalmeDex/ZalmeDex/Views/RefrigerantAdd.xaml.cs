@@ -1413,7 +1413,7 @@ namespace ZalmeDex
                         isExportDocx = true;
                     }
                     else if (string.Equals(extension.ToLower(),
-                        AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.text)))
+                        AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.txt)))
                     {
                         isExportCsv = true;
                     }

@@ -80,7 +80,7 @@ namespace ZalmeDex
                     {
                         isDocxExt = true;
                     }
-                    else if (string.Equals(extension.ToLower(), AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.text)))
+                    else if (string.Equals(extension.ToLower(), AttachmentFileModel.GetEnumDescription(AttachmentFileModel.MimeTypes.txt)))
                     {
                         isPlain = true;
                     }
