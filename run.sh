@@ -33,6 +33,10 @@ for _ in $(seq 1 150); do
     sleep 0.2
 done
 echo "server: $URL (log $RUN/server.log), app data: $DATA" >&2
+# The log pages keep downloaded and attached files where the Android app does, under /storage/emulated/0/JalteLor_2_0.
+ATTACH=/storage/emulated/0
+[ -w "$ATTACH/JalteLor_2_0" ] || { [ ! -e "$ATTACH/JalteLor_2_0" ] && [ -w "$ATTACH" ]; } ||
+    echo "attachments: $ATTACH/JalteLor_2_0 is not writable; once: sudo mkdir -p $ATTACH && sudo chown \"\$USER\" $ATTACH" >&2
 
 ZALMEDEX_LOGIN_URL="$URL" ZALMEDEX_API_URL="$URL/api" ZALMEDEX_DATA="$DATA" \
     dotnet "$RUN/app/bin/ZalmeDex.Console/debug/ZalmeDex.Console.dll"

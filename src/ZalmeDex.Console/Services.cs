@@ -30,7 +30,7 @@ namespace ZalmeDex.ConsoleHead
         public void StopBackgroundService() => running = false;
     }
 
-    // The gallery: asks the screen for a picture's path and hands it to the app as the Android gallery does.
+    // The gallery: asks the screen for a picture's path and hands the app its own copy in the data folder, as the Android gallery does.
     public class MediaService : IMediaService
     {
         // The Android gallery starts its activity and returns at once; the picture comes later, with "ImagesSelected".
@@ -40,7 +40,18 @@ namespace ZalmeDex.ConsoleHead
         {
             string path = await TextScreen.Ask("gallery", "Gallery", "Path of a picture");
             if (!string.IsNullOrEmpty(path) && File.Exists(path))
-                MessagingCenter.Send((App)Application.Current, "ImagesSelected", new List<string> { path });
+                MessagingCenter.Send((App)Application.Current, "ImagesSelected", new List<string> { Copy(path) });
+        }
+
+        // A copy under "gallery" with a name not taken yet (name_1.jpg, name_2.jpg, ...).
+        static string Copy(string path)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Head.DataFolder, "gallery")).FullName;
+            string copy = Path.Combine(folder, Path.GetFileName(path));
+            for (int i = 1; File.Exists(copy); i++)
+                copy = Path.Combine(folder, Path.GetFileNameWithoutExtension(path) + "_" + i + Path.GetExtension(path));
+            File.Copy(path, copy);
+            return copy;
         }
     }
 

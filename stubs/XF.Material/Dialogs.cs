@@ -33,8 +33,13 @@ namespace XF.Material.Forms.UI.Dialogs
 
         public static IMaterialDialog Instance { get; } = new MaterialDialog();
 
-        public Task<IMaterialModalPage> LoadingDialogAsync(string message, MaterialLoadingDialogConfiguration configuration = null) =>
-            Task.FromResult<IMaterialModalPage>(new LoadingDialog(message));
+        // As on the phone, the caller goes on from the UI loop once the dialog is up.
+        public async Task<IMaterialModalPage> LoadingDialogAsync(string message, MaterialLoadingDialogConfiguration configuration = null)
+        {
+            var dialog = new LoadingDialog(message);
+            await Task.Yield();
+            return dialog;
+        }
 
         public async Task<int> SelectChoiceAsync(string title, IList<string> choices, int selectedIndex, string confirmingText = "Ok",
             string dismissiveText = "Cancel", MaterialConfirmationDialogConfiguration configuration = null)

@@ -300,11 +300,9 @@ namespace Xamarin.Forms
             var page = stack[stack.Count - 1];
             stack.RemoveAt(stack.Count - 1);
             UpdateCurrent();
+            // As on the phone, the pages' events come from the UI loop once the handler that popped has gone on.
             if (HasAppeared)
-            {
-                page.SendDisappearing();
-                CurrentPage?.SendAppearing();
-            }
+                Device.BeginInvokeOnMainThread(() => { page.SendDisappearing(); if (HasAppeared) CurrentPage?.SendAppearing(); });
             RemoveLogicalChild(page);
             Popped?.Invoke(this, new NavigationEventArgs(page));
             return Task.FromResult(page);

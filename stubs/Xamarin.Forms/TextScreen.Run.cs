@@ -312,7 +312,7 @@ namespace Xamarin.Forms
                 case "sleep": app?.Sleep(); return;
                 case "resume": app?.Resume(); return;
                 case "help":
-                    Message("commands: show | tap NAME|TEXT | enter NAME TEXT | pick NAME VALUE | item [NAME] N [TEXT] | answer TEXT | back | network on|off | refresh [NAME] | page N|TITLE | wait SECONDS | sleep | resume | quit");
+                    Message("commands: show | tap NAME|TEXT | enter NAME TEXT | pick NAME VALUE | item [NAME] N [TEXT] | answer TEXT | back | network on|off | refresh [NAME] | page N|TITLE | wait SECONDS | sleep | resume | quit; NAME#N: the control N (from 0) of those called NAME");
                     return;
                 default:
                     Message("! unknown command '" + verb + "' (help lists them)");
@@ -425,8 +425,6 @@ namespace Xamarin.Forms
 
         static string OneLine(string s) => s == null ? "" : string.Join(" / ", s.Replace("\r\n", "\n").Split('\n').Select(x => x.Trim()).Where(x => x.Length > 0));
 
-        static string Clip(string s, int max = 300) => s == null ? "" : s.Length <= max ? s : s.Substring(0, max) + "…";
-
         static bool Visible(Element e) => !(e is VisualElement ve) || ve.IsVisible;
 
         static bool HasTap(Element e) => (e is View v && v.GestureRecognizers.Any(g => g is TapGestureRecognizer)) || (e is GestureElement ge && ge.GestureRecognizers.Any(g => g is TapGestureRecognizer));
@@ -514,7 +512,7 @@ namespace Xamarin.Forms
                 case Slider sl: return sl.Value.ToString(CultureInfo.InvariantCulture);
                 case Stepper st: return st.Value.ToString(CultureInfo.InvariantCulture);
                 case Image im: return Describe(im.Source) ?? "";
-                case WebView wv: return Clip(wv.DisplayText);
+                case WebView wv: return wv.DisplayText;
                 case BoxView _: return null;
                 case Layout _: return null;
                 case View v when v.LogicalChildren.Count == 0:
@@ -716,6 +714,10 @@ namespace Xamarin.Forms
             if (string.IsNullOrEmpty(key)) return null;
             var all = (within ?? Targets()).ToList();
             if (accept != null) all = all.Where(t => accept(t.Obj)).ToList();
+            // NAME#N: the control N (from 0, in screen order) of those called NAME, e.g. the second reading of rows built from one template.
+            int hash = key.LastIndexOf('#'), nth = -1;
+            var named = hash > 0 && int.TryParse(key.Substring(hash + 1), out nth) ? all.Where(t => t.Obj is Element e && e.StyleId == key.Substring(0, hash)).ToList() : new List<Target>();
+            if (named.Count > 0) return named.ElementAtOrDefault(nth);
             return all.FirstOrDefault(t => t.Obj is Element e && e.StyleId == key)
                 ?? all.FirstOrDefault(t => t.Obj is Element e && string.Equals(e.StyleId, key, StringComparison.OrdinalIgnoreCase))
                 ?? all.FirstOrDefault(t => SameText(VisibleText(t.Obj), key))

@@ -120,6 +120,9 @@ namespace ZalmeDex.Tests
             TestApp.Do("tap SelectEmployees");
             Assert.Equal(new[] { "John Smith(Welding)", "Maria Garcia(Electrical)" }, TextScreen.Pending.Choices);
             TestApp.Do("answer Cancel");
+            TestApp.Do("tap SelectEmployees");
+            Assert.Equal("Select Employees", TextScreen.Pending?.Title); // the chooser opens again
+            TestApp.Do("answer Cancel");
         }
 
         [Fact]

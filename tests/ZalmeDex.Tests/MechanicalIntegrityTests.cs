@@ -170,7 +170,7 @@ namespace ZalmeDex.Tests
             Assert.Contains("listItems: 2 items", TestApp.Do("answer " + picked));
             Assert.Contains("Toolbar: [trash.png]", TestApp.Do("item listItems 1"));
             Assert.Contains("listItems: 1 item", TestApp.Do("tap trash.png"));
-            Assert.False(File.Exists(picked));
+            Assert.True(File.Exists(picked)); // the app deletes its own copy, not the picture in the gallery
 
             TestApp.Do("tap btnExecuteSteps");
             TestApp.Do("tap GallaryImage");

@@ -151,7 +151,10 @@ namespace ZalmeDex.Tests
             while (TextScreen.Pending != null) TestApp.Do("answer OK");
             Assert.Equal("", Local(id, "currentExecutionDocumentId"));
 
-            TestApp.Do("item rview 0 switchMember");
+            TestApp.Do("item rview 0 link");
+            TestApp.Do("enter entryData#0 22");
+            TestApp.Do("enter entryData#1 150");
+            TestApp.Do("item rview 0 link");
             TestApp.Do("item rview 1 link");
             TestApp.Do("enter Data 14");
             TestApp.Do("item rview 1 link");
@@ -165,6 +168,7 @@ namespace ZalmeDex.Tests
             string executionId = Local(id, "currentExecutionDocumentId");
             Assert.True(CouchbaseReplicator.database.GetDocument(id).GetBoolean("isExecuted"));
             Assert.Equal("Complete", Local(executionId, "status"));
+            Assert.Equal("150", CouchbaseReplicator.database.GetDocument(executionId).GetArray("items").GetDictionary(0).GetArray("items").GetDictionary(1).GetString("data"));
         }
 
         [Fact]
