@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using ZalmeDex.common;
 using ZalmeDex.Converters;
 using ZalmeDex.Models;
 using ZalmeDex.Services;
@@ -13,6 +12,8 @@ namespace ZalmeDex
     {
         private sealed partial class cl
         {
+            internal List root;
+
             internal object LoadDataTemplate()
             {
                 Color headerTextColor = Color.FromRgb(0, 85, 105);
@@ -186,6 +187,21 @@ namespace ZalmeDex
                     BackgroundColor = Color.Transparent,
                     Content = groupGrid
                 };
+            }
+        }
+
+        private sealed class cm
+        {
+            internal List root;
+
+            internal object LoadDataTemplate()
+            {
+                var cell = (ViewCell)root.LoadTaskTemplate();
+                var frame = new CustomControl.CustomFrame { Padding = 0, Content = cell.View };
+                frame.SetBinding(CustomControl.CustomFrame.CommandParameterProperty, ".");
+                frame.ItemTapped += root.CustomFrame_ItemTapped;
+                cell.View = frame;
+                return cell;
             }
         }
     }

@@ -34,6 +34,7 @@ namespace ZalmeDex
         {
             InitializeComponent();
             MyListView.ItemTemplate = new DataTemplate(LoadTaskTemplate);
+            ContractUserMITaskGroupedView.ItemTemplate = new DataTemplate(new cl { root = this }.LoadDataTemplate);
             Title = "MI Tasks";
             MainPage page = new MainPage();
             page.getUsersData();
@@ -151,6 +152,16 @@ namespace ZalmeDex
                             ContractUserMITaskGroupedView.ItemsSource = grouplist;
                         }
                         refreshview.IsRefreshing = false;
+                        refreshview.Command = new Command(async () =>
+                        {
+                            List<MechanicalIntegrityTaskGroup> refreshedgroups = await getlistForContractUser();
+                            if (refreshedgroups.Count() > 0)
+                            {
+                                ContractUserMITaskGroupedView.ItemsSource = null;
+                                ContractUserMITaskGroupedView.ItemsSource = refreshedgroups;
+                            }
+                            refreshview.IsRefreshing = false;
+                        });
                     }
                     else
                     {
@@ -347,6 +358,7 @@ namespace ZalmeDex
             { }
             finally
             {
+                isBusy = false;
                 await loading.DismissAsync();
             }
         }

@@ -72,6 +72,19 @@ namespace ZalmeDex.Tests
             Assert.Contains("WO-9901 | Task Description: | Walk-down", TestApp.Do("refresh MyListView"));
         }
 
+        // demo.contractor's tasks (stubs/Server/data/contract-user.json), grouped per unit of the contract.
+        [Fact]
+        public void A_contract_users_list_shows_the_task_groups_and_opens_a_task()
+        {
+            TestApp.LogIn("demo.contractor", "contract123");
+            string groups = TestApp.Do("tap Button_MITasks");
+            Assert.Contains("Facility: North Plant / Process: Freezer Area (1)", groups);
+            Assert.Contains("Facility: North Plant / Process: Engine Room (2)", groups);
+            Assert.DoesNotContain("(refreshing)", TestApp.Do("refresh refreshview"));
+            Assert.Contains("WO-6101 | Task Description: | Receiver relief valve check", TestApp.Do("item ContractUserMITaskGroupedView 1"));
+            Assert.Contains("Task ID: WO-6101", TestApp.Do("item itemsList1 1"));
+        }
+
         [Fact]
         public void Search_finds_a_task_by_its_tag_number()
         {
