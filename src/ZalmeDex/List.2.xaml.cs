@@ -57,7 +57,7 @@ namespace ZalmeDex
             };
             MyListView.SetBinding(ListView.ItemsSourceProperty, "Items");
             MyListView.ItemTapped += Handle_ItemTapped;
-            MyListView.Resources = new ResourceDictionary
+            Resources = new ResourceDictionary
             {
                 { "dateFormatConverter1", new DateFormatConverter() }
             };

@@ -146,20 +146,14 @@ namespace ZalmeDex
                         StckForContractUser.IsVisible = true;
                         refreshview.IsRefreshing = true;
                         List<MechanicalIntegrityTaskGroup> grouplist = await getlistForContractUser();
-                        if (grouplist.Count() > 0)
-                        {
-                            ContractUserMITaskGroupedView.ItemsSource = null;
-                            ContractUserMITaskGroupedView.ItemsSource = grouplist;
-                        }
+                        ContractUserMITaskGroupedView.ItemsSource = null;
+                        ContractUserMITaskGroupedView.ItemsSource = grouplist;
                         refreshview.IsRefreshing = false;
                         refreshview.Command = new Command(async () =>
                         {
                             List<MechanicalIntegrityTaskGroup> refreshedgroups = await getlistForContractUser();
-                            if (refreshedgroups.Count() > 0)
-                            {
-                                ContractUserMITaskGroupedView.ItemsSource = null;
-                                ContractUserMITaskGroupedView.ItemsSource = refreshedgroups;
-                            }
+                            ContractUserMITaskGroupedView.ItemsSource = null;
+                            ContractUserMITaskGroupedView.ItemsSource = refreshedgroups;
                             refreshview.IsRefreshing = false;
                         });
                     }
@@ -169,21 +163,15 @@ namespace ZalmeDex
                         StckForContractUser.IsVisible = false;
                         MyListView.IsRefreshing = true;
                         var tasklist = await getlist();
-                        if (tasklist.Count() > 0)
-                        {
-                            MyListView.ItemsSource = null;
-                            MyListView.ItemsSource = tasklist;
-                        }
+                        MyListView.ItemsSource = null;
+                        MyListView.ItemsSource = tasklist;
                         MyListView.IsRefreshing = false;
                         MyListView.RefreshCommand = new Command(async () =>
                         {
                             MyListView.IsRefreshing = true;
                             var refreshedlist = await getlist();
-                            if (refreshedlist.Count() > 0)
-                            {
-                                MyListView.ItemsSource = null;
-                                MyListView.ItemsSource = refreshedlist;
-                            }
+                            MyListView.ItemsSource = null;
+                            MyListView.ItemsSource = refreshedlist;
                             MyListView.IsRefreshing = false;
                         });
                     }
@@ -221,11 +209,11 @@ namespace ZalmeDex
                                 {
                                     AppData.MITaskExecutionList = CS.GetTasksForResponsible(user.Id);
                                 }
+                                AppData.MITASK_ContractUserGroup = new List<MechanicalIntegrityTaskGroup>();
                                 if (AppData.MITaskExecutionList.Count > 0)
                                 {
                                     if (user != null)
                                     {
-                                        AppData.MITASK_ContractUserGroup = new List<MechanicalIntegrityTaskGroup>();
                                         _expandedGroups = new List<MechanicalIntegrityTaskGroup>();
                                         _allGroups = new List<MechanicalIntegrityTaskGroup>();
                                         bool groupisshow = false;

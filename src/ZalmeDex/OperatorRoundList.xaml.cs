@@ -257,9 +257,9 @@ namespace ZalmeDex
                                     AppData.OperatorRoundExecutionList = commonService.GetRoundsForResponsible(user.Id);
                                 }
 
+                                AppData.OR_ContractUserGroup = new List<OperatorRoundsGroup>();
                                 if (AppData.OperatorRoundExecutionList.Count > 0)
                                 {
-                                    AppData.OR_ContractUserGroup = new List<OperatorRoundsGroup>();
                                     _expandedGroups = new List<OperatorRoundsGroup>();
                                     _allGroups = new List<OperatorRoundsGroup>();
 

@@ -57,7 +57,7 @@ namespace ZalmeDex.Tests
         {
             TestApp.LogIn();
             string list = TestApp.Do("tap Button_MITasks");
-            Assert.Contains("WO-1001 | Task Description: | Quarterly pump inspection | Tag Number: | P-101 | Tag Description: | Ammonia recirculation pump", list);
+            Assert.Contains("WO-1001 | Task Description: | Quarterly pump inspection | Tag Number: | P-101 | Tag Description: | Ammonia recirculation pump | Due Date: | 06/30/2030", list);
             Assert.Contains("WO-2001 | Task Description: | Annual pump overhaul", list);
             Assert.DoesNotContain("P-103", list);
             Assert.Equal("#f9dede", Task("WO-2001").color);
@@ -189,6 +189,7 @@ namespace ZalmeDex.Tests
             TestApp.Do("tap GallaryImage");
             Assert.Contains("listItems: 1 item", TestApp.Do("answer " + Photo()));
             Assert.Single(Task("WO-1001").steps[0].imagefile);
+            Assert.Single(Task("WO-1001").imagefile); // the step's photo reaches only the step page
             TestApp.Do("item listItems 0");
             TestApp.Do("tap trash.png");
             Assert.Empty(Task("WO-1001").steps[0].imagefile);
@@ -230,17 +231,25 @@ namespace ZalmeDex.Tests
             Assert.Equal("0001-01-01T00:00:00", (string)execution["executionDatetime"]);
             string fileid = (string)execution["files"][0]["fileid"];
             Assert.NotNull(ServerDoc(d => (string)d["_id"] == fileid && d["file"] != null));
+
+            TestApp.Do("enter Searchbartext P-104");
+            TestApp.Do("item MyListView 0");
+            Assert.Contains("=== < MI Tasks ===", TestApp.Do("tap btnSave"));
+            Assert.Equal(fileid, CouchbaseReplicator.database.GetDocument((string)execution["_id"]).GetArray("files").GetDictionary(0)?.GetString("fileid")); // a re-save keeps the photo
         }
 
         [Fact]
         public void Completing_a_task_marks_its_tag_executed_on_the_server()
         {
-            Open("WO-5001");
+            TestApp.LogIn();
+            TestApp.Do("tap Button_MITasks");
+            TestApp.Do("enter Searchbartext P-105");
+            TestApp.Do("item MyListView 0");
             TestApp.Do("tap btnExecuteSteps");
             TestApp.Do("tap Complete");
             TestApp.Do("tap btn_next");
             Assert.Contains("Task Executed.", TestApp.Do("tap btnComplete"));
-            TestApp.Do("answer Done");
+            Assert.Contains("MyListView: 0 items", TestApp.Do("answer Done")); // the last task shown leaves the list
             var task = ServerDoc(d => (string)d["id"] == "70000000-0000-4000-8000-000000000005" && (bool)d["itemTags"][0]["isExecuted"]);
             Assert.NotNull(task);
             Assert.Equal("WO-5001", (string)task["itemTags"][0]["executed"][0]["taskId"]);

@@ -179,6 +179,23 @@ namespace ZalmeDex.Tests
             Assert.Equal("150", CouchbaseReplicator.database.GetDocument(executionId).GetArray("items").GetDictionary(0).GetArray("items").GetDictionary(1).GetString("data"));
         }
 
+        // demo.contractor's only round (stubs/Server/data/contract-user.json), grouped per unit: once completed, its group leaves the list.
+        [Fact]
+        public void Job45_a_contract_users_completed_last_round_leaves_the_list()
+        {
+            TestApp.LogIn("demo.contractor", "contract123");
+            Assert.Contains("Process: Engine Room (1)", TestApp.Do("tap Button_OR"));
+            TestApp.Do("item ContractUserORGroupedView 0");
+            TestApp.Do("item itemsList1 0");
+            TestApp.Do("item rview 0 link");
+            TestApp.Do("enter Data 22");
+            TestApp.Do("item rview 0 link");
+            TestApp.Do("item rview 1 link");
+            TestApp.Do("enter Data no");
+            TestApp.Do("tap btnComplete");
+            Assert.DoesNotContain("Engine Room", TestApp.Do("answer Done"));
+        }
+
         [Fact]
         public void Job46_previous_rounds_data()
         {

@@ -325,7 +325,7 @@ namespace ZalmeDex
                 }
 
 
-                MessagingCenter.Subscribe<App, List<string>>((App)App.Current, "ImagesSelected", (App s, List<string> images) =>
+                MessagingCenter.Subscribe<App, List<string>>(this, "ImagesSelected", (App s, List<string> images) =>
                 {
 
                     if(Device.OS == TargetPlatform.iOS){

@@ -39,6 +39,7 @@ namespace ZalmeDex
                 var taskId = resultSet[CouchbaseReplicator.dbName].Dictionary.GetString("taskId");
                 var itemTag = resultSet[CouchbaseReplicator.dbName].Dictionary.GetString("itemTag");
                 var managerObj = resultSet[CouchbaseReplicator.dbName].Dictionary.GetArray("steps");
+                var executionFiles = resultSet[CouchbaseReplicator.dbName].Dictionary.GetArray("files");
                 List<Steps> objfiles = new List<Steps>();
                 for (int i = 0; i < AppData.MITaskExecutionList.Count; i++)
                 {
@@ -248,6 +249,8 @@ namespace ZalmeDex
                         };
                         AppData.MITaskExecutionList[i].steps = objfiles;
                         AppData.MITaskExecutionList[i].id = uniqueID.ToString();
+                        if (executionFiles != null)
+                            AppData.MITaskExecutionList[i].files = executionFiles.Cast<DictionaryObject>().Select(f => new FileInfo { attachmenttype = f.GetString("attachmenttype"), fileid = f.GetString("fileid"), filename = f.GetString("filename"), filetype = f.GetString("filetype"), filetitle = f.GetString("filetitle") }).ToList();
                         break;
                     }
                 }

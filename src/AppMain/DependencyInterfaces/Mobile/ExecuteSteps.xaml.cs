@@ -121,7 +121,7 @@ namespace ZalmeDex
                         }
                     }
                 }
-                MessagingCenter.Subscribe<App, List<string>>(Xamarin.Forms.Application.Current, "ImagesSelected", (s, images) =>
+                MessagingCenter.Subscribe<App, List<string>>(this, "ImagesSelected", (s, images) =>
                 {
                     if (Device.OS == TargetPlatform.iOS)
                     {
@@ -474,6 +474,7 @@ namespace ZalmeDex
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
             try
             {
                 SavePerson(currentstepsIndex, currentstepsIndex + 1);
