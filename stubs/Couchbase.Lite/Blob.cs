@@ -25,7 +25,6 @@ namespace Couchbase.Lite
         }
 
         public byte[] Content { get; }
-        public Stream ContentStream => new MemoryStream(Content, false);
         public string ContentType { get; }
         public int Length => Content.Length;
         public string Digest => "sha1-" + Convert.ToBase64String(SHA1.HashData(Content));

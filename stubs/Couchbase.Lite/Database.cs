@@ -198,16 +198,6 @@ namespace Couchbase.Lite
             }
         }
 
-        public void Purge(Document document) => Purge(document?.Id);
-
-        public void Purge(string docId)
-        {
-            lock (Store.Sync)
-            {
-                if (docId != null && Store.Docs.Remove(docId)) Store.Changed();
-            }
-        }
-
         public void InBatch(Action action)
         {
             Store.BeginBatch();

@@ -68,12 +68,7 @@ namespace Couchbase.Lite
         public object GetValue(string key) => DataOps.Wrap(Raw(key), Mutable);
         public string GetString(string key) => DataOps.ToStringValue(Raw(key));
         public int GetInt(string key) => (int)DataOps.ToLong(Raw(key));
-        public long GetLong(string key) => DataOps.ToLong(Raw(key));
-        public double GetDouble(string key) => DataOps.ToDouble(Raw(key));
-        public float GetFloat(string key) => (float)DataOps.ToDouble(Raw(key));
         public bool GetBoolean(string key) => DataOps.ToBool(Raw(key));
-        public DateTimeOffset GetDate(string key) => DataOps.ToDate(Raw(key));
-        public Blob GetBlob(string key) => Raw(key) as Blob;
         public ArrayObject GetArray(string key) => GetValue(key) as ArrayObject;
         public DictionaryObject GetDictionary(string key) => GetValue(key) as DictionaryObject;
 
@@ -98,15 +93,8 @@ namespace Couchbase.Lite
 
         public MutableDictionaryObject SetValue(string key, object value) { SetRaw(key, value); return this; }
         public MutableDictionaryObject SetString(string key, string value) { SetRaw(key, value); return this; }
-        public MutableDictionaryObject SetInt(string key, int value) { SetRaw(key, value); return this; }
-        public MutableDictionaryObject SetLong(string key, long value) { SetRaw(key, value); return this; }
-        public MutableDictionaryObject SetDouble(string key, double value) { SetRaw(key, value); return this; }
-        public MutableDictionaryObject SetFloat(string key, float value) { SetRaw(key, value); return this; }
         public MutableDictionaryObject SetBoolean(string key, bool value) { SetRaw(key, value); return this; }
-        public MutableDictionaryObject SetDate(string key, DateTimeOffset value) { SetRaw(key, value); return this; }
-        public MutableDictionaryObject SetBlob(string key, Blob value) { SetRaw(key, value); return this; }
         public MutableDictionaryObject SetArray(string key, ArrayObject value) { SetRaw(key, value); return this; }
-        public MutableDictionaryObject SetDictionary(string key, DictionaryObject value) { SetRaw(key, value); return this; }
         public MutableDictionaryObject SetData(IDictionary<string, object> data) { Data.Clear(); foreach (var kv in data) SetRaw(kv.Key, kv.Value); return this; }
         public MutableDictionaryObject Remove(string key) { Data.Remove(key); return this; }
     }
@@ -130,12 +118,7 @@ namespace Couchbase.Lite
         public object GetValue(int index) => DataOps.Wrap(Raw(index), Mutable);
         public string GetString(int index) => DataOps.ToStringValue(Raw(index));
         public int GetInt(int index) => (int)DataOps.ToLong(Raw(index));
-        public long GetLong(int index) => DataOps.ToLong(Raw(index));
-        public double GetDouble(int index) => DataOps.ToDouble(Raw(index));
-        public float GetFloat(int index) => (float)DataOps.ToDouble(Raw(index));
         public bool GetBoolean(int index) => DataOps.ToBool(Raw(index));
-        public DateTimeOffset GetDate(int index) => DataOps.ToDate(Raw(index));
-        public Blob GetBlob(int index) => Raw(index) as Blob;
         public ArrayObject GetArray(int index) => GetValue(index) as ArrayObject;
         public DictionaryObject GetDictionary(int index) => GetValue(index) as DictionaryObject;
 
@@ -155,19 +138,7 @@ namespace Couchbase.Lite
         public new MutableArrayObject GetArray(int index) => GetValue(index) as MutableArrayObject;
         public new MutableDictionaryObject GetDictionary(int index) => GetValue(index) as MutableDictionaryObject;
 
-        public MutableArrayObject AddValue(object value) { Data.Add(DataOps.ToStore(value)); return this; }
-        public MutableArrayObject AddString(string value) => AddValue(value);
-        public MutableArrayObject AddInt(int value) => AddValue(value);
-        public MutableArrayObject AddLong(long value) => AddValue(value);
-        public MutableArrayObject AddDouble(double value) => AddValue(value);
-        public MutableArrayObject AddFloat(float value) => AddValue(value);
-        public MutableArrayObject AddBoolean(bool value) => AddValue(value);
-        public MutableArrayObject AddDate(DateTimeOffset value) => AddValue(value);
-        public MutableArrayObject AddBlob(Blob value) => AddValue(value);
-        public MutableArrayObject AddArray(ArrayObject value) => AddValue(value);
-        public MutableArrayObject AddDictionary(DictionaryObject value) => AddValue(value);
         public MutableArrayObject SetValue(int index, object value) { Data[index] = DataOps.ToStore(value); return this; }
-        public MutableArrayObject InsertValue(int index, object value) { Data.Insert(index, DataOps.ToStore(value)); return this; }
         public MutableArrayObject RemoveAt(int index) { Data.RemoveAt(index); return this; }
     }
 
@@ -203,15 +174,8 @@ namespace Couchbase.Lite
 
         public MutableDocument SetValue(string key, object value) { SetRaw(key, value); return this; }
         public MutableDocument SetString(string key, string value) { SetRaw(key, value); return this; }
-        public MutableDocument SetInt(string key, int value) { SetRaw(key, value); return this; }
-        public MutableDocument SetLong(string key, long value) { SetRaw(key, value); return this; }
-        public MutableDocument SetDouble(string key, double value) { SetRaw(key, value); return this; }
-        public MutableDocument SetFloat(string key, float value) { SetRaw(key, value); return this; }
         public MutableDocument SetBoolean(string key, bool value) { SetRaw(key, value); return this; }
-        public MutableDocument SetDate(string key, DateTimeOffset value) { SetRaw(key, value); return this; }
-        public MutableDocument SetBlob(string key, Blob value) { SetRaw(key, value); return this; }
         public MutableDocument SetArray(string key, ArrayObject value) { SetRaw(key, value); return this; }
-        public MutableDocument SetDictionary(string key, DictionaryObject value) { SetRaw(key, value); return this; }
         public MutableDocument SetData(IDictionary<string, object> data)
         {
             Data.Clear();

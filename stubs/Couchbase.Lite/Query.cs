@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json;
 
 namespace Couchbase.Lite.Query
 {
@@ -278,23 +277,20 @@ namespace Couchbase.Lite.Query
 
     public static class QueryBuilder
     {
-        public static ISelect Select(params ISelectResult[] results) => new QueryImpl(results, false);
-        public static ISelect SelectDistinct(params ISelectResult[] results) => new QueryImpl(results, true);
+        public static ISelect Select(params ISelectResult[] results) => new QueryImpl(results);
     }
 
     internal sealed class QueryImpl : ISelect, IFrom, IWhere, IOrderBy, ILimit
     {
         private readonly SelectResultImpl[] _select;
-        private readonly bool _distinct;
         private DataSourceImpl _from;
         private QueryExpression _where;
         private OrderingImpl[] _orderBy = new OrderingImpl[0];
         private QueryExpression _limit, _offset;
 
-        internal QueryImpl(ISelectResult[] select, bool distinct)
+        internal QueryImpl(ISelectResult[] select)
         {
             _select = select.Cast<SelectResultImpl>().ToArray();
-            _distinct = distinct;
         }
 
         public IFrom From(IDataSource dataSource) { _from = (DataSourceImpl)dataSource; return this; }
@@ -328,7 +324,6 @@ namespace Couchbase.Lite.Query
             var isAll = _select.Select(s => s.Expression == null).ToArray();
 
             IEnumerable<Result> results = list.Select(row => new Result(names, isAll, _select.Select(s => s.Expression == null ? row.Body : s.Expression.Eval(row)).ToArray()));
-            if (_distinct) results = results.GroupBy(r => JsonConvert.SerializeObject(r.ToDictionary())).Select(g => g.First());
             if (_offset != null) results = results.Skip((int)DataOps.ToLong(_offset.Eval(null)));
             if (_limit != null) results = results.Take((int)DataOps.ToLong(_limit.Eval(null)));
             return new ResultSet(results.ToList());
@@ -396,18 +391,8 @@ namespace Couchbase.Lite.Query
         public string GetString(string key) => DataOps.ToStringValue(Raw(key));
         public int GetInt(int index) => (int)DataOps.ToLong(Raw(index));
         public int GetInt(string key) => (int)DataOps.ToLong(Raw(key));
-        public long GetLong(int index) => DataOps.ToLong(Raw(index));
-        public long GetLong(string key) => DataOps.ToLong(Raw(key));
-        public double GetDouble(int index) => DataOps.ToDouble(Raw(index));
-        public double GetDouble(string key) => DataOps.ToDouble(Raw(key));
-        public float GetFloat(int index) => (float)DataOps.ToDouble(Raw(index));
-        public float GetFloat(string key) => (float)DataOps.ToDouble(Raw(key));
         public bool GetBoolean(int index) => DataOps.ToBool(Raw(index));
         public bool GetBoolean(string key) => DataOps.ToBool(Raw(key));
-        public DateTimeOffset GetDate(int index) => DataOps.ToDate(Raw(index));
-        public DateTimeOffset GetDate(string key) => DataOps.ToDate(Raw(key));
-        public Blob GetBlob(int index) => Raw(index) as Blob;
-        public Blob GetBlob(string key) => Raw(key) as Blob;
         public ArrayObject GetArray(int index) => GetValue(index) as ArrayObject;
         public ArrayObject GetArray(string key) => GetValue(key) as ArrayObject;
         public DictionaryObject GetDictionary(int index) => GetValue(index) as DictionaryObject;

@@ -85,7 +85,6 @@ namespace Couchbase.Lite.Sync
         public ReplicatorType ReplicatorType { get; set; } = ReplicatorType.PushAndPull;
         public bool Continuous { get; set; }
         public Authenticator Authenticator { get; set; }
-        public IList<string> Channels { get; set; }
         public IList<string> DocumentIDs { get; set; }
         public IDictionary<string, string> Headers { get; set; } = new Dictionary<string, string>();
     }
@@ -141,11 +140,6 @@ namespace Couchbase.Lite.Sync
             var token = new ListenerToken(handler);
             lock (_sync) _listeners.Add(token);
             return token;
-        }
-
-        public void RemoveChangeListener(ListenerToken token)
-        {
-            lock (_sync) _listeners.Remove(token);
         }
 
         private string BaseUrl

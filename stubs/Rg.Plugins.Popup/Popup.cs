@@ -20,18 +20,6 @@ namespace Rg.Plugins.Popup.Pages
         public bool IsAnimationEnabled { get => (bool)GetValue(IsAnimationEnabledProperty); set => SetValue(IsAnimationEnabledProperty, value); }
         public bool HasSystemPadding { get => (bool)GetValue(HasSystemPaddingProperty); set => SetValue(HasSystemPaddingProperty, value); }
         public bool CloseWhenBackgroundIsClicked { get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty); set => SetValue(CloseWhenBackgroundIsClickedProperty, value); }
-
-        public event EventHandler BackgroundClicked;
-
-        protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
-
-        // A tap outside the popup's content.
-        public async void SendBackgroundClick()
-        {
-            BackgroundClicked?.Invoke(this, EventArgs.Empty);
-            if (OnBackgroundClicked())
-                await PopupNavigation.Instance.RemovePageAsync(this);
-        }
     }
 }
 
@@ -99,9 +87,6 @@ namespace Rg.Plugins.Popup.Extensions
     public static class NavigationExtension
     {
         public static Task PushPopupAsync(this INavigation sender, PopupPage page, bool animate = true) => PopupNavigation.Instance.PushAsync(page, animate);
-        public static Task PopPopupAsync(this INavigation sender, bool animate = true) => PopupNavigation.Instance.PopAsync(animate);
-        public static Task PopAllPopupAsync(this INavigation sender, bool animate = true) => PopupNavigation.Instance.PopAllAsync(animate);
-        public static Task RemovePopupPageAsync(this INavigation sender, PopupPage page, bool animate = true) => PopupNavigation.Instance.RemovePageAsync(page, animate);
     }
 }
 

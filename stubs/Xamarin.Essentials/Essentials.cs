@@ -20,8 +20,6 @@ namespace Xamarin.Essentials
                 return dir;
             }
         }
-
-        public static string CacheDirectory => Directory.CreateDirectory(Path.Combine(AppDataDirectory, "cache")).FullName;
     }
 
     public class FileBase
@@ -38,8 +36,6 @@ namespace Xamarin.Essentials
         public string FullPath { get; }
         public string FileName { get; set; }
         public string ContentType => contentTypeSet ?? ContentTypeOf(FullPath);
-
-        public Task<Stream> OpenReadAsync() => Task.FromResult<Stream>(File.OpenRead(FullPath));
 
         static string ContentTypeOf(string path)
         {
@@ -121,7 +117,6 @@ namespace Xamarin.Essentials
     {
         static readonly JsonStore store = new JsonStore("secure_storage.json");
         public static Task<string> GetAsync(string key) => Task.FromResult(store.Get(key));
-        public static Task SetAsync(string key, string value) { store.Set(key, value); return Task.CompletedTask; }
         public static bool Remove(string key) { var had = store.Get(key) != null; store.Set(key, null); return had; }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Forms.Xaml's markup extensions: {StaticResource}, {DynamicResource}, {Binding}, {TemplateBinding}, {x:Static}, {x:Type}, {x:Null}, {x:Reference}, x:Array, {OnPlatform}.
+// Stand-in for Xamarin.Forms.Xaml's markup extensions: {StaticResource}, {DynamicResource}, {Binding}, {x:Static}, {x:Type}, {x:Null}, {x:Reference}, x:Array.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -46,20 +46,6 @@ namespace Xamarin.Forms.Xaml
 
         public BindingBase ProvideValue(IServiceProvider serviceProvider) =>
             new Binding(Path, Mode, Converter, ConverterParameter, StringFormat, Source) { TargetNullValue = TargetNullValue, FallbackValue = FallbackValue };
-
-        object IMarkupExtension.ProvideValue(IServiceProvider serviceProvider) => ProvideValue(serviceProvider);
-    }
-
-    [ContentProperty("Path")]
-    public sealed class TemplateBindingExtension : IMarkupExtension<BindingBase>
-    {
-        public string Path { get; set; } = ".";
-        public BindingMode Mode { get; set; } = BindingMode.Default;
-        public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
-        public string StringFormat { get; set; }
-
-        public BindingBase ProvideValue(IServiceProvider serviceProvider) => new TemplateBinding(Path, Mode, Converter, ConverterParameter, StringFormat);
 
         object IMarkupExtension.ProvideValue(IServiceProvider serviceProvider) => ProvideValue(serviceProvider);
     }
@@ -136,24 +122,5 @@ namespace Xamarin.Forms.Xaml
         }
 
         object IMarkupExtension.ProvideValue(IServiceProvider serviceProvider) => ProvideValue(serviceProvider);
-    }
-
-    public class OnPlatformExtension : IMarkupExtension
-    {
-        public object Default { get; set; }
-        public object Android { get; set; }
-        public object iOS { get; set; }
-        public object UWP { get; set; }
-        public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
-
-        public object ProvideValue(IServiceProvider serviceProvider)
-        {
-            var platform = Device.RuntimePlatform;
-            var value = platform == "Android" ? Android ?? Default : platform == "iOS" ? iOS ?? Default : platform == "UWP" ? UWP ?? Default : Default;
-            var target = XamlTypes.TargetType(serviceProvider);
-            if (Converter != null) return Converter.Convert(value, target ?? typeof(object), ConverterParameter, System.Globalization.CultureInfo.CurrentUICulture);
-            return target == null ? value : XamlTypes.Coerce(value, target);
-        }
     }
 }

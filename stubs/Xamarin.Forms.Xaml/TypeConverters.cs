@@ -23,12 +23,8 @@ namespace Xamarin.Forms
 
     public abstract class TypeConverter
     {
-        public virtual bool CanConvertFrom(Type sourceType) => sourceType == typeof(string);
-
         public virtual object ConvertFromInvariantString(string value) =>
             throw new NotSupportedException($"{GetType().Name} does not convert \"{value}\"");
-
-        public virtual string ConvertToInvariantString(object value) => Convert.ToString(value, CultureInfo.InvariantCulture);
 
         internal static double[] Numbers(string value, string what)
         {

@@ -35,11 +35,6 @@ namespace Xamarin.Forms.Xaml
         object FindByName(string name);
     }
 
-    public interface IRootObjectProvider
-    {
-        object RootObject { get; }
-    }
-
     public interface IXamlTypeResolver
     {
         Type Resolve(string qualifiedTypeName, IServiceProvider serviceProvider = null);
@@ -202,30 +197,10 @@ namespace Xamarin.Forms.Xaml.Internals
 
 namespace Xamarin.Forms.Xaml.Diagnostics
 {
-    public class XamlSourceInfo
-    {
-        public XamlSourceInfo(Uri sourceUri, int lineNumber, int linePosition)
-        {
-            SourceUri = sourceUri;
-            LineNumber = lineNumber;
-            LinePosition = linePosition;
-        }
-        public Uri SourceUri { get; }
-        public int LineNumber { get; }
-        public int LinePosition { get; }
-    }
-
     public static class VisualDiagnostics
     {
-        static readonly ConditionalWeakTable<object, XamlSourceInfo> sourceInfos = new ConditionalWeakTable<object, XamlSourceInfo>();
-
-        public static void RegisterSourceInfo(object target, Uri uri, int lineNumber, int linePosition)
-        {
-            if (target == null) return;
-            sourceInfos.AddOrUpdate(target, new XamlSourceInfo(uri, lineNumber, linePosition));
-        }
-
-        public static XamlSourceInfo GetXamlSourceInfo(object obj) => obj != null && sourceInfos.TryGetValue(obj, out var info) ? info : null;
+        // XAML source positions serve only the IDE's tools.
+        public static void RegisterSourceInfo(object target, Uri uri, int lineNumber, int linePosition) { }
     }
 }
 
@@ -246,8 +221,6 @@ namespace Xamarin.Forms.Internals
 
         public class ResourceLoadingResponse
         {
-            public string ResourceContent { get; set; }
-            public bool UseDesignProperties { get; set; }
         }
     }
 }

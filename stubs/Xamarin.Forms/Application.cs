@@ -58,8 +58,6 @@ namespace Xamarin.Forms
 
         public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
         public Task SavePropertiesAsync() => Task.CompletedTask;
-        public OSAppTheme UserAppTheme { get; set; }
-        public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
         public IReadOnlyList<Page> ModalPages => modal.ToList();
         public INavigation Navigation => MainPage?.Navigation;
@@ -73,7 +71,6 @@ namespace Xamarin.Forms
         public event EventHandler<ModalPoppedEventArgs> ModalPopped;
         public event EventHandler<ModalPushingEventArgs> ModalPushing;
         public event EventHandler<ModalPoppingEventArgs> ModalPopping;
-        public event EventHandler<AppThemeChangedEventArgs> RequestedThemeChanged;
 
         internal void SendPageAppearing(Page page) => PageAppearing?.Invoke(this, page);
         internal void SendPageDisappearing(Page page) => PageDisappearing?.Invoke(this, page);
@@ -92,7 +89,6 @@ namespace Xamarin.Forms
         protected virtual void OnStart() { }
         protected virtual void OnSleep() { }
         protected virtual void OnResume() { }
-        protected virtual void OnAppLinkRequestReceived(Uri uri) { }
 
         // The head starts the app: OnStart, then the main page appears.
         public void Start()
@@ -116,8 +112,6 @@ namespace Xamarin.Forms
             IsSleeping = false;
             OnResume();
         }
-
-        public void Quit() { Sleep(); }
 
         internal void PushModal(Page page)
         {
@@ -155,7 +149,6 @@ namespace Xamarin.Forms
 
     public class ModalPushingEventArgs : ModalEventArgs { public ModalPushingEventArgs(Page modal) : base(modal) { } }
     public class ModalPoppingEventArgs : ModalEventArgs { public ModalPoppingEventArgs(Page modal) : base(modal) { } public bool Cancel { get; set; } }
-    public class AppThemeChangedEventArgs : EventArgs { public AppThemeChangedEventArgs(OSAppTheme appTheme) { RequestedTheme = appTheme; } public OSAppTheme RequestedTheme { get; } }
 
     public static class DependencyService
     {
@@ -289,7 +282,6 @@ namespace Xamarin.Forms
         public event EventHandler CanExecuteChanged;
         public bool CanExecute(object parameter) => canExecute?.Invoke(parameter) ?? true;
         public void Execute(object parameter) => execute(parameter);
-        public void ChangeCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public sealed class Command<T> : Command

@@ -75,12 +75,6 @@ namespace Xamarin.Forms
             CoerceValueDelegate coerceValue = null, CreateDefaultValueDelegate defaultValueCreator = null)
             => new BindableProperty(propertyName, returnType, declaringType, defaultValue, defaultBindingMode, validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator) { IsAttached = true };
 
-        public static BindablePropertyKey CreateReadOnly(string propertyName, Type returnType, Type declaringType, object defaultValue = null,
-            BindingMode defaultBindingMode = BindingMode.OneWayToSource, ValidateValueDelegate validateValue = null,
-            BindingPropertyChangedDelegate propertyChanged = null, BindingPropertyChangingDelegate propertyChanging = null,
-            CoerceValueDelegate coerceValue = null, CreateDefaultValueDelegate defaultValueCreator = null)
-            => new BindablePropertyKey(new BindableProperty(propertyName, returnType, declaringType, defaultValue, defaultBindingMode, validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator) { IsReadOnly = true });
-
         public override string ToString() => DeclaringType?.Name + "." + PropertyName;
     }
 
@@ -189,34 +183,6 @@ namespace Xamarin.Forms
             property.PropertyChanged?.Invoke(this, old, value);
         }
 
-        public void ClearValue(BindableProperty property)
-        {
-            var slot = GetSlot(property, false);
-            if (slot == null || !slot.HasValue) return;
-            object old = slot.Value;
-            slot.HasValue = false;
-            object now = GetValue(property);
-            if (property == BindingContextProperty && inheritedContext != null && slot.Binding == null)
-            {
-                slot.Value = now = inheritedContext;
-                slot.HasValue = true;
-                slot.Origin = Origin.Inherited;
-            }
-            if (!Equals(old, now))
-            {
-                OnPropertyChanged(property.PropertyName);
-                property.PropertyChanged?.Invoke(this, old, now);
-            }
-        }
-
-        public void ClearValue(BindablePropertyKey propertyKey) => ClearValue(propertyKey.BindableProperty);
-
-        public bool IsSet(BindableProperty property)
-        {
-            var s = GetSlot(property, false);
-            return s != null && s.HasValue && s.Origin != Origin.DefaultCreated;
-        }
-
         public void SetBinding(BindableProperty targetProperty, BindingBase binding)
         {
             if (targetProperty == null) throw new ArgumentNullException(nameof(targetProperty));
@@ -247,8 +213,6 @@ namespace Xamarin.Forms
             s.Binding = null;
         }
 
-        public BindingBase GetBinding(BindableProperty property) => GetSlot(property, false)?.Binding?.Binding;
-
         public static void SetInheritedBindingContext(BindableObject bindable, object value)
         {
             if (bindable == null) return;
@@ -276,13 +240,6 @@ namespace Xamarin.Forms
             OnBindingContextChanged();
         }
 
-        protected void ApplyBindings()
-        {
-            var ctx = BindingContext;
-            foreach (var kv in slots.ToList())
-                if (kv.Key != BindingContextProperty && kv.Value.Binding != null) kv.Value.Binding.Apply(ctx);
-        }
-
         protected virtual void OnBindingContextChanged() => BindingContextChanged?.Invoke(this, EventArgs.Empty);
 
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
@@ -290,11 +247,6 @@ namespace Xamarin.Forms
 
         protected virtual void OnPropertyChanging([CallerMemberName] string propertyName = null)
             => PropertyChanging?.Invoke(this, new PropertyChangingEventArgs(propertyName));
-
-        public void UnapplyBindings()
-        {
-            foreach (var s in slots.Values) s.Binding?.Unapply();
-        }
 
         internal static bool TryConvert(ref object value, Type type)
         {
@@ -351,15 +303,10 @@ namespace Xamarin.Forms
         public string StringFormat { get; set; }
         public object TargetNullValue { get; set; }
         public object FallbackValue { get; set; }
-        public static void EnableCollectionSynchronization(IEnumerable collection, object context, CollectionSynchronizationCallback callback) { }
-        public static void DisableCollectionSynchronization(IEnumerable collection) { }
     }
-
-    public delegate void CollectionSynchronizationCallback(IEnumerable collection, object context, Action accessMethod, bool writeAccess);
 
     public sealed class Binding : BindingBase
     {
-        public const string SelfPath = ".";
         public Binding() { }
         public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null, string stringFormat = null, object source = null)
         {
@@ -374,17 +321,6 @@ namespace Xamarin.Forms
         public IValueConverter Converter { get; set; }
         public object ConverterParameter { get; set; }
         public object Source { get; set; }
-        public string UpdateSourceEventName { get; set; }
-    }
-
-    public class TemplateBinding : BindingBase
-    {
-        public TemplateBinding() { }
-        public TemplateBinding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null, string stringFormat = null)
-        { Path = path; Mode = mode; Converter = converter; ConverterParameter = converterParameter; StringFormat = stringFormat; }
-        public string Path { get; set; }
-        public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
     }
 
     sealed class BindingExpression
@@ -404,9 +340,9 @@ namespace Xamarin.Forms
 
         public BindingMode RealizedMode => Binding.Mode == BindingMode.Default ? property.DefaultBindingMode : Binding.Mode;
 
-        string Path => (Binding as Binding)?.Path ?? (Binding as TemplateBinding)?.Path;
-        IValueConverter Converter => (Binding as Binding)?.Converter ?? (Binding as TemplateBinding)?.Converter;
-        object ConverterParameter => (Binding as Binding)?.ConverterParameter ?? (Binding as TemplateBinding)?.ConverterParameter;
+        string Path => (Binding as Binding)?.Path;
+        IValueConverter Converter => (Binding as Binding)?.Converter;
+        object ConverterParameter => (Binding as Binding)?.ConverterParameter;
 
         object Source
         {
@@ -414,16 +350,8 @@ namespace Xamarin.Forms
             {
                 var b = Binding as Binding;
                 if (b?.Source != null) return b.Source;
-                if (Binding is TemplateBinding) return FindTemplatedParent();
                 return context;
             }
-        }
-
-        object FindTemplatedParent()
-        {
-            for (var e = (target as Element)?.Parent; e != null; e = e.Parent)
-                if (e is TemplatedView || e is TemplatedPage) return e;
-            return null;
         }
 
         public void Apply(object ctx)
@@ -456,7 +384,7 @@ namespace Xamarin.Forms
             var source = Source;
             object value;
             bool ok = Resolve(source, subscribe, false, out value, out _, out _);
-            if (Binding is Binding || Binding is TemplateBinding)
+            if (Binding is Binding)
             {
                 if (ok && Converter != null)
                     value = Converter.Convert(value, property.ReturnType, ConverterParameter, CultureInfo.CurrentUICulture);

@@ -11,18 +11,13 @@ namespace Xamarin.Forms
         public const string Android = "Android";
         public const string UWP = "UWP";
         public const string macOS = "macOS";
-        public const string GTK = "GTK";
-        public const string Tizen = "Tizen";
-        public const string WPF = "WPF";
 
         // The context of the UI thread (the text screen's loop); null runs main-thread work on the posting thread's context or inline.
         public static SynchronizationContext MainThreadContext { get; set; }
 
         public static TargetPlatform OS => TargetPlatform.Android;
         public static string RuntimePlatform => Android;
-        public static TargetIdiom Idiom { get; set; } = TargetIdiom.Phone;
         public static FlowDirection FlowDirection => FlowDirection.LeftToRight;
-        public static bool IsInvokeRequired => MainThreadContext != null && SynchronizationContext.Current != MainThreadContext;
 
         static SynchronizationContext Target => MainThreadContext ?? SynchronizationContext.Current;
 
@@ -60,8 +55,6 @@ namespace Xamarin.Forms
             BeginInvokeOnMainThread(async () => { try { tcs.SetResult(await funcTask()); } catch (Exception e) { tcs.SetException(e); } });
             return tcs.Task;
         }
-
-        public static Task<SynchronizationContext> GetMainThreadSynchronizationContextAsync() => Task.FromResult(Target);
 
         // Calls callback every interval on the captured context while it returns true.
         public static void StartTimer(TimeSpan interval, Func<bool> callback)
@@ -114,15 +107,5 @@ namespace Xamarin.Forms
         }
 
         public static T OnPlatform<T>(T iOS, T Android, T WinPhone) => Android;
-
-        public static class Styles
-        {
-            public static readonly string TitleStyleKey = "TitleStyle";
-            public static readonly string SubtitleStyleKey = "SubtitleStyle";
-            public static readonly string BodyStyleKey = "BodyStyle";
-            public static readonly string ListItemTextStyleKey = "ListItemTextStyle";
-            public static readonly string ListItemDetailTextStyleKey = "ListItemDetailTextStyle";
-            public static readonly string CaptionStyleKey = "CaptionStyle";
-        }
     }
 }

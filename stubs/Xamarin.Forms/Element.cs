@@ -84,8 +84,6 @@ namespace Xamarin.Forms
             }
         }
 
-        public Element RealParent => parent;
-
         protected virtual void OnParentSetting() { }
         protected virtual void OnParentSet() { }
 
@@ -143,14 +141,6 @@ namespace Xamarin.Forms
             return null;
         }
 
-        public void SetDynamicResource(BindableProperty property, string key)
-        {
-            dynamicResources[property] = key;
-            if (TryGetResource(key, out var v)) SetValueFromStyle(property, v);
-        }
-
-        public void RemoveDynamicResource(BindableProperty property) => dynamicResources.Remove(property);
-
         void ApplyDynamicResources()
         {
             foreach (var kv in dynamicResources.ToList())
@@ -190,8 +180,6 @@ namespace Xamarin.Forms
         public Element Element { get; internal set; }
         public bool IsAttached { get; internal set; }
         public static Effect Resolve(string name) => new NullEffect { ResolveId = name };
-        protected virtual void OnAttached() { }
-        protected virtual void OnDetached() { }
         sealed class NullEffect : Effect { }
     }
 
@@ -211,8 +199,6 @@ namespace Xamarin.Forms
         public INavigation Navigation => navigation ?? (navigation = new NavigationProxy(this));
 
         public Style Style { get => (Style)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
-
-        public IList<string> StyleClass { get; set; }
 
         Style implicitStyle;
 
@@ -241,7 +227,6 @@ namespace Xamarin.Forms
     {
         public BindableProperty Property { get; set; }
         public object Value { get; set; }
-        public string TargetName { get; set; }
 
         internal void Apply(BindableObject target)
         {
@@ -258,12 +243,8 @@ namespace Xamarin.Forms
         public Type TargetType { get; }
         public IList<Setter> Setters { get; } = new List<Setter>();
         public Style BasedOn { get; set; }
-        public string BaseResourceKey { get; set; }
         public string Class { get; set; }
         public bool ApplyToDerivedTypes { get; set; }
-        public bool CanCascade { get; set; }
-        public IList<TriggerBase> Triggers { get; } = new List<TriggerBase>();
-        public IList<Behavior> Behaviors { get; } = new List<Behavior>();
 
         internal void Apply(BindableObject target)
         {
@@ -274,12 +255,9 @@ namespace Xamarin.Forms
         }
     }
 
-    public abstract class TriggerBase : BindableObject { }
     public abstract class Behavior : BindableObject { }
     public abstract class Behavior<T> : Behavior where T : BindableObject
     {
-        protected virtual void OnAttachedTo(T bindable) { }
-        protected virtual void OnDetachingFrom(T bindable) { }
     }
 
     public class ResourceDictionary : IDictionary<string, object>, IEnumerable<KeyValuePair<string, object>>
@@ -288,7 +266,6 @@ namespace Xamarin.Forms
         readonly List<ResourceDictionary> merged = new List<ResourceDictionary>();
 
         public ICollection<ResourceDictionary> MergedDictionaries => merged;
-        public Type MergedWith { get; set; }
         public Uri Source { get; set; }
 
         public void Add(string key, object value) => inner.Add(key, value);

@@ -11,37 +11,21 @@ namespace Xamarin.Forms
 {
     public abstract class Cell : Element
     {
-        public const int DefaultCellHeight = 40;
         public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(nameof(IsEnabled), typeof(bool), typeof(Cell), true);
-
-        readonly ElementList<MenuItem> contextActions;
-        protected Cell() { contextActions = new ElementList<MenuItem>(this); }
 
         public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
         public double Height { get; set; } = -1;
-        public double RenderHeight => Height > 0 ? Height : DefaultCellHeight;
-        public bool HasContextActions => contextActions.Count > 0;
-        public IList<MenuItem> ContextActions => contextActions;
-        public bool IsContextActionsLegacyModeEnabled { get; set; }
 
         public event EventHandler Appearing;
         public event EventHandler Disappearing;
         public event EventHandler Tapped;
-        public event EventHandler ForceUpdateSizeRequested;
 
-        public void ForceUpdateSize() => ForceUpdateSizeRequested?.Invoke(this, EventArgs.Empty);
         protected virtual void OnAppearing() => Appearing?.Invoke(this, EventArgs.Empty);
         protected virtual void OnDisappearing() => Disappearing?.Invoke(this, EventArgs.Empty);
         protected virtual void OnTapped() => Tapped?.Invoke(this, EventArgs.Empty);
         public void SendAppearing() => OnAppearing();
         public void SendDisappearing() => OnDisappearing();
         public void SendTapped() { if (IsEnabled) OnTapped(); }
-
-        internal override IEnumerable<BindableObject> BindingChildren()
-        {
-            foreach (var c in base.BindingChildren()) yield return c;
-            foreach (var m in contextActions) yield return m;
-        }
     }
 
     public class TextCell : Cell
@@ -237,12 +221,6 @@ namespace Xamarin.Forms
             }
             return new ItemRow(item, group, header, create(item, group, header));
         }
-
-        public void Detach()
-        {
-            foreach (var w in watched) w.CollectionChanged -= OnCollectionChanged;
-            watched.Clear();
-        }
     }
 
     public abstract class ItemsView<TVisual> : View where TVisual : BindableObject
@@ -316,7 +294,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty VerticalScrollBarVisibilityProperty = BindableProperty.Create(nameof(VerticalScrollBarVisibility), typeof(ScrollBarVisibility), typeof(ListView), ScrollBarVisibility.Default);
 
         readonly RowMaterializer rows;
-        BindingBase groupDisplayBinding, groupShortNameBinding;
         View headerView, footerView;
 
         public ListView() : this(ListViewCachingStrategy.RetainElement) { }
@@ -353,31 +330,22 @@ namespace Xamarin.Forms
         public Color RefreshControlColor { get => (Color)GetValue(RefreshControlColorProperty); set => SetValue(RefreshControlColorProperty, value); }
         public ScrollBarVisibility HorizontalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(HorizontalScrollBarVisibilityProperty); set => SetValue(HorizontalScrollBarVisibilityProperty, value); }
         public ScrollBarVisibility VerticalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty); set => SetValue(VerticalScrollBarVisibilityProperty, value); }
-        public BindingBase GroupDisplayBinding { get => groupDisplayBinding; set { groupDisplayBinding = value; rows.Invalidate(true); OnPropertyChanged(); } }
-        public BindingBase GroupShortNameBinding { get => groupShortNameBinding; set { groupShortNameBinding = value; OnPropertyChanged(); } }
         public bool RefreshAllowed { get; private set; } = true;
 
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
         public event EventHandler Refreshing;
-        public event EventHandler<ItemVisibilityEventArgs> ItemAppearing;
-        public event EventHandler<ItemVisibilityEventArgs> ItemDisappearing;
         public event EventHandler<ScrolledEventArgs> Scrolled;
-        public event EventHandler<ScrollToRequestedEventArgs> ScrollToRequested;
 
         void RefreshCanExecuteChanged(object sender, EventArgs e) => RefreshAllowed = RefreshCommand?.CanExecute(null) ?? true;
 
         public virtual IReadOnlyList<ItemRow> Rows => rows.Rows;
-
-        public IEnumerable<Cell> ItemCells => Rows.Where(r => !r.IsHeader).Select(r => r.Cell);
 
         public View HeaderView => headerView;
         public View FooterView => footerView;
 
         protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue) => rows.Invalidate();
         protected override void OnItemTemplateChanged() => rows.Invalidate(true);
-
-        public void RefreshRows() => rows.Invalidate(true);
 
         protected override Cell CreateDefault(object item) => new TextCell { Text = item?.ToString() };
 
@@ -409,17 +377,7 @@ namespace Xamarin.Forms
             throw new InvalidOperationException("DataTemplate of a ListView must return a Cell");
         }
 
-        string GroupText(object group)
-        {
-            if (groupDisplayBinding is Binding b)
-            {
-                var probe = new TextCell();
-                probe.SetBinding(TextCell.TextProperty, new Binding(b.Path, BindingMode.OneWay, b.Converter, b.ConverterParameter, b.StringFormat));
-                probe.BindingContext = group;
-                return probe.Text;
-            }
-            return group?.ToString();
-        }
+        string GroupText(object group) => group?.ToString();
 
         void DiscardRowVisual(BindableObject visual)
         {
@@ -505,12 +463,6 @@ namespace Xamarin.Forms
 
         protected virtual void OnRefreshing(EventArgs e) => Refreshing?.Invoke(this, e);
 
-        public void ScrollTo(object item, ScrollToPosition position, bool animated) => ScrollToRequested?.Invoke(this, new ScrollToRequestedEventArgs(item, null, position, animated));
-        public void ScrollTo(object item, object group, ScrollToPosition position, bool animated) => ScrollToRequested?.Invoke(this, new ScrollToRequestedEventArgs(item, group, position, animated));
-
-        public void SendCellAppearing(Cell cell) => ItemAppearing?.Invoke(this, new ItemVisibilityEventArgs(cell.BindingContext, -1));
-        public void SendCellDisappearing(Cell cell) => ItemDisappearing?.Invoke(this, new ItemVisibilityEventArgs(cell.BindingContext, -1));
-
         public virtual void TapItem(int index)
         {
             var items = Rows.Where(r => !r.IsHeader).ToList();
@@ -589,8 +541,6 @@ namespace Xamarin.Forms
 
     public class ItemsViewScrolledEventArgs : EventArgs
     {
-        public int FirstVisibleItemIndex { get; set; }
-        public int LastVisibleItemIndex { get; set; }
     }
 
     public abstract class ItemsView : View, IItemRows
@@ -623,17 +573,11 @@ namespace Xamarin.Forms
         public ItemsUpdatingScrollMode ItemsUpdatingScrollMode { get => (ItemsUpdatingScrollMode)GetValue(ItemsUpdatingScrollModeProperty); set => SetValue(ItemsUpdatingScrollModeProperty, value); }
 
         public event EventHandler<ItemsViewScrolledEventArgs> Scrolled;
-        public event EventHandler RemainingItemsThresholdReached;
-        public event EventHandler<ScrollToRequestedEventArgs> ScrollToRequested;
 
         internal virtual bool IsGroupedCore => false;
         internal virtual DataTemplate GroupHeaderTemplateCore => null;
 
         public virtual IReadOnlyList<ItemRow> Rows => rows.Rows;
-
-        public void ScrollTo(int index, int groupIndex = -1, ScrollToPosition position = ScrollToPosition.MakeVisible, bool animate = true) { }
-        public void ScrollTo(object item, object group = null, ScrollToPosition position = ScrollToPosition.MakeVisible, bool animate = true)
-            => ScrollToRequested?.Invoke(this, new ScrollToRequestedEventArgs(item, group, position, animate));
 
         BindableObject CreateRowVisual(object item, object group, bool header)
         {

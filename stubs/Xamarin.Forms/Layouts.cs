@@ -21,13 +21,6 @@ namespace Xamarin.Forms
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public bool IsClippedToBounds { get => (bool)GetValue(IsClippedToBoundsProperty); set => SetValue(IsClippedToBoundsProperty, value); }
         public bool CascadeInputTransparent { get => (bool)GetValue(CascadeInputTransparentProperty); set => SetValue(CascadeInputTransparentProperty, value); }
-
-        public event EventHandler LayoutChanged;
-        public void ForceLayout() => LayoutChanged?.Invoke(this, EventArgs.Empty);
-        public void RaiseChild(View view) { }
-        public void LowerChild(View view) { }
-        protected virtual void LayoutChildren(double x, double y, double width, double height) { }
-        protected void UpdateChildrenLayout() => LayoutChanged?.Invoke(this, EventArgs.Empty);
     }
 
     [ContentProperty("Children")]
@@ -141,9 +134,7 @@ namespace Xamarin.Forms
         public double ColumnSpacing { get => (double)GetValue(ColumnSpacingProperty); set => SetValue(ColumnSpacingProperty, value); }
 
         public static int GetRow(BindableObject bindable) => (int)bindable.GetValue(RowProperty);
-        public static int GetRowSpan(BindableObject bindable) => (int)bindable.GetValue(RowSpanProperty);
         public static int GetColumn(BindableObject bindable) => (int)bindable.GetValue(ColumnProperty);
-        public static int GetColumnSpan(BindableObject bindable) => (int)bindable.GetValue(ColumnSpanProperty);
         public static void SetRow(BindableObject bindable, int value) => bindable.SetValue(RowProperty, value);
         public static void SetRowSpan(BindableObject bindable, int value) => bindable.SetValue(RowSpanProperty, value);
         public static void SetColumn(BindableObject bindable, int value) => bindable.SetValue(ColumnProperty, value);
@@ -207,8 +198,6 @@ namespace Xamarin.Forms
         public AbsoluteLayout() { absChildren = new AbsoluteList(this); }
         public new IAbsoluteList<View> Children => absChildren;
 
-        public static AbsoluteLayoutFlags GetLayoutFlags(BindableObject bindable) => (AbsoluteLayoutFlags)bindable.GetValue(LayoutFlagsProperty);
-        public static Rectangle GetLayoutBounds(BindableObject bindable) => (Rectangle)bindable.GetValue(LayoutBoundsProperty);
         public static void SetLayoutFlags(BindableObject bindable, AbsoluteLayoutFlags flags) => bindable.SetValue(LayoutFlagsProperty, flags);
         public static void SetLayoutBounds(BindableObject bindable, Rectangle bounds) => bindable.SetValue(LayoutBoundsProperty, bounds);
 
@@ -217,8 +206,6 @@ namespace Xamarin.Forms
             public AbsoluteList(AbsoluteLayout layout) : base(layout) { }
         }
     }
-
-    public class RelativeLayout : Layout<View> { }
 
     public class FlexLayout : Layout<View>
     {
@@ -239,15 +226,6 @@ namespace Xamarin.Forms
         public FlexAlignItems AlignItems { get => (FlexAlignItems)GetValue(AlignItemsProperty); set => SetValue(AlignItemsProperty, value); }
         public FlexPosition Position { get => (FlexPosition)GetValue(PositionProperty); set => SetValue(PositionProperty, value); }
         public FlexWrap Wrap { get => (FlexWrap)GetValue(WrapProperty); set => SetValue(WrapProperty, value); }
-
-        public static int GetOrder(BindableObject b) => (int)b.GetValue(OrderProperty);
-        public static void SetOrder(BindableObject b, int value) => b.SetValue(OrderProperty, value);
-        public static float GetGrow(BindableObject b) => (float)b.GetValue(GrowProperty);
-        public static void SetGrow(BindableObject b, float value) => b.SetValue(GrowProperty, value);
-        public static float GetShrink(BindableObject b) => (float)b.GetValue(ShrinkProperty);
-        public static void SetShrink(BindableObject b, float value) => b.SetValue(ShrinkProperty, value);
-        public static FlexAlignSelf GetAlignSelf(BindableObject b) => (FlexAlignSelf)b.GetValue(AlignSelfProperty);
-        public static void SetAlignSelf(BindableObject b, FlexAlignSelf value) => b.SetValue(AlignSelfProperty, value);
     }
 
     public class ScrolledEventArgs : EventArgs
@@ -274,7 +252,6 @@ namespace Xamarin.Forms
         public double ScrollY => (double)GetValue(ScrollYProperty);
         public ScrollBarVisibility HorizontalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(HorizontalScrollBarVisibilityProperty); set => SetValue(HorizontalScrollBarVisibilityProperty, value); }
         public ScrollBarVisibility VerticalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty); set => SetValue(VerticalScrollBarVisibilityProperty, value); }
-        public Size ContentSize => new Size(-1, -1);
 
         public event EventHandler<ScrolledEventArgs> Scrolled;
 
@@ -407,8 +384,6 @@ namespace Xamarin.Forms
             if (IsExpanded && Content == null && ContentTemplate != null) Content = ContentTemplate.CreateContent() as View;
             ExpandedChanged?.Invoke(this, new ExpandedChangedEventArgs());
         }
-
-        public void ForceUpdateSize() { }
 
         public void Toggle()
         {

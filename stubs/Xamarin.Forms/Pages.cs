@@ -81,17 +81,12 @@ namespace Xamarin.Forms
 
     public class Page : VisualElement
     {
-        public const string BusySetSignalName = "Xamarin.BusySet";
-        public const string AlertSignalName = "Xamarin.SendAlert";
-        public const string ActionSheetSignalName = "Xamarin.ShowActionSheet";
-
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(Page), null);
         public static readonly BindableProperty IsBusyProperty = BindableProperty.Create(nameof(IsBusy), typeof(bool), typeof(Page), false);
         public static readonly BindableProperty PaddingProperty = BindableProperty.Create(nameof(Padding), typeof(Thickness), typeof(Page), default(Thickness));
         public static readonly BindableProperty IconImageSourceProperty = BindableProperty.Create(nameof(IconImageSource), typeof(ImageSource), typeof(Page), null);
         public static readonly BindableProperty IconProperty = IconImageSourceProperty;
         public static readonly BindableProperty BackgroundImageSourceProperty = BindableProperty.Create(nameof(BackgroundImageSource), typeof(ImageSource), typeof(Page), null);
-        public static readonly BindableProperty BackgroundImageProperty = BackgroundImageSourceProperty;
 
         readonly ElementList<ToolbarItem> toolbarItems;
         bool hasAppeared;
@@ -106,18 +101,13 @@ namespace Xamarin.Forms
         public ImageSource BackgroundImageSource { get => (ImageSource)GetValue(BackgroundImageSourceProperty); set => SetValue(BackgroundImageSourceProperty, value); }
         public IList<ToolbarItem> ToolbarItems => toolbarItems;
         public bool HasAppeared => hasAppeared;
-        public Rectangle ContainerArea { get; set; }
-        public bool IgnoresContainerArea { get; set; }
 
         public event EventHandler Appearing;
         public event EventHandler Disappearing;
-        public event EventHandler LayoutChanged;
 
         protected virtual void OnAppearing() { }
         protected virtual void OnDisappearing() { }
         protected virtual bool OnBackButtonPressed() => false;
-        protected virtual void LayoutChildren(double x, double y, double width, double height) { }
-        public void ForceLayout() => LayoutChanged?.Invoke(this, EventArgs.Empty);
 
         // The pages shown with this one (the current page of a NavigationPage or MultiPage, the detail of a flyout page).
         internal virtual IEnumerable<Page> ShownChildren => Enumerable.Empty<Page>();
@@ -161,29 +151,6 @@ namespace Xamarin.Forms
             var answer = await TextScreen.AskChoice("alert", title, message, choices, cancel);
             return accept != null && answer == accept;
         }
-
-        public async Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
-        {
-            var choices = new List<string>();
-            if (buttons != null) choices.AddRange(buttons.Where(b => b != null));
-            if (destruction != null) choices.Add(destruction);
-            if (cancel != null) choices.Add(cancel);
-            var answer = await TextScreen.AskChoice("actionsheet", title, null, choices.ToArray(), cancel);
-            return answer ?? cancel;
-        }
-
-        public async Task<string> DisplayPromptAsync(string title, string message, string accept = "OK", string cancel = "Cancel", string placeholder = null,
-            int maxLength = -1, Keyboard keyboard = default(Keyboard), string initialValue = "")
-        {
-            var text = message;
-            if (!string.IsNullOrEmpty(placeholder)) text = (text == null ? "" : text + " ") + "(" + placeholder + ")";
-            if (!string.IsNullOrEmpty(initialValue)) text = (text == null ? "" : text + " ") + "[" + initialValue + "]";
-            var answer = await TextScreen.Ask("prompt", title, text, accept, cancel);
-            if (answer == null || answer == cancel) return null;
-            if (answer == accept) answer = initialValue ?? "";
-            if (maxLength >= 0 && answer.Length > maxLength) answer = answer.Substring(0, maxLength);
-            return answer;
-        }
     }
 
     public class TemplatedPage : Page
@@ -214,7 +181,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty HasBackButtonProperty = BindableProperty.CreateAttached("HasBackButton", typeof(bool), typeof(NavigationPage), true);
         public static readonly BindableProperty BackButtonTitleProperty = BindableProperty.CreateAttached("BackButtonTitle", typeof(string), typeof(NavigationPage), null);
         public static readonly BindableProperty TitleIconImageSourceProperty = BindableProperty.CreateAttached("TitleIconImageSource", typeof(ImageSource), typeof(NavigationPage), null);
-        public static readonly BindableProperty TitleIconProperty = TitleIconImageSourceProperty;
         public static readonly BindableProperty IconColorProperty = BindableProperty.CreateAttached("IconColor", typeof(Color), typeof(NavigationPage), Color.Default);
         public static readonly BindableProperty TitleViewProperty = BindableProperty.CreateAttached("TitleView", typeof(View), typeof(NavigationPage), null,
             propertyChanged: (b, o, n) =>
@@ -236,19 +202,10 @@ namespace Xamarin.Forms
             PushCore(root, false);
         }
 
-        public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
         public static bool GetHasBackButton(Page page) => (bool)page.GetValue(HasBackButtonProperty);
-        public static void SetHasBackButton(Page page, bool value) => page.SetValue(HasBackButtonProperty, value);
-        public static string GetBackButtonTitle(BindableObject page) => (string)page.GetValue(BackButtonTitleProperty);
         public static void SetBackButtonTitle(BindableObject page, string value) => page.SetValue(BackButtonTitleProperty, value);
-        public static ImageSource GetTitleIconImageSource(BindableObject bindable) => (ImageSource)bindable.GetValue(TitleIconImageSourceProperty);
-        public static void SetTitleIconImageSource(BindableObject bindable, ImageSource value) => bindable.SetValue(TitleIconImageSourceProperty, value);
-        public static void SetTitleIcon(BindableObject bindable, FileImageSource value) => bindable.SetValue(TitleIconImageSourceProperty, value);
-        public static Color GetIconColor(BindableObject bindable) => (Color)bindable.GetValue(IconColorProperty);
-        public static void SetIconColor(BindableObject bindable, Color value) => bindable.SetValue(IconColorProperty, value);
         public static View GetTitleView(BindableObject bindable) => (View)bindable.GetValue(TitleViewProperty);
-        public static void SetTitleView(BindableObject bindable, View value) => bindable.SetValue(TitleViewProperty, value);
 
         public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
         public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
@@ -404,7 +361,6 @@ namespace Xamarin.Forms
         }
 
         public event EventHandler CurrentPageChanged;
-        public event NotifyCollectionChangedEventHandler PagesChanged;
 
         protected virtual void OnCurrentPageChanged() => CurrentPageChanged?.Invoke(this, EventArgs.Empty);
         protected virtual T CreateDefault(object item) => null;

@@ -28,9 +28,6 @@ namespace Xamarin.Forms
             readonly Queue<(SendOrPostCallback cb, object state)> queue = new Queue<(SendOrPostCallback, object)>();
             int operations;
 
-            public int OperationsInFlight => Volatile.Read(ref operations);
-            public int Queued { get { lock (sync) return queue.Count; } }
-
             public override void Post(SendOrPostCallback d, object state)
             {
                 lock (sync)
@@ -109,8 +106,6 @@ namespace Xamarin.Forms
         public static TimeSpan SettleCap { get; set; } = TimeSpan.FromSeconds(15);
         public static TimeSpan SettleGrace { get; set; } = TimeSpan.FromMilliseconds(150);
         public static int MaxRowsShown { get; set; } = 100;
-
-        public static ScreenContext Context => context;
 
         // Exceptions that escaped the app's handlers (the phone would have crashed).
         public static IReadOnlyList<Exception> Exceptions { get { lock (gate) return exceptions.ToList(); } }

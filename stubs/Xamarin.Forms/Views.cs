@@ -73,9 +73,6 @@ namespace Xamarin.Forms
         public double Height => (double)GetValue(HeightProperty);
         public double X => (double)GetValue(XProperty);
         public double Y => (double)GetValue(YProperty);
-        public Rectangle Bounds => new Rectangle(X, Y, Width, Height);
-        public IList<Behavior> Behaviors { get; } = new List<Behavior>();
-        public IList<TriggerBase> Triggers { get; } = new List<TriggerBase>();
 
         public ResourceDictionary Resources
         {
@@ -86,8 +83,6 @@ namespace Xamarin.Forms
         public event EventHandler<FocusEventArgs> Focused;
         public event EventHandler<FocusEventArgs> Unfocused;
         public event EventHandler SizeChanged;
-        public event EventHandler ChildrenReordered;
-        public event EventHandler MeasureInvalidated;
 
         public bool Focus()
         {
@@ -120,12 +115,6 @@ namespace Xamarin.Forms
 
         public virtual SizeRequest Measure(double widthConstraint, double heightConstraint, MeasureFlags flags = MeasureFlags.None)
             => new SizeRequest(new Size(WidthRequest < 0 ? 0 : WidthRequest, HeightRequest < 0 ? 0 : HeightRequest));
-
-        public void BatchBegin() { }
-        public void BatchCommit() { }
-        protected virtual void InvalidateMeasure() => MeasureInvalidated?.Invoke(this, EventArgs.Empty);
-        protected virtual void OnSizeAllocated(double width, double height) { }
-        protected virtual void OnChildrenReordered() => ChildrenReordered?.Invoke(this, EventArgs.Empty);
     }
 
     [Flags] public enum MeasureFlags { None = 0, IncludeMargins = 1 }
@@ -209,8 +198,6 @@ namespace Xamarin.Forms
         public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
         public TextAlignment HorizontalTextAlignment { get => (TextAlignment)GetValue(HorizontalTextAlignmentProperty); set => SetValue(HorizontalTextAlignmentProperty, value); }
         public TextAlignment VerticalTextAlignment { get => (TextAlignment)GetValue(VerticalTextAlignmentProperty); set => SetValue(VerticalTextAlignmentProperty, value); }
-        public TextAlignment XAlign { get => HorizontalTextAlignment; set => HorizontalTextAlignment = value; }
-        public TextAlignment YAlign { get => VerticalTextAlignment; set => VerticalTextAlignment = value; }
         public TextDecorations TextDecorations { get => (TextDecorations)GetValue(TextDecorationsProperty); set => SetValue(TextDecorationsProperty, value); }
         public TextTransform TextTransform { get => (TextTransform)GetValue(TextTransformProperty); set => SetValue(TextTransformProperty, value); }
         public TextType TextType { get => (TextType)GetValue(TextTypeProperty); set => SetValue(TextTypeProperty, value); }
@@ -285,7 +272,6 @@ namespace Xamarin.Forms
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public Color ForegroundColor { get => TextColor; set => TextColor = value; }
         public Color BackgroundColor { get => (Color)GetValue(BackgroundColorProperty); set => SetValue(BackgroundColorProperty, value); }
         public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
         public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }
@@ -592,7 +578,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty ProgressColorProperty = BindableProperty.Create(nameof(ProgressColor), typeof(Color), typeof(ProgressBar), Color.Default);
         public double Progress { get => (double)GetValue(ProgressProperty); set => SetValue(ProgressProperty, value); }
         public Color ProgressColor { get => (Color)GetValue(ProgressColorProperty); set => SetValue(ProgressColorProperty, value); }
-        public Task<bool> ProgressTo(double value, uint length, Easing easing) { Progress = value; return Task.FromResult(true); }
     }
 
     public class Slider : View
@@ -614,8 +599,6 @@ namespace Xamarin.Forms
         public Color MaximumTrackColor { get => (Color)GetValue(MaximumTrackColorProperty); set => SetValue(MaximumTrackColorProperty, value); }
         public Color ThumbColor { get => (Color)GetValue(ThumbColorProperty); set => SetValue(ThumbColorProperty, value); }
         public event EventHandler<ValueChangedEventArgs> ValueChanged;
-        public event EventHandler DragStarted;
-        public event EventHandler DragCompleted;
     }
 
     public class Stepper : View
@@ -914,18 +897,7 @@ namespace Xamarin.Forms
             if (Source != null) yield return Source;
         }
 
-        public void GoBack()
-        {
-            if (history.Count < 2) return;
-            history.RemoveAt(history.Count - 1);
-            var s = history[history.Count - 1];
-            SetValue(SourceProperty, s);
-        }
-
-        public void GoForward() { }
-        public void Reload() => Load(Source, WebNavigationEvent.Refresh);
         public void Eval(string script) { }
-        public Task<string> EvaluateJavaScriptAsync(string script) => Task.FromResult<string>(null);
 
         public string DisplayText
         {
@@ -982,12 +954,6 @@ namespace Xamarin.Forms
             if (!uri.IsAbsoluteUri) throw new ArgumentException("uri is relative");
             return new UriImageSource { Uri = uri };
         }
-        public static ImageSource FromResource(string resource, Type resolvingType) => FromResource(resource, resolvingType?.Assembly);
-        public static ImageSource FromResource(string resource, System.Reflection.Assembly sourceAssembly = null)
-        {
-            sourceAssembly = sourceAssembly ?? System.Reflection.Assembly.GetCallingAssembly();
-            return new StreamImageSource { Stream = t => Task.FromResult(sourceAssembly.GetManifestResourceStream(resource)), ResourceId = resource };
-        }
         public virtual bool IsEmpty => false;
         public virtual Task<bool> Cancel() => Task.FromResult(false);
         public static implicit operator ImageSource(string source)
@@ -1011,17 +977,14 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty StreamProperty = BindableProperty.Create(nameof(Stream), typeof(Func<CancellationToken, Task<Stream>>), typeof(StreamImageSource), null);
         public virtual Func<CancellationToken, Task<Stream>> Stream { get => (Func<CancellationToken, Task<Stream>>)GetValue(StreamProperty); set => SetValue(StreamProperty, value); }
-        internal string ResourceId;
         public override bool IsEmpty => Stream == null;
-        public override string Describe() => ResourceId ?? "(stream)";
+        public override string Describe() => "(stream)";
     }
 
     public sealed class UriImageSource : ImageSource
     {
         public static readonly BindableProperty UriProperty = BindableProperty.Create(nameof(Uri), typeof(Uri), typeof(UriImageSource), null);
         public Uri Uri { get => (Uri)GetValue(UriProperty); set => SetValue(UriProperty, value); }
-        public bool CachingEnabled { get; set; } = true;
-        public TimeSpan CacheValidity { get; set; } = TimeSpan.FromDays(1);
         public override bool IsEmpty => Uri == null;
         public override string Describe() => Uri?.ToString();
     }
@@ -1080,7 +1043,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(ClickGestureRecognizer), null);
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-        public int NumberOfClicksRequired { get; set; } = 1;
         public event EventHandler Clicked;
         public void SendClicked(View sender)
         {
@@ -1094,13 +1056,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty TouchPointsProperty = BindableProperty.Create(nameof(TouchPoints), typeof(int), typeof(PanGestureRecognizer), 1);
         public int TouchPoints { get => (int)GetValue(TouchPointsProperty); set => SetValue(TouchPointsProperty, value); }
         public event EventHandler<PanUpdatedEventArgs> PanUpdated;
-
-        public void SendPan(Element sender, double totalX, double totalY, int gestureId = 0)
-        {
-            PanUpdated?.Invoke(sender, new PanUpdatedEventArgs(GestureStatus.Started, gestureId));
-            PanUpdated?.Invoke(sender, new PanUpdatedEventArgs(GestureStatus.Running, gestureId, totalX, totalY));
-            PanUpdated?.Invoke(sender, new PanUpdatedEventArgs(GestureStatus.Completed, gestureId));
-        }
     }
 
     public sealed class SwipeGestureRecognizer : GestureRecognizer
@@ -1113,14 +1068,6 @@ namespace Xamarin.Forms
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
         public SwipeDirection Direction { get => (SwipeDirection)GetValue(DirectionProperty); set => SetValue(DirectionProperty, value); }
         public uint Threshold { get => (uint)GetValue(ThresholdProperty); set => SetValue(ThresholdProperty, value); }
-        public event EventHandler<SwipedEventArgs> Swiped;
-
-        public void SendSwiped(View sender, SwipeDirection direction)
-        {
-            if ((Direction & direction) == 0) return;
-            if (Command != null && Command.CanExecute(CommandParameter)) Command.Execute(CommandParameter);
-            Swiped?.Invoke(sender, new SwipedEventArgs(CommandParameter, direction));
-        }
     }
 
     public class SwipedEventArgs : EventArgs
@@ -1204,18 +1151,6 @@ namespace Xamarin.Forms
     {
         readonly Func<double, double> f;
         public Easing(Func<double, double> easingFunc) { f = easingFunc; }
-        public double Ease(double v) => f(v);
-        public static readonly Easing Linear = new Easing(x => x);
-        public static readonly Easing SinOut = new Easing(x => Math.Sin(x * Math.PI * 0.5));
-        public static readonly Easing SinIn = new Easing(x => 1.0f - Math.Cos(x * Math.PI * 0.5));
-        public static readonly Easing SinInOut = new Easing(x => -Math.Cos(Math.PI * x) / 2.0f + 0.5f);
-        public static readonly Easing CubicIn = new Easing(x => x * x * x);
-        public static readonly Easing CubicOut = new Easing(x => Math.Pow(x - 1.0f, 3.0f) + 1.0f);
-        public static readonly Easing CubicInOut = new Easing(x => x < 0.5f ? Math.Pow(x * 2.0f, 3.0f) / 2.0f : (Math.Pow((x - 1) * 2.0f, 3.0f) + 2.0f) / 2.0f);
-        public static readonly Easing BounceOut = new Easing(x => x);
-        public static readonly Easing BounceIn = new Easing(x => x);
-        public static readonly Easing SpringIn = new Easing(x => x * x * ((1.70158f + 1) * x - 1.70158f));
-        public static readonly Easing SpringOut = new Easing(x => (x - 1) * (x - 1) * ((1.70158f + 1) * (x - 1) + 1.70158f) + 1);
         public static implicit operator Easing(Func<double, double> func) => new Easing(func);
     }
 
@@ -1223,16 +1158,5 @@ namespace Xamarin.Forms
     {
         static Task<bool> Done() => Task.FromResult(false);
         public static Task<bool> RotateTo(this VisualElement view, double rotation, uint length = 250, Easing easing = null) { view.Rotation = rotation; return Done(); }
-        public static Task<bool> RelRotateTo(this VisualElement view, double drotation, uint length = 250, Easing easing = null) { view.Rotation += drotation; return Done(); }
-        public static Task<bool> RotateXTo(this VisualElement view, double rotation, uint length = 250, Easing easing = null) { view.RotationX = rotation; return Done(); }
-        public static Task<bool> RotateYTo(this VisualElement view, double rotation, uint length = 250, Easing easing = null) { view.RotationY = rotation; return Done(); }
-        public static Task<bool> FadeTo(this VisualElement view, double opacity, uint length = 250, Easing easing = null) { view.Opacity = opacity; return Done(); }
-        public static Task<bool> ScaleTo(this VisualElement view, double scale, uint length = 250, Easing easing = null) { view.Scale = scale; return Done(); }
-        public static Task<bool> RelScaleTo(this VisualElement view, double dscale, uint length = 250, Easing easing = null) { view.Scale += dscale; return Done(); }
-        public static Task<bool> ScaleXTo(this VisualElement view, double scale, uint length = 250, Easing easing = null) { view.ScaleX = scale; return Done(); }
-        public static Task<bool> ScaleYTo(this VisualElement view, double scale, uint length = 250, Easing easing = null) { view.ScaleY = scale; return Done(); }
-        public static Task<bool> TranslateTo(this VisualElement view, double x, double y, uint length = 250, Easing easing = null) { view.TranslationX = x; view.TranslationY = y; return Done(); }
-        public static Task<bool> LayoutTo(this VisualElement view, Rectangle bounds, uint length = 250, Easing easing = null) { view.Layout(bounds); return Done(); }
-        public static void CancelAnimations(VisualElement view) { }
     }
 }
