@@ -121,6 +121,7 @@ namespace ZalmeDex
                         }
                     }
                 }
+                MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
                 MessagingCenter.Subscribe<App, List<string>>(this, "ImagesSelected", (s, images) =>
                 {
                     if (Device.OS == TargetPlatform.iOS)
