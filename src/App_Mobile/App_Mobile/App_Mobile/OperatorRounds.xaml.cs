@@ -54,6 +54,7 @@ namespace ZalmeDex
 
                         }
                     }
+                    check = false;
                     foreach (var item1 in previousdata)
                     {
                         foreach (var item2 in opRoundExecution.round.previousRoundExecuted)
@@ -61,11 +62,16 @@ namespace ZalmeDex
                             if (item1.ToString() == insdata1 && item2.ToString() == insdata1)
                             {
                                 check = true;
+                                break;
                             }
                             else
                             {
                                 check = false;
                             }
+                        }
+                        if (check)
+                        {
+                            break;
                         }
                     }
                     if (!check)
@@ -394,7 +400,7 @@ namespace ZalmeDex
             }
             catch (Exception ex)
             {
-
+                DisplayAlert("Alert", ex.Message, "OK");
             }
         }
         private void Comment(object sender, EventArgs e)
@@ -491,7 +497,7 @@ namespace ZalmeDex
                     opRoundExecution.executedBy = userid;
                     opRoundExecution.previousRoundExecutionDatetime.Add(opRoundExecution.executionDatetime);
                     var startdatetime = System.Convert.ToDateTime(opRoundExecution.previousRoundExecutionDatetime[0]).ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
-                    opRoundExecution.dateCreated = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                    opRoundExecution.dateCreated = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                     var doc = CreateDocument(opRoundExecution.id, opRoundExecution);
                     CouchbaseReplicator.database.Save(doc);
 
@@ -517,7 +523,7 @@ namespace ZalmeDex
             }
             catch (Exception ex)
             {
-
+                await DisplayAlert("Alert", ex.Message, "OK");
             }
         }
         #region DB
