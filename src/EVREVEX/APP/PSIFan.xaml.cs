@@ -142,7 +142,7 @@ namespace ZalmeDex
                         var sailSwitchYes = result[CouchbaseReplicator.dbName].Dictionary.GetBoolean("sailSwitchYes").ToString();
 
                         Couchbase.Lite.ArrayObject others = result[CouchbaseReplicator.dbName].Dictionary.GetArray("others");
-                        if (others.Count > 0)
+                        if (others != null && others.Count > 0)
                         {
                             foreach (var item in others)
                             {
