@@ -290,7 +290,7 @@ namespace ZalmeDex
 
             }
             AppData.ListUserNames = usernamelist.Distinct().ToList();
-            AppData.ListUserID = listuserid;
+            AppData.ListUserID = AppData.ListUserNames.Select(n => listuserid[usernamelist.IndexOf(n)]).ToList();
             return Tuple.Create(usernamelist.Distinct().ToList(), name, userid);
         }
  
@@ -327,10 +327,16 @@ namespace ZalmeDex
                 var date2 = Convert.ToDateTime(txtetime.Time.ToString());
                 permit.startTime = date1.ToString("HH:mm", CultureInfo.InvariantCulture);
                 permit.stopTime = date2.ToString("HH:mm", CultureInfo.InvariantCulture);
-                permit.facilityName = facility_id.ToString();
+                permit.facilityName = AppData.Facilityname;
                 permit.monitorCalibrationDate = txtCalibrationdate.Date.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                 permit.workArea = txteditor.Text;
-                permit.lelReading = Convert.ToDouble(txtLELReading.Text);
+                double lelReading;
+                if (!double.TryParse(txtLELReading.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out lelReading) && !double.TryParse(txtLELReading.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out lelReading))
+                {
+                    DisplayAlert("Alert", "Please enter a valid LEL reading.", "OK");
+                    return;
+                }
+                permit.lelReading = lelReading;
                 permit.ammonia = txtAmmomia.Text;
                 permit.precautionsAndLimitations = string.Empty;
                 permit.deletedBy = string.Empty;
@@ -509,8 +515,8 @@ namespace ZalmeDex
                 permit.maintenanceManager = managerName;
                 permit.maintenanceManagerId = maintenanceManagerId;
                 permit.document = null;
-                permit.dateCreated = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
-                permit.dateUpdated = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                permit.dateCreated = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                permit.dateUpdated = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                 permit.createdBy = userid;
                 permit.userId = userid;
                 var document = CreateHotworkpermitDocument(AppData.HotWorkPermit[0]);

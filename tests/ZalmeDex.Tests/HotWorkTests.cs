@@ -83,7 +83,7 @@ namespace ZalmeDex.Tests
             Assert.Equal(("Compressor room weld", 4.5, "10 ppm"), ((string)permit["workArea"], (double)permit["lelReading"], (string)permit["ammonia"]));
             Assert.Equal(("yes", "no", "na"), ((string)permit["answerAreaGasTest"], (string)permit["answerEquipmentDepressEvacPurged"], (string)permit["answerFRCRequired"]));
             Assert.Equal(("a0000000-0000-4000-8000-000000000001", "a0000000-0000-4000-8000-000000000002"), ((string)permit["personResponsibleId"], (string)permit["maintenanceManagerId"]));
-            Assert.Equal((North, North), ((string)permit["facilityId"], (string)permit["facilityName"]));
+            Assert.Equal((North, "North Plant"), ((string)permit["facilityId"], (string)permit["facilityName"]));
         }
 
         [Fact]
@@ -116,7 +116,7 @@ namespace ZalmeDex.Tests
             FillPermit("Boiler flue", 0, 1);
             TestApp.Do("tap btnCompleted");
             var permit = CouchbaseReplicator.database.GetDocument(AppData.HotWorkPermit[0].id);
-            Assert.Equal((South, South), (permit.GetString("facilityId"), permit.GetString("facilityName")));
+            Assert.Equal((South, "South Plant"), (permit.GetString("facilityId"), permit.GetString("facilityName")));
             Assert.Equal(("Sam Ortiz (demo.supervisor@zalmefoods.example)", "Lee Chen (lee.chen@zalmefoods.example)"), (permit.GetString("personResponsible"), permit.GetString("maintenanceManager")));
         }
 
