@@ -69,7 +69,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>((App)Xamarin.Forms.Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -136,6 +136,12 @@ namespace ZalmeDex
                 await DisplayAlert("Application update", "Kindly update the application, New version of this application is now available. The current version may not work properly.", "OK");
                 Application.Current.MainPage = new NavigationPage(new MainPage());
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }
