@@ -352,7 +352,7 @@ namespace ZalmeDex.Views
                     test.IsVisible = true;
                 }
 
-                MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", (App sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", (App sender) =>
                 {
                     try
                     {
@@ -410,6 +410,12 @@ namespace ZalmeDex.Views
             {
 
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         private async void ContractorsSearch_TextChanged(object sender, TextChangedEventArgs e)
