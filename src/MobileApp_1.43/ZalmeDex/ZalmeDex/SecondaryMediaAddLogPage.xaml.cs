@@ -480,7 +480,7 @@ namespace ZalmeDex
 
                         listItems.FlowItemsSource = AppData.SecondaryMediaLogImagesAttachments;
 
-                        int count = _images.Count + 1;
+                        int count = AppData.SecondaryMediaLogImagesAttachments.Count + 1;
                         int? rows = listItems.FlowColumnCount;
                         int rh = listItems.RowHeight;
 
@@ -521,7 +521,7 @@ namespace ZalmeDex
 
                         listItems.FlowItemsSource = AppData.SecondaryMediaLogImagesAttachments;
 
-                        int count = _images.Count + 1;
+                        int count = AppData.SecondaryMediaLogImagesAttachments.Count + 1;
                         int? rows = listItems.FlowColumnCount;
                         int rh = listItems.RowHeight;
 
