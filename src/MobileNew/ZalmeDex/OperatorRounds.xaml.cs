@@ -315,7 +315,7 @@ namespace ZalmeDex
                     opRoundExecution.executedBy = userid;
                     opRoundExecution.previousRoundExecutionDatetime.Add(opRoundExecution.executionDatetime);
                     var date = Convert.ToDateTime(opRoundExecution.previousRoundExecutionDatetime[0]).ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
-                    opRoundExecution.dateCreated = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                    opRoundExecution.dateCreated = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
 
                     
 
