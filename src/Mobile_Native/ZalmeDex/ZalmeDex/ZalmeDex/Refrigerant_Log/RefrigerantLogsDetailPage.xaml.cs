@@ -78,7 +78,7 @@ namespace ZalmeDex
 
 
             //Get network connection changed event
-            MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 //Do something to update or restart your screen
                 LoginInfoDataAccess restDB = new LoginInfoDataAccess();
@@ -153,6 +153,12 @@ namespace ZalmeDex
             });
 
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         private void attFileList_OnTapped(object sender, ItemTappedEventArgs e)
