@@ -126,6 +126,7 @@ namespace ZalmeDex
             {
                 _isExpand = value;
                 PropertyChanged(this, new PropertyChangedEventArgs(nameof(isExpand)));
+                PropertyChanged(this, new PropertyChangedEventArgs(nameof(isExpandImage)));
             }
         }
         public List<ContractorInjuryOrIllnessModel> injuryOrIllnessModels { get; set; }
