@@ -190,7 +190,7 @@ namespace ZalmeDex
                             }
                             /*Additional fields -- start*/
                             var oth = others;
-                            if (oth.Count > 0)
+                            if (oth != null && oth.Count > 0)
                             {
                                 foreach (DictionaryObject oth1 in oth)
                                 {
