@@ -65,6 +65,8 @@ namespace ZalmeDex
                 /* fetch data  */
                 List<Result> queryresult = stateQuery.Execute().AllResults();
                 AppData.Process_SafetyInformation_Specialty = new List<SpecialtyItem>();
+                lst_lstPAndId_id.Clear();
+                lst_lstPAndId_pandId.Clear();
                 foreach (var items in queryresult)
                 {
                     List<FieldModel> lstFieldModel = new List<FieldModel>();
@@ -107,7 +109,7 @@ namespace ZalmeDex
                         string service = items[CouchbaseReplicator.dbName].Dictionary.GetString("service");
                         string otherService = items[CouchbaseReplicator.dbName].Dictionary.GetString("otherService");
                         var others = items[CouchbaseReplicator.dbName].Dictionary.GetArray("others");
-                        if (others.Count > 0)
+                        if (others != null && others.Count > 0)
                         {
 
                             foreach (DictionaryObject val in others)
