@@ -252,9 +252,9 @@ namespace ZalmeDex
                             var deletedBy = record[CouchbaseReplicator.dbName].Dictionary.GetString("deletedBy");
                             var dateDeleted = record[CouchbaseReplicator.dbName].Dictionary.GetString("dateDeleted");
                             var createdBy = record[CouchbaseReplicator.dbName].Dictionary.GetString("createdBy");
-                            var dateCreated = record[CouchbaseReplicator.dbName].Dictionary.GetString("dateCreated").ToString();
+                            var dateCreated = record[CouchbaseReplicator.dbName].Dictionary.GetString("dateCreated");
                             var updatedBy = record[CouchbaseReplicator.dbName].Dictionary.GetString("updatedBy");
-                            var dateUpdated = record[CouchbaseReplicator.dbName].Dictionary.GetString("dateUpdated").ToString();
+                            var dateUpdated = record[CouchbaseReplicator.dbName].Dictionary.GetString("dateUpdated");
 
                             var channels = record[CouchbaseReplicator.dbName].Dictionary.GetArray("channels");
                             List<string> channelslist = new List<string>();
