@@ -335,7 +335,7 @@ namespace ZalmeDex
                                         {
                                             if (_dictListInner[j].Key == "comment")
                                             {
-                                                commentsdata = _dictListInner[j].Value.ToString();
+                                                commentsdata = _dictListInner[j].Value?.ToString() ?? "";
                                                 break;
                                             }
                                         }
@@ -505,7 +505,7 @@ namespace ZalmeDex
                     test.IsVisible = true;
                 }
 
-                MessagingCenter.Subscribe<App>((App)Xamarin.Forms.Application.Current, "OnConnectionChanged", async (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
                 {
                     try
                     {
@@ -577,6 +577,12 @@ namespace ZalmeDex
             {
 
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
     }
