@@ -463,6 +463,9 @@ namespace ZalmeDex
                 
                 foreach (var item in effectdata)
                 {
+                    efectTag = "";
+                    effectDes = "";
+                    effectpandid = "";
                     for (int i = 0; i < item.effecteqpTagNo.Count; i++)
                     {
                         if (i == 0)
