@@ -62,7 +62,8 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Application.Current as App, "OnConnectionChanged", sender =>
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", sender =>
             {
                 try
                 {
@@ -111,6 +112,11 @@ namespace ZalmeDex
                 }
             });
             RefreshList();
+        }
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         protected async void RefreshList()
         {
