@@ -410,7 +410,23 @@ namespace ZalmeDex
                 {
                     ansPicker.SelectedIndex = Convert.ToInt32(0);
                 }
-                ansPicker.SelectedIndex = Convert.ToInt32(AppData.MITaskExecutionList[ind].steps[newIndex].stepResult);
+                string nextResult = AppData.MITaskExecutionList[ind].steps[newIndex].stepResult;
+                if (nextResult == "no")
+                {
+                    ansPicker.SelectedIndex = 1;
+                }
+                else if (nextResult == "na")
+                {
+                    ansPicker.SelectedIndex = 2;
+                }
+                else if (nextResult == "yes")
+                {
+                    ansPicker.SelectedIndex = 0;
+                }
+                else
+                {
+                    ansPicker.SelectedIndex = Convert.ToInt32(nextResult);
+                }
             }
             catch (Exception ex)
             {
