@@ -75,7 +75,8 @@ namespace ZalmeDex.Services
                         {
                             category = category + i.Id + ",";
                         }
-                        category = category.Substring(0, category.Length - 1);
+                        if (category.Length > 0)
+                            category = category.Substring(0, category.Length - 1);
 
                         using (var client = new HttpClient())
                         {
