@@ -424,9 +424,9 @@ namespace ZalmeDex
 
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    await DisplayAlert("Error", ex.Message, "OK");
                 }
             }
             finally
