@@ -39,7 +39,7 @@ namespace ZalmeDex.Views
             {
                 try
                 {
-                    RefreshContractorList();
+                    Device.BeginInvokeOnMainThread(RefreshContractorList);
                 }
                 catch (Exception)
                 {
@@ -92,7 +92,7 @@ namespace ZalmeDex.Views
                                     }
                                 }
 
-                                foreach (var ce in AppData.EditcontractorEvaluationsList)
+                                foreach (var ce in contractorEvaluationsList.Where(e => e.isDeleted == false && e.isSubmitted == false && e.IsArchived == false && e.isSaved == true))
                                 {
                                     List<EmployeesViewModel> evaluatedEmployeesList = new List<EmployeesViewModel>();
 
