@@ -61,7 +61,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>((App)App.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -118,6 +118,12 @@ namespace ZalmeDex
                 }
             });
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         private void attFileList_OnTapped(object sender, ItemTappedEventArgs e)
