@@ -50,7 +50,7 @@ namespace ZalmeDex
 			}else{
 				test.IsVisible = true;
 			}
-			MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged",async sender =>
+			MessagingCenter.Subscribe<App>(this, "OnConnectionChanged",async sender =>
 			{   
 				try{
 					LoginInfoDataAccess loginInforDataAccess = new LoginInfoDataAccess();
@@ -88,6 +88,11 @@ namespace ZalmeDex
 				}catch(Exception){
 				}
 			});
+		}
+		protected override void OnDisappearing()
+		{
+			base.OnDisappearing();
+			MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
 		}
 		void Handle_Clicked ()	
 		{
