@@ -58,7 +58,7 @@ namespace ZalmeDex
             else
                 test.IsVisible = true;
 
-            MessagingCenter.Subscribe<App>(Xamarin.Forms.Application.Current as App, "OnConnectionChanged", async (sender) => {
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) => {
                 try
                 {
                     var loginInfoAccess = new LoginInfoDataAccess();
@@ -124,6 +124,13 @@ namespace ZalmeDex
             //=====================================
         }
         
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+        }
+
         private void attFileList_OnTapped(object sender, ItemTappedEventArgs e)
         {
             if (e.Item == null)
