@@ -67,7 +67,7 @@ namespace ZalmeDex
                 {
                     test.IsVisible = true;
                 }
-                MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
                     {
                         try
                         {
@@ -551,6 +551,7 @@ namespace ZalmeDex
 
         protected override void OnDisappearing()
         {
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
             ClearGC();
         }
 
