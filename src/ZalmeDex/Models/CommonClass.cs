@@ -400,7 +400,7 @@ namespace ZalmeDex
 
                 int year = DateTime.Now.Year * 10000;
                 int month = (DateTime.Now.Month + 1) * 100;
-                int day = (int)DateTime.Now.DayOfWeek;
+                int day = DateTime.Now.Day;
                 int joinedDate = year + month + day;
 
                 int timeHMS = DateTime.Now.Hour * 10000 + DateTime.Now.Minute * 100;
