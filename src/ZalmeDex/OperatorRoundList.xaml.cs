@@ -132,7 +132,7 @@ namespace ZalmeDex
                 {
                     test.IsVisible = true;
                 }
-                MessagingCenter.Subscribe<App>(Xamarin.Forms.Application.Current, "OnConnectionChanged", sender =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", sender =>
                 {
                     try
                     {
@@ -591,6 +591,7 @@ namespace ZalmeDex
         }
         protected override void OnDisappearing()
         {
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
             ClearGC();
         }
         protected void ClearGC()
