@@ -266,7 +266,7 @@ namespace ZalmeDex
                         if (a[CouchbaseReplicator.dbName].Dictionary.GetString("maxSpeed") != null)
                         {
                             maxSpeed = a[CouchbaseReplicator.dbName].Dictionary.GetString("maxSpeed").ToString();
-                            desCode = a[CouchbaseReplicator.dbName].Dictionary.GetString("desCode").ToString();
+                            desCode = a[CouchbaseReplicator.dbName].Dictionary.GetString("desCode") ?? "";
                         }
 
                         string rotationDesign = a[CouchbaseReplicator.dbName].Dictionary.GetString("rotationDesign");
