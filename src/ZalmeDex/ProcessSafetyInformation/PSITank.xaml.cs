@@ -151,7 +151,7 @@ namespace ZalmeDex
 
                         var additionalsList = item[CouchbaseReplicator.dbName].Dictionary.GetArray("others");
 
-                        if (additionalsList.Count > 0)
+                        if (additionalsList != null && additionalsList.Count > 0)
                         {
                             foreach (Couchbase.Lite.DictionaryObject item1 in additionalsList)
                             {
