@@ -72,7 +72,7 @@ ContractorsModel.clientCompanyId, ContractorsModel.contractorcompanyid, Contract
 
             lock (collisionLock)
             {
-				return database.Table<ContractorDashboardDBModel>().Where(x=>x.UserId == userid && x.contractorcompanyname.Contains(Contractorcompanyname) || x.categoryName.Contains(categories)).ToList();
+				return database.Table<ContractorDashboardDBModel>().Where(x=>x.UserId == userid && (x.contractorcompanyname.Contains(Contractorcompanyname) || x.categoryName.Contains(categories))).ToList();
 
             }
 
