@@ -70,7 +70,7 @@ namespace ZalmeDex
             }
 
             //GET IF NETWORK IS CHANGED
-            MessagingCenter.Subscribe<App>((App)Xamarin.Forms.Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -132,6 +132,12 @@ namespace ZalmeDex
                 }
 
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         private void attFileList_OnTapped(object sender, ItemTappedEventArgs e)
