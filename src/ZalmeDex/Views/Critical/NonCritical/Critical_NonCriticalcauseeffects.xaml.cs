@@ -109,7 +109,7 @@ namespace ZalmeDex
                 }
                 else
                 {
-                    return null;
+                    return value.ToString();
                 }
             }
             catch (Exception ex)
