@@ -26,7 +26,7 @@ namespace ZalmeDex.Views
 					var update = AppData.SaveSubmitcontractorEvaluationsList.Where(x => x.id == EvaluationId).FirstOrDefault();
 					update.isSaved = true;
 					update.isSubmitted = false;
-					update.dateCreated = DateTime.Now.Date.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+					update.dateCreated = string.IsNullOrEmpty(update.dateCreated) ? DateTime.Now.Date.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture) : update.dateCreated;
 					update.dateUpdated = DateTime.Now.Date.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
 					var userinfo = loginInfo.GetLoginInfo();
 					if (userinfo != null && !string.IsNullOrEmpty(userinfo.userid))
@@ -87,6 +87,7 @@ namespace ZalmeDex.Views
 			}
 			catch (Exception ex)
 			{
+				await DisplayAlert("Error", "The evaluation could not be saved. " + ex.Message, "OK");
 			}
 			finally
 			{
@@ -244,7 +245,7 @@ namespace ZalmeDex.Views
 			}
 			catch (Exception ex)
 			{
-
+				await DisplayAlert("Error", "The evaluation could not be submitted. " + ex.Message, "OK");
 			}
 			finally
 			{
