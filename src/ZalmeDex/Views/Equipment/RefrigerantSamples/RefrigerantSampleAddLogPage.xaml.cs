@@ -303,7 +303,7 @@ namespace ZalmeDex
             }
             catch (Exception ex)
             {
-
+                DisplayAlert("Alert", "The record could not be saved.", "OK");
             }
         }
         public static MutableDocument CreateLubricationOilLogDocument(RefrigerantSampleModel data)   //Data is the current refrigerant sample model
