@@ -207,7 +207,7 @@ namespace ZalmeDex
                         var heatArea = myresult1[CouchbaseReplicator.dbName].Dictionary.GetString("coldMaxPressureUnits");
                         var heatAreaUnits = myresult1[CouchbaseReplicator.dbName].Dictionary.GetString("hotMaxPressureTemp");
                         var heatCapacity = myresult1[CouchbaseReplicator.dbName].Dictionary.GetString("hotMaxPressureTempUnits");
-                        var heatCapUnits = myresult1[CouchbaseReplicator.dbName].Dictionary.GetString("tubeMaxPressureUnits");
+                        var heatCapUnits = myresult1[CouchbaseReplicator.dbName].Dictionary.GetString("hotMaxPressureUnits");
                         var invType = myresult1[CouchbaseReplicator.dbName].Dictionary.GetString("hotMaxWorkTempPressureUnits");
                         var maxRotationSpeed = myresult1[CouchbaseReplicator.dbName].Dictionary.GetString("hotMaxWorkTempsUnits");
                         var primaryVol = myresult1[CouchbaseReplicator.dbName].Dictionary.GetString("hotMaxWorkTempPressure");
