@@ -471,7 +471,7 @@ namespace ZalmeDex
                         listItems.FlowItemsSource = null;
                         listItems.FlowItemsSource = AppData.RefrigerantSampleLogImagesAttachments;
 
-                        int itemLength = _images.Count + 1;
+                        int itemLength = AppData.RefrigerantSampleLogImagesAttachments.Count + 1;
                         int colsLength = listItems.FlowColumnCount.Value;
                         int rowHeight = listItems.RowHeight;
                         var fileListHeight = 0.00;
@@ -511,7 +511,7 @@ namespace ZalmeDex
                         listItems.FlowItemsSource = null;
                         listItems.FlowItemsSource = AppData.RefrigerantSampleLogImagesAttachments;
 
-                        int itemLength = _images.Count + 1;
+                        int itemLength = AppData.RefrigerantSampleLogImagesAttachments.Count + 1;
                         int colsLength = listItems.FlowColumnCount.Value;
                         int rowHeight = listItems.RowHeight;
                         var fileListHeight = 0.00;
