@@ -325,6 +325,7 @@ namespace ZalmeDex
                 }
 
 
+                MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
                 MessagingCenter.Subscribe<App, List<string>>(this, "ImagesSelected", (App s, List<string> images) =>
                 {
 
@@ -547,7 +548,8 @@ namespace ZalmeDex
                     test.IsVisible = true;
                 }
 
-                MessagingCenter.Subscribe<App>((App)App.Current, "OnConnectionChanged", (sender) =>
+                MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", (sender) =>
                 {
                     if (CrossConnectivity.Current.IsConnected)
                     {
@@ -649,7 +651,8 @@ namespace ZalmeDex
                 refresh();
 
 
-                MessagingCenter.Subscribe<App>((App)App.Current, "ImageListUpdate", (sender) =>
+                MessagingCenter.Unsubscribe<App>(this, "ImageListUpdate");
+                MessagingCenter.Subscribe<App>(this, "ImageListUpdate", (sender) =>
                 {
                     refresh();
                 }, null);
@@ -664,6 +667,8 @@ namespace ZalmeDex
             {
                 base.OnDisappearing();
                 MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
+                MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+                MessagingCenter.Unsubscribe<App>(this, "ImageListUpdate");
             }
 
             catch (Exception) { }
