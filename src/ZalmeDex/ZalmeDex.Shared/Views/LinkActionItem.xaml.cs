@@ -256,7 +256,7 @@ namespace ZalmeDex
             }
             
             AppData.ListUserNames = useremailList.Distinct().ToList();
-            AppData.ListUserID = userNames;
+            AppData.ListUserID = AppData.ListUserNames.Select(n => userNames[useremailList.IndexOf(n)]).ToList();
 
             return new Tuple<List<string>,string,string>(useremailList.Distinct().ToList(),FullName,loginuserid);
         }
@@ -268,7 +268,7 @@ namespace ZalmeDex
                 Tuple<List<string>,string,string> gauenu = GetUserNameWithEmailAndUserId("");
 
 
-                facilityName = AppData.facilitydata.Where(x => x.id == facility_idTosave).FirstOrDefault().name;
+                facilityName = AppData.facilitydata?.Where(x => x.id == facility_idTosave).FirstOrDefault()?.name ?? facilityName;
                 var model = new ActionItemTrackingModel();
                 model.actionnameid = "AI-" + TaskID + "-" + Convert.ToString(Step);
                 actionnameid = "AI-" + TaskID + "-" + Convert.ToString(Step);
@@ -322,7 +322,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            Xamarin.Forms.MessagingCenter.Subscribe<App>(Xamarin.Forms.Application.Current, "OnConnectionChanged", async (sender) =>
+            Xamarin.Forms.MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 var ind = await XF.Material.Forms.UI.Dialogs.MaterialDialog.Instance.LoadingDialogAsync(message: "Please wait...", configuration: AppData.loadingDialogConfiguration);
                 try
@@ -370,6 +370,12 @@ namespace ZalmeDex
 
                 await ind.DismissAsync();
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            Xamarin.Forms.MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         /// <summary>
@@ -427,12 +433,12 @@ namespace ZalmeDex
                 model.assigneddate = da;
                 model.targetdate = dt;
 
-                var t = Convert.ToDateTime(model.targetdate);
+                var t = DateTime.ParseExact(model.targetdate, "MM/dd/yyyy hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 DateTime targetdate = t.ToLocalTime();
                 var d1 = DateTime.Now;
 
-                var d = Convert.ToDateTime(d1.ToString("MM/dd/yyyy hh:mm:ss",
-                                         System.Globalization.CultureInfo.InvariantCulture));
+                var d = DateTime.ParseExact(d1.ToString("MM/dd/yyyy hh:mm:ss",
+                                         System.Globalization.CultureInfo.InvariantCulture), "MM/dd/yyyy hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 DateTime date1 = d.ToLocalTime();
 
                 if (targetdate.Date < date1.Date)
@@ -451,7 +457,7 @@ namespace ZalmeDex
 
                     model.actionnameid = "AI-" + AppData.OperatorRoundExecutionList[ind].round.roundId + "-" + indexid.ToString() + (idx1);
                     model.createdBy = userid;
-                    model.dateCreated = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ",
+                    model.dateCreated = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ",
                              System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
@@ -464,7 +470,7 @@ namespace ZalmeDex
                     model.facilityid = facility_idTosave;
                     model.companyid = CompanyIdToSave;
                     model.createdBy = userid;
-                    model.dateCreated = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ",
+                    model.dateCreated = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ",
                              System.Globalization.CultureInfo.InvariantCulture);
                 }
                 model.accountableuserId = person_Accountable;
@@ -472,7 +478,7 @@ namespace ZalmeDex
                 model.isDeleted = false;
                 model.dateDeleted = "0001-01-01T00:00:00";
                 model.refrenceno = txtReference.Text;
-                model.completiondate = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ",
+                model.completiondate = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ",
                          System.Globalization.CultureInfo.InvariantCulture);
                 MutableDocument document = CreateActionItemDocument(model);
 
