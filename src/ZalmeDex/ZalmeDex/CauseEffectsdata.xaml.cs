@@ -449,6 +449,9 @@ namespace ZalmeDex
             {
                 foreach (var effedata in effectdata)
                 {
+                    effecttagNo = "";
+                    effectdescription = "";
+                    effectpandno = "";
                     for (int i = 0; i < effedata.effecteqpTagNo.Count; i++)
                     {
                         if (i == 0)
