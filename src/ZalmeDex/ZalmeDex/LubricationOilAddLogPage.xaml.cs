@@ -358,7 +358,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -414,7 +414,7 @@ namespace ZalmeDex
                 }
             });
             refresh();
-            MessagingCenter.Subscribe<App>(Application.Current, "LogImageListUpdate", (sender) =>
+            MessagingCenter.Subscribe<App>(this, "LogImageListUpdate", (sender) =>
             {
                 refresh();
             });
@@ -424,6 +424,8 @@ namespace ZalmeDex
         {
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+            MessagingCenter.Unsubscribe<App>(this, "LogImageListUpdate");
         }
 
         public void refresh()
@@ -863,7 +865,7 @@ namespace ZalmeDex
                         listItems.IsVisible = true;
                         listItems.FlowItemsSource = null;
                         listItems.FlowItemsSource = AppData.LubricationLogImagesAttachments;
-                        var calcCount = (_images.Count + 1);
+                        var calcCount = (AppData.LubricationLogImagesAttachments.Count + 1);
                         var columns = listItems.FlowColumnCount.Value;
                         var rowHeight = listItems.RowHeight;
                         double gridHeight = 0;
@@ -897,7 +899,7 @@ namespace ZalmeDex
                         listItems.IsVisible = true;
                         listItems.FlowItemsSource = null;
                         listItems.FlowItemsSource = AppData.LubricationLogImagesAttachments;
-                        var calcCount = (_images.Count + 1);
+                        var calcCount = (AppData.LubricationLogImagesAttachments.Count + 1);
                         var columns = listItems.FlowColumnCount.Value;
                         var rowHeight = listItems.RowHeight;
                         double gridHeight = 0;
@@ -1440,7 +1442,7 @@ namespace ZalmeDex
             {
                 if (property.Name == "files")
                 {
-                    var files = data.files;
+                    var files = data.files ?? new List<FilesModel>();
                     var fileJsonTokenList = new List<JToken>();
                     foreach (var fileitem in files)
                     {
