@@ -63,7 +63,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>(Application.Current as App, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -122,6 +122,13 @@ namespace ZalmeDex
 
                 }
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         private void attFileList_OnTapped(object sender, ItemTappedEventArgs e)
