@@ -149,8 +149,7 @@ namespace ZalmeDex
                 if (_isvisibleOutofserviceandoffstck != value)
                 {
                     _isvisibleOutofserviceandoffstck = value;
-                    OnPropertyChanged("true");
-                    OnPropertyChanged("false");
+                    OnPropertyChanged(nameof(isvisibleOutofserviceandoffstck));
 
                 }
             }
@@ -167,8 +166,7 @@ namespace ZalmeDex
                 if (_IsOutofserviceImage != value)
                 {
                     _IsOutofserviceImage = value;
-                    OnPropertyChanged("true");
-                    OnPropertyChanged("false");
+                    OnPropertyChanged(nameof(IsOutofserviceImage));
 
                 }
             }
@@ -184,8 +182,7 @@ namespace ZalmeDex
                 if (_IsOutofservice != value)
                 {
                     _IsOutofservice = value;
-                    OnPropertyChanged("true");
-                    OnPropertyChanged("false");
+                    OnPropertyChanged(nameof(IsOutofservice));
 
                 }
             }
@@ -217,8 +214,7 @@ namespace ZalmeDex
                 if (_visiable != value)
                 {
                     _visiable = value;
-                    OnPropertyChanged("true");
-                    OnPropertyChanged("false");
+                    OnPropertyChanged(nameof(visiable));
 
                 }
             }
