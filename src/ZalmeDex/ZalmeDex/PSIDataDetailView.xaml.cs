@@ -46,7 +46,10 @@ namespace ZalmeDex {
 			FreqString = PsiData.Frequenz;
 			ResultString = PsiData.Result;
 
-			OnPropertyChanged ("Rating");
+			OnPropertyChanged (nameof (RatingString));
+			OnPropertyChanged (nameof (DateString));
+			OnPropertyChanged (nameof (FreqString));
+			OnPropertyChanged (nameof (ResultString));
 		}
 	}
 }
