@@ -406,7 +406,7 @@ namespace ZalmeDex
             }
 
 
-            MessagingCenter.Subscribe<App>(Xamarin.Forms.Application.Current,"OnConnectionChanged",async (sender) => {
+            MessagingCenter.Subscribe<App>(this,"OnConnectionChanged",async (sender) => {
 
 
                 LoginInfoDataAccess _loginInfoDataAccess = new LoginInfoDataAccess();
@@ -476,6 +476,12 @@ namespace ZalmeDex
                 }
             });
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }
