@@ -174,7 +174,7 @@ namespace ZalmeDex
 
                         Couchbase.Lite.ArrayObject fildsArray = resultItem[CouchbaseReplicator.dbName].Dictionary.GetArray("others");
 
-                        if (fildsArray.Count > 0)
+                        if (fildsArray != null && fildsArray.Count > 0)
                         {
                             foreach (var item in fildsArray)
                             {
