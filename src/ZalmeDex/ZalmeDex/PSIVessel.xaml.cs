@@ -162,7 +162,7 @@ namespace ZalmeDex
                         string testpresureunit = item[CouchbaseReplicator.dbName].Dictionary.GetString("minWorkPressureUnits");
                         string testtemprature = item[CouchbaseReplicator.dbName].Dictionary.GetString("maxMetalTemp");
                         string testtempraureunit = item[CouchbaseReplicator.dbName].Dictionary.GetString("maxMetalTempUnits");
-                        string designcapacity = item[CouchbaseReplicator.dbName].Dictionary.GetString("designCapacity").ToString();
+                        string designcapacity = item[CouchbaseReplicator.dbName].Dictionary.GetString("designCapacity");
                         string designcapacityunit = item[CouchbaseReplicator.dbName].Dictionary.GetString("designCapacityUnits");
                         string nationalboardyes = item[CouchbaseReplicator.dbName].Dictionary.GetBoolean("nationalBoardYes").ToString();
                         string nationalboardnumber = item[CouchbaseReplicator.dbName].Dictionary.GetString("nationalBoardNumer");
@@ -171,7 +171,7 @@ namespace ZalmeDex
                         string corrosionallowanceunit = item[CouchbaseReplicator.dbName].Dictionary.GetString("corrisionallowanceunits");
 
                         var fields = item[CouchbaseReplicator.dbName].Dictionary.GetArray("others");
-                        if (fields.Count > 0)
+                        if (fields != null && fields.Count > 0)
                         {
                             foreach (var item1 in fields)
                             {
