@@ -471,7 +471,7 @@ namespace ZalmeDex
             }
 
 
-            MessagingCenter.Subscribe<App>(App.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -483,7 +483,7 @@ namespace ZalmeDex
 
             refresh();
 
-            MessagingCenter.Subscribe<App>(App.Current, "LogImageListUpdate", (sender) =>
+            MessagingCenter.Subscribe<App>(this, "LogImageListUpdate", (sender) =>
             {
                 refresh();
             });
@@ -493,6 +493,8 @@ namespace ZalmeDex
         {
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+            MessagingCenter.Unsubscribe<App>(this, "LogImageListUpdate");
         }
     }
 }
