@@ -159,6 +159,12 @@ namespace ZalmeDex
             }
         }
        
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+        }
+
         protected override void OnAppearing()
         {
             base.OnAppearing();
@@ -170,7 +176,8 @@ namespace ZalmeDex
                 else {
                     test.IsVisible = true;
                 }
-                MessagingCenter.Subscribe(Xamarin.Forms.Application.Current, "OnConnectionChanged", async (App sender) => {
+                MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+                MessagingCenter.Subscribe(this, "OnConnectionChanged", async (App sender) => {
                     try
                     {
                         var replStatus = new LoginInfoDataAccess();
@@ -362,7 +369,7 @@ namespace ZalmeDex
                                         {
                                             if (list2[j].Key == "comment")
                                             {
-                                                commentsdata = list2[j].Value.ToString();
+                                                commentsdata = list2[j].Value?.ToString() ?? "";
                                                 break;
                                             }
                                         }
@@ -378,7 +385,7 @@ namespace ZalmeDex
                                         {
                                             if (list2[j].Key == "data")
                                             {
-                                                data = list2[j].Value.ToString();
+                                                data = list2[j].Value?.ToString() ?? "";
                                                 break;
                                             }
                                         }
