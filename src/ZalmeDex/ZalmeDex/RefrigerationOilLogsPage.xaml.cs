@@ -229,6 +229,8 @@ namespace ZalmeDex
                         List<Result> RefrigerationOilLogslist = query.Execute().AllResults();
                         foreach (var item in RefrigerationOilLogslist)
                         {
+                            try
+                            {
                             string unitname = string.Empty;
                             string typeoil = item[CouchbaseReplicator.dbName].Dictionary.GetString("typeoil");
                             Guid id = Guid.Parse(item[CouchbaseReplicator.dbName].Dictionary.GetValue("id").ToString());
@@ -292,6 +294,10 @@ namespace ZalmeDex
                                     UnitName = unitname,
                                 };
                                 AppData.RefOilLogsList.Add(refrigerationOilLogsModel);
+                            }
+                            }
+                            catch (Exception ex)
+                            {
                             }
                         }
                     }
