@@ -249,7 +249,7 @@ namespace ZalmeDex
                             //Setting the Minimum design temperature to label
                             MinimumDesignTemperature.Text = "Minimum Design Temperature (" + Temperaturelist[Convert.ToInt32(Compressordata.minDesignTemperatureUnit) - 1] + "):";
                         }
-                        if (Compressordata.typeMinFlowBypass != "")
+                        if (!string.IsNullOrEmpty(Compressordata.typeMinFlowBypass))
                         {
                             Compressor_Minimum_Flow_Bypass.Text = minFlowBypass[Convert.ToInt32(Compressordata.typeMinFlowBypass) - 1];
                         }
