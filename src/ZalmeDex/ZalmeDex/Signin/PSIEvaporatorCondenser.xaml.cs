@@ -127,7 +127,7 @@ namespace ZalmeDex
                             {
                                 EECEvaporative_FanMotorData_MotorType.Text = MotorTypelist[Convert.ToInt32(Evaporatordata.type) - 1];
                             }
-                            EECEvaporative_FanMotorData_Speed.Text = Evaporatordata.pumpMotorSpeed;
+                            EECEvaporative_FanMotorData_Speed.Text = Evaporatordata.speed;
                             EECEvaporative_FanMotorData_Power.Text = Evaporatordata.power;
                             EECEvaporative_FanMotorData_Voltage.Text = Evaporatordata.voltage;
                             if (!string.IsNullOrEmpty(Evaporatordata.voltageUnit))
@@ -459,7 +459,7 @@ namespace ZalmeDex
                         }
                         if (!string.IsNullOrEmpty(Evaporatordata.tubeFinMaterialType))
                         {
-                            var TubeFinMaterialTypevalue = TubeFinMaterialTypeList[Convert.ToInt32(Evaporatordata.service) - 1];
+                            var TubeFinMaterialTypevalue = TubeFinMaterialTypeList[Convert.ToInt32(Evaporatordata.tubeFinMaterialType) - 1];
                         }
                         EvaporatorCondenser_GeneralDescription.Text = Evaporatordata.text + "\n";
 
@@ -472,7 +472,7 @@ namespace ZalmeDex
                         EvaporatorCondenser_SerialNumber.Text = Evaporatordata.serialNumber;
                         EvaporatorCondenser_MotorFrameSize.Text = Evaporatordata.frameSize;
                         EvaporatorCondenser_SerialNumber.Text = Evaporatordata.serialNumber;
-                        if (Evaporatordata.type != null)
+                        if (!string.IsNullOrEmpty(Evaporatordata.type))
                             EvaporatorCondenser_MotorType.Text = MotorTypelist[Convert.ToInt32(Evaporatordata.type) - 1];
                         EvaporatorCondenser_Speed.Text = Evaporatordata.speed;
                         if (!string.IsNullOrEmpty(Evaporatordata.speedUnit))
