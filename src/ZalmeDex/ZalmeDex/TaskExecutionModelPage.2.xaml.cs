@@ -50,6 +50,8 @@ namespace ZalmeDex
                             foreach (DictionaryObject item in managerObj)
                             {
                                 List<FileInfo> files = new List<FileInfo>();
+                                asLeftdata = null; asFounddata = null; stepdata = null; StepResultdata = null; Commentdata = null; followUpdata = null; additionalInformationdata = null;
+                                isAsLeftdata = false; isAsFounddata = false; isAdditionalInformationdata = false; indexdata = 0;
                                 var list2 = item.ToList();
                                 var asleft = list2.ToList();
                                 for (int i1 = 0; i1 < asleft.Count; i1++)
@@ -165,6 +167,7 @@ namespace ZalmeDex
                                     foreach (var filearray in filesArray)
                                     {
                                         var FilesArray1 = ((DictionaryObject)filearray).ToList();
+                                        attachmenttype = null; fileid = null; filename = null; filetitle = null; filetype = null;
                                         var attachmecntype = FilesArray1.ToList();
                                         for (int i1 = 0; i1 < attachmecntype.Count; i1++)
                                         {
