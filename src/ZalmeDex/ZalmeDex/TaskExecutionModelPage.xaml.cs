@@ -124,9 +124,6 @@ namespace ZalmeDex
                 }
                 if (completed)
                 {
-                    DisplayAlert("", "Task Executed.", "Done");
-                        Navigation.PopAsync();
-
                     AppData.MICompletebuttontapped = true;
                     mitaske.ReasonforIncomplete = "";
 
@@ -139,7 +136,7 @@ namespace ZalmeDex
 
                     if (MyDate == null)
                     {
-                        mitaske.executionDatetime = System.DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                        mitaske.executionDatetime = System.DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -149,7 +146,7 @@ namespace ZalmeDex
                     mitaske.equipmentId = itemkey;
                     Convert.ToDateTime(mitaske.executedDatePreset).ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
 
-                    mitaske.dateCreated = System.DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                    mitaske.dateCreated = System.DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
 
                     for (int i = 0; i < mitaske.steps.Count; i++)
                     {
@@ -252,12 +249,14 @@ namespace ZalmeDex
                         mutableDoc.SetArray("completedTasks", json2Array);
                         CouchbaseReplicator.database.Save(mutableDoc);
                     }
+                    DisplayAlert("", "Task Executed.", "Done");
+                        Navigation.PopAsync();
                 }
 
             }
             catch (Exception ex)
             {
-
+                DisplayAlert("Alert", ex.Message, "OK");
             }
 
         }
@@ -356,7 +355,7 @@ namespace ZalmeDex
                     {
                         mitaske.channels.Add(mitaske.task.personResponsibleIds[i]);
                     }
-                    mitaske.dateCreated = System.DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                    mitaske.dateCreated = System.DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                     for (int i = 0; i < mitaske.steps.Count; i++)
                     {
                         for (int k = 0; k < mitaske.steps[i].imagefile.Count; k++)
@@ -462,6 +461,7 @@ namespace ZalmeDex
             }
             catch (Exception ex)
             {
+                await DisplayAlert("Alert", ex.Message, "OK");
             }
         }
 
