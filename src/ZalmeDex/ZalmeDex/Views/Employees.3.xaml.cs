@@ -159,6 +159,7 @@ namespace ZalmeDex.Views
                                         foreach (var item in QueeList)
                                         {
                                             ContractorQueeModel QueeList1 = new ContractorQueeModel();
+                                            int firstQuesIdx = AppData.listMultipleChoiseQues.Count;
 
                                             QueeList1.id = item.id;
                                             QueeList1.userId = item.userId;
@@ -215,7 +216,7 @@ namespace ZalmeDex.Views
                                                 AppData.listMultipleChoiseQues.Add(multipleChoiseQues);
                                             }
 
-                                            QueeList1.listmultiplechoicequestions = AppData.listMultipleChoiseQues;
+                                            QueeList1.listmultiplechoicequestions = AppData.listMultipleChoiseQues.Skip(firstQuesIdx).ToList();
                                             QueeList1.ispassed = item.ispassed;
                                             QueeList1.scoreobtained = item.scoreobtained;
                                             QueeList1.channels = item.channels;
