@@ -106,7 +106,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App> ((App)Application.Current, "OnConnectionChanged", (sender) =>{ 
+            MessagingCenter.Subscribe<App> (this, "OnConnectionChanged", (sender) =>{ 
                 try{
                     var logindb = new LoginInfoDataAccess();
                     if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
@@ -152,6 +152,12 @@ namespace ZalmeDex
 
             });
             RefreshList();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         public Tuple<List<string>, List<string>> GetCompanyFacilityUserId()
