@@ -413,7 +413,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -474,7 +474,7 @@ namespace ZalmeDex
             });
             refresh();
 
-            MessagingCenter.Subscribe<App>((App) Application.Current, "LogImageListUpdate", (sender) =>
+            MessagingCenter.Subscribe<App>(this, "LogImageListUpdate", (sender) =>
             {
                 refresh();
             });
@@ -485,6 +485,8 @@ namespace ZalmeDex
         {
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+            MessagingCenter.Unsubscribe<App>(this, "LogImageListUpdate");
         }
 
         public void refresh()
@@ -936,7 +938,7 @@ namespace ZalmeDex
                         listItems.IsVisible = true;
                         listItems.FlowItemsSource = null;
                         listItems.FlowItemsSource = AppData.RefrigerantLogImagesAttachments;
-                        var total = _images.Count + 1;
+                        var total = AppData.RefrigerantLogImagesAttachments.Count + 1;
                         var columncount = listItems.FlowColumnCount.Value;
                         var rowHeight = listItems.RowHeight;
                         double listheight = 0;
@@ -976,7 +978,7 @@ namespace ZalmeDex
                         listItems.IsVisible = true;
                         listItems.FlowItemsSource = null;
                         listItems.FlowItemsSource = AppData.RefrigerantLogImagesAttachments;
-                        var total = _images.Count + 1;
+                        var total = AppData.RefrigerantLogImagesAttachments.Count + 1;
                         var columncount = listItems.FlowColumnCount.Value;
                         var rowHeight = listItems.RowHeight;
                         double listheight = 0;
@@ -1674,7 +1676,7 @@ namespace ZalmeDex
 
                     var FileArray = new System.Collections.Generic.List<JToken>();
 
-                    foreach (var fileDetail in FileList)
+                    foreach (var fileDetail in FileList ?? new List<FilesModel>())
                     {
                         var fileJson = JToken.FromObject(fileDetail);
                         FileArray.Add(fileJson);
