@@ -107,7 +107,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
             //Subscribe to the status change event by message
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", (sender) => {
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", (sender) => {
                 try
                 {
                     LoginInfoDataAccess logininfo = new LoginInfoDataAccess();
@@ -159,6 +159,12 @@ namespace ZalmeDex
             });
             RefreshList();
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         #region PRIVATE FUNCTIONS
@@ -308,6 +314,7 @@ namespace ZalmeDex
                     #endregion
 
                 }
+                AppData.RefSampleLogsList = AppData.RefSampleLogsList.OrderByDescending(s => s.date, StringComparer.Ordinal).ToList();
             }
             else if (ret.Item2.Count > 0)
             {
@@ -386,6 +393,7 @@ namespace ZalmeDex
                     #endregion
 
                 }
+                AppData.RefSampleLogsList = AppData.RefSampleLogsList.OrderByDescending(s => s.date, StringComparer.Ordinal).ToList();
             }
             else
             {
