@@ -138,7 +138,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async (App sender) => {
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (App sender) => {
                 try
                 {
                     LoginInfoDataAccess _loginInfoDataAccess = new LoginInfoDataAccess();
@@ -201,6 +201,11 @@ namespace ZalmeDex
 
                 }
             });
+        }
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }
