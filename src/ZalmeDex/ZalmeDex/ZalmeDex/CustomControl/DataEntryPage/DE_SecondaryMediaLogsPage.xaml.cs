@@ -108,7 +108,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>((App)Xamarin.Forms.Application.Current, "OnConnectionChanged", (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", (sender) =>
             {
                 try
                 {
@@ -164,6 +164,12 @@ namespace ZalmeDex
             });
 
             RefreshList();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         #region "Get User CompanyId,FacilityId & UnitId"
