@@ -69,8 +69,8 @@ namespace ZalmeDex
                                 HE_AirCooled_Maximum_Design_Pressure.Text = HeatExchangerdata.maxDesignPressure;
                                 HE_AirCooled_Design_Code.Text = HeatExchangerdata.air_desCode;
 
-                                HE_AirCooled_Fan_Rotation_Direction.Text = FanRotDirectionlist[Convert.ToInt32(HeatExchangerdata.fanRotDir) - 1];
-                                HE_AirCooled_Drive_Type.Text = driveTypelist[Convert.ToInt32(HeatExchangerdata.driveType) - 1];
+                                if (!string.IsNullOrEmpty(HeatExchangerdata.fanRotDir)) HE_AirCooled_Fan_Rotation_Direction.Text = FanRotDirectionlist[Convert.ToInt32(HeatExchangerdata.fanRotDir) - 1];
+                                if (!string.IsNullOrEmpty(HeatExchangerdata.driveType)) HE_AirCooled_Drive_Type.Text = driveTypelist[Convert.ToInt32(HeatExchangerdata.driveType) - 1];
                                 HE_AirCooled_Belt_Size.Text = HeatExchangerdata.beltSize;
                                 HE_AirCooled_Design_Air_Flow_Capacity.Text = HeatExchangerdata.designAirCapacity;
                                 if (string.IsNullOrEmpty(HeatExchangerdata.designAirCapacityUnits))
@@ -91,7 +91,7 @@ namespace ZalmeDex
                                     HE_AirCooled_DesignHeatRejectionCapacity.Text = "Design Heat Rejection Capacity" + " (" + HeatExchangerdata.designHeatRejectCapacityUnits + ")" + ":";
                                 }
                                 HE_AirCooled_Motor_Frame_Size.Text = HeatExchangerdata.motorFrameSize;
-                                HE_AirCooled_MotorType.Text = MotorTypelist[Convert.ToInt32(HeatExchangerdata.air_motar_type) - 1];
+                                if (!string.IsNullOrEmpty(HeatExchangerdata.air_motar_type)) HE_AirCooled_MotorType.Text = MotorTypelist[Convert.ToInt32(HeatExchangerdata.air_motar_type) - 1];
                                 HE_AirCooled_Speed.Text = HeatExchangerdata.air_speed;
                                 if (!string.IsNullOrEmpty(HeatExchangerdata.air_speedUnit))
                                 {
