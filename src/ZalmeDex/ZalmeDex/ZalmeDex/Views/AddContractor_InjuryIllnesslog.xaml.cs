@@ -142,7 +142,7 @@ namespace ZalmeDex
 				}
 
 
-				MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async sender =>
+				MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
 				{
 					LoginInfoDataAccess loginInfoDataAccess = new LoginInfoDataAccess();
 					if (CrossConnectivity.Current.IsConnected)
@@ -214,6 +214,12 @@ namespace ZalmeDex
 			}
 			catch (Exception ex)
 			{ }
+		}
+
+		protected override void OnDisappearing()
+		{
+			MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+			base.OnDisappearing();
 		}
 
 		private void txtCaseNo_Completed(object sender, EventArgs e)
@@ -358,8 +364,7 @@ namespace ZalmeDex
 			}
 			catch (Exception ex)
 			{
-
-
+				this.DisplayAlert("Alert", "Unable to save the record.", "OK");
 			}
 		}
 
