@@ -146,7 +146,7 @@ namespace ZalmeDex
                         }
                         else
                         {
-                            ansPicker.SelectedIndex = Convert.ToInt32(AppData.MITaskExecutionList[ind].steps[j].stepResult);
+                            ansPicker.SelectedIndex = StepResultIndex(AppData.MITaskExecutionList[ind].steps[j].stepResult, ansPicker.SelectedIndex);
                         }
                         ansPicker.ItemsSource = checklistsourceForAll;
 
@@ -197,7 +197,7 @@ namespace ZalmeDex
                     }
                     else
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult);
+                        ansPicker.SelectedIndex = StepResultIndex(AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult, ansPicker.SelectedIndex);
                     }
 
                     btn_prev.IsEnabled = false;
@@ -257,6 +257,18 @@ namespace ZalmeDex
         }
         public void onNothingSwiped(View view)
         {
+        }
+        private static int StepResultIndex(string stepResult, int current)
+        {
+            if (stepResult == null) return 0;
+            switch (stepResult.ToLowerInvariant())
+            {
+                case "no": return 1;
+                case "na": return 2;
+                case "yes": return 0;
+            }
+            int value;
+            return int.TryParse(stepResult, out value) ? value : current;
         }
         protected override void OnAppearing()
         {
