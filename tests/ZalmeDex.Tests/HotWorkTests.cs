@@ -135,7 +135,7 @@ namespace ZalmeDex.Tests
 
             Assert.Contains("=== < Hot Work Permit ===", screen);
             var permit = Permits().Single(p => p.GetDictionary("document")?.GetString("filename") == "permit-0042.pdf");
-            Assert.Equal(North, permit.GetString("facilityId"));
+            Assert.Equal((North, "North Plant"), (permit.GetString("facilityId"), permit.GetString("facilityName")));
             var attachment = TestApp.OnServer(permit.GetDictionary("document").GetString("fileid"));
             Assert.Equal("%PDF-1.4 hot work permit scan", Encoding.UTF8.GetString(Convert.FromBase64String((string)attachment["File"])));
             Assert.Equal("application/pdf", permit.GetDictionary("document").GetString("filetype"));

@@ -94,7 +94,7 @@ namespace ZalmeDex
             try
             {
                 UserModel user = AppData.RegisterUser.Where(s => s.UserName == AppData.Username).FirstOrDefault();
-                string userid = user?.Id, now = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                string userid = user?.Id, now = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                 string fileid = Guid.NewGuid().ToString();
                 string filename = Path.GetFileName(SelectedFilePath);
                 using (var document = new MutableDocument(fileid))
@@ -108,7 +108,7 @@ namespace ZalmeDex
                 {
                     id = Guid.NewGuid().ToString(),
                     permitDate = now,
-                    facilityName = AppData.Facilityid,
+                    facilityName = AppData.Facilityname,
                     facilityId = AppData.Facilityid,
                     companyId = user?.CompanyId,
                     document = new FilesModel { attachmenttype = "mobile", fileid = fileid, filename = filename, filetitle = filename, filetype = filetype },
