@@ -82,7 +82,18 @@ namespace ZalmeDex
 
                 dbName = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(username + cbbucket));
 
-                database = new Couchbase.Lite.Database(dbName);
+                if (replicator != null)
+                {
+                    replicator.Stop();
+                    replicator.Dispose();
+                    replicator = null;
+                }
+
+                if (database == null || database.Name != dbName)
+                {
+                    database?.Close();
+                    database = new Couchbase.Lite.Database(dbName);
+                }
 
                 var uriString = sgurl.Replace("http", "ws");
 
