@@ -398,10 +398,13 @@ namespace ZalmeDex
                 {
                     var new_files = data.files;
                     List<JToken> jTokenList = new List<JToken>();
-                    foreach (FilesModel file in new_files)
+                    if (new_files != null)
                     {
-                        var jfile = JToken.FromObject(file);
-                        jTokenList.Add(jfile);
+                        foreach (FilesModel file in new_files)
+                        {
+                            var jfile = JToken.FromObject(file);
+                            jTokenList.Add(jfile);
+                        }
                     }
                     myDictionary[propInfo.Name] = jTokenList;
                 }
@@ -499,7 +502,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 Debug.WriteLine("event called");
                 var isConnected = CrossConnectivity.Current.IsConnected;
@@ -515,7 +518,7 @@ namespace ZalmeDex
             });
             refresh();
 
-            MessagingCenter.Subscribe<App>(Application.Current, "LogImageListUpdate", (sender) =>
+            MessagingCenter.Subscribe<App>(this, "LogImageListUpdate", (sender) =>
             {
                 refresh();
             });
@@ -524,6 +527,8 @@ namespace ZalmeDex
         {
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+            MessagingCenter.Unsubscribe<App>(this, "LogImageListUpdate");
         }
     }
 }
