@@ -77,7 +77,8 @@ namespace ZalmeDex
                     test.IsVisible = true;
                 }
 
-                MessagingCenter.Subscribe<App>(App.Current, "OnConnectionChanged", async (sender) =>
+                MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
                 {
                     try
                     {
