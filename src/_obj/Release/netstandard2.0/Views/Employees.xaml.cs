@@ -48,6 +48,10 @@ namespace ZalmeDex.Views
                             {
                                 AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == contractorEvaluations.id).FirstOrDefault().employees.Where(x => x.id == empmodel.id && x.fullname == empmodel.fullname && x.isNotApproved).Select(S => { S.fullname = entry.Text; return S; }).ToList();
                             }
+                            else
+                            {
+                                AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == contractorEvaluations.id).Select(S => { S.employees.Add(employeemodel); return S; }).ToList();
+                            }
                         }
                         else
                         {
@@ -60,6 +64,7 @@ namespace ZalmeDex.Views
                             {
                                 AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == contractorEvaluations.id).Select(S => { S.employees.Add(employeemodel); return S; }).ToList();
                             }
+                        }
                             var notonapprovemployee = AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == contractorEvaluations.id).FirstOrDefault().NotOnApprovedEmployeesList.Where(x => x.id == Convert.ToString(id)).FirstOrDefault();
                             if (notonapprovemployee != null)
                             {
@@ -69,7 +74,6 @@ namespace ZalmeDex.Views
                             {
                                 AppData.SaveSubmitcontractorEvaluationsList.Where(S => S.id == EvaluationId).Select(S => { S.NotOnApprovedEmployeesList.Add(new NotOnApprovedEmp() { id = Convert.ToString(id), fullname = entry.Text }); return S; }).ToList(); // for submit
                             }
-                        }
                     }
 				}
 			}
