@@ -75,7 +75,7 @@ namespace ZalmeDex.Views
                 Children.Clear();
                 BindData();
 
-                MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
                 {
                     try
                     {
@@ -141,6 +141,12 @@ namespace ZalmeDex.Views
             {
                 Title = "Previous Round Data";
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         public void BindData()
         {
@@ -375,7 +381,7 @@ namespace ZalmeDex.Views
                                         {
                                             if (keyvalue1[j].Key == "comment")
                                             {
-                                                commentsdata = keyvalue1[j].Value.ToString();
+                                                commentsdata = Convert.ToString(keyvalue1[j].Value);
                                                 break;
                                             }
 
@@ -393,7 +399,7 @@ namespace ZalmeDex.Views
                                         {
                                             if (keyvalue1[j].Key == "data")
                                             {
-                                                data = keyvalue1[j].Value.ToString();
+                                                data = Convert.ToString(keyvalue1[j].Value);
                                                 break;
                                             }
 
@@ -445,6 +451,7 @@ namespace ZalmeDex.Views
                         }
                     }
                     builderMember.AppendLine("</br>");
+                    UserExecutedby = "";
                     if (!string.IsNullOrEmpty(ExecutedBy))
                     {
                         for (int j = 0; j < AppData.RegisterUser.Count; j++)
