@@ -108,7 +108,7 @@ namespace ZalmeDex
                 {
                     test.IsVisible = true;
                 }
-                MessagingCenter.Subscribe<App>(Xamarin.Forms.Application.Current, "OnConnectionChanged", async (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
                 {
                     try
                     {
@@ -173,6 +173,12 @@ namespace ZalmeDex
             catch (Exception e)
             {
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }
