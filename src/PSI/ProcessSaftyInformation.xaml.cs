@@ -651,10 +651,16 @@ namespace ZalmeDex
              
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async sender =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
             {
               
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         #endregion Event
     }

@@ -50,7 +50,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
                 {
@@ -70,6 +70,12 @@ namespace ZalmeDex
                     test.IsVisible = true;
                 }
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         public void GetcauseandEffectsforcriticalandnoncritical()
         {

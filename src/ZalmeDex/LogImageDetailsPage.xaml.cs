@@ -32,7 +32,7 @@ namespace ZalmeDex
 			{
 				test.IsVisible = true;
 			}
-			MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async (sender) => {
+			MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) => {
 				try
 				{
 					LoginInfoDataAccess loginInfoDataAccess = new LoginInfoDataAccess();
@@ -91,6 +91,12 @@ namespace ZalmeDex
 				{
 				}
 			});
+		}
+
+		protected override void OnDisappearing()
+		{
+			base.OnDisappearing();
+			MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
 		}
 	}
 }

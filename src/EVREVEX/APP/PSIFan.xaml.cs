@@ -455,7 +455,7 @@ namespace ZalmeDex
             else
                 test.IsVisible = true;
             // Register for connectivity changes
-            MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 if (CrossConnectivity.Current.IsConnected)
                 {
@@ -465,6 +465,12 @@ namespace ZalmeDex
                     test.IsVisible = true;
             });
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }

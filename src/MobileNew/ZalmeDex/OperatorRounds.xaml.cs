@@ -124,6 +124,7 @@ namespace ZalmeDex
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         protected override void OnAppearing()
         {
@@ -140,7 +141,7 @@ namespace ZalmeDex
                 {
                     test.IsVisible = true;
                 }
-                MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async sender =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
                 {
                     if (CrossConnectivity.Current.IsConnected)
                     {

@@ -478,7 +478,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async sender =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
             {
 
                 if (CrossConnectivity.Current.IsConnected)
@@ -494,6 +494,12 @@ namespace ZalmeDex
 
             });
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 

@@ -343,7 +343,7 @@ namespace ZalmeDex.Views
                     test.IsVisible = true;
                 }
 
-                MessagingCenter.Subscribe<App>(App.Current, "OnConnectionChanged", (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", (sender) =>
                 {
                     try
                     {
@@ -402,6 +402,12 @@ namespace ZalmeDex.Views
             catch (Exception)
             {
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         

@@ -23,7 +23,7 @@ namespace ZalmeDex
             }
 
             // Subscribe to network connection changed in App.xaml.cs, and fire the function to check if user has internet access to the site
-            MessagingCenter.Subscribe<App>(Xamarin.Forms.Application.Current, "OnConnectionChanged", async sender =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
             {
                 // Check if the internet connection is connected.  If it's not connected, display No Internet Connectivity.
                 if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected == true)
@@ -35,6 +35,12 @@ namespace ZalmeDex
                     test.IsVisible = true;
                 }
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }

@@ -59,10 +59,16 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>(Xamarin.Forms.Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
 
             }, null);
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         #endregion
         /// <summary>

@@ -459,9 +459,15 @@ await Task.Delay(700);
                 test.IsVisible = true;
             
             }
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async sender =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
             {
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 

@@ -96,7 +96,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>((App)Xamarin.Forms.Application.Current, "OnConnectionChanged", (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", (sender) =>
             {
                 try
                 {
@@ -145,6 +145,12 @@ namespace ZalmeDex
                 }
             });
                 RefreshList();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         public Tuple<List<string>, List<string>> GetCompanyFacilityUserId()
         {

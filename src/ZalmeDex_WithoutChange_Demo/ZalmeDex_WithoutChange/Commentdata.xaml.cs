@@ -61,7 +61,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Application.Current as App, "OnConnectionChanged", async (App sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (App sender) =>
             {
                 try
                 {
@@ -126,6 +126,12 @@ namespace ZalmeDex
                 }
 
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
          
 

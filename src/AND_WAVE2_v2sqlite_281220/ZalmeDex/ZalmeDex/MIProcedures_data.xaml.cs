@@ -439,7 +439,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Xamarin.Forms.Application.Current,
+            MessagingCenter.Subscribe<App>(this,
                                  "OnConnectionChanged", async (sender) =>
                                  {
                                      try
@@ -497,6 +497,12 @@ namespace ZalmeDex
                                      {
                                      }
                                  });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         void attFileList_OnTapped(object sender, ItemTappedEventArgs e)

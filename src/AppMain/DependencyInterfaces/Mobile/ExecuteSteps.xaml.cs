@@ -476,6 +476,7 @@ namespace ZalmeDex
         {
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
             try
             {
                 SavePerson(currentstepsIndex, currentstepsIndex + 1);

@@ -63,7 +63,7 @@ namespace ZalmeDex
             else
                 test.IsVisible = true;
 
-            MessagingCenter.Subscribe<App>((App)Xamarin.Forms.Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 if (CrossConnectivity.Current.IsConnected == false)
                 {
@@ -76,6 +76,12 @@ namespace ZalmeDex
             });
 
            
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
          
     }

@@ -65,7 +65,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async sender =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
             {
                 try
                 {
@@ -129,6 +129,12 @@ namespace ZalmeDex
             }
             );
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }

@@ -308,7 +308,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async delegate (App sender)
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async delegate (App sender)
             {
                 try
                 {
@@ -352,6 +352,12 @@ namespace ZalmeDex
                 { }
 
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         private async void button_Clicked(object sender, EventArgs e)
         {

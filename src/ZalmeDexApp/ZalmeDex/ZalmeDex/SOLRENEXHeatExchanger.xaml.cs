@@ -69,7 +69,7 @@ namespace ZalmeDex
                 test.IsVisible = true;
             }
 
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
 #if false // AlertHelper exists nowhere; the page's own PageLoadAsync (Views/SOLRENEXHeatExchanger.xaml.cs) shows the offline banner and restarts replication
                 await AlertHelper.CreateConnectionChangedAlert(true);
@@ -77,6 +77,12 @@ namespace ZalmeDex
                 PageLoadAsync();
             });
             #endregion
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }

@@ -265,6 +265,7 @@ namespace ZalmeDex.Views
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         private async void SelectContractor_Focused(object sender, FocusEventArgs e)

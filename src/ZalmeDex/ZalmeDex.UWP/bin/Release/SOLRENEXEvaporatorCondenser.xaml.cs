@@ -76,8 +76,14 @@ public partial class PSIEvaporatorCondenser : ContentPage
             this.test.IsVisible = true;
         }
 
-        MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async (sender) =>
+        MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
         {
         });
+    }
+
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
     }
 }

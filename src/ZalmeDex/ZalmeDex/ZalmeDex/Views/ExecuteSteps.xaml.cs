@@ -284,7 +284,7 @@ namespace ZalmeDex
                 {
                     test.IsVisible = true;
                 }
-                MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async sender =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
                 {
                     if (CrossConnectivity.Current.IsConnected)
                     {                        

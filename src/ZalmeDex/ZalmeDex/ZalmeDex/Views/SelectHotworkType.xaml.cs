@@ -81,7 +81,7 @@ namespace ZalmeDex
                     test.IsVisible = true;
                 }
 
-                MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
                 {
                     try
                     {
@@ -156,6 +156,12 @@ namespace ZalmeDex
 
 
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         void Handle_SelectedIndexChanged_3(object sender, EventArgs e)

@@ -27,7 +27,7 @@ namespace ZalmeDex
             base.OnAppearing();
             test.IsVisible = !CrossConnectivity.Current.IsConnected;
 
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -69,6 +69,12 @@ namespace ZalmeDex
 
                 }
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
 
         async void SelectFile_Clicked(object sender, EventArgs e)

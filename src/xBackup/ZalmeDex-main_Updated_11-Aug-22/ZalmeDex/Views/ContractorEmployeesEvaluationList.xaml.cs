@@ -209,7 +209,7 @@ namespace ZalmeDex.Views
                     test.IsVisible = true;
                 }
 
-                MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", sender =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", sender =>
                 {
                     try
                     {

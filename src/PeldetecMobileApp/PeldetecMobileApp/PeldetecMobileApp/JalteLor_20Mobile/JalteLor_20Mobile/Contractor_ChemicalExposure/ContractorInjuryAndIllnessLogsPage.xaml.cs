@@ -60,7 +60,7 @@ namespace ZalmeDex
                 {
                     test.IsVisible = true;
                 }
-                MessagingCenter.Subscribe<App>(App.Current, "OnConnectionChanged", (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", (sender) =>
                 {
                     try
                     {
@@ -127,6 +127,12 @@ namespace ZalmeDex
             {
 
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         public async Task<List<ContractorInjuryOrIllnessModel>> getContractorInjuryIllnessloglist()
         {

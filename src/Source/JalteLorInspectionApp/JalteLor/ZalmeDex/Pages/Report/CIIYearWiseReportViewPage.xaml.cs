@@ -30,7 +30,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) => {
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) => {
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     Handle_NHCI_9YearTests_Clicked(sender, EventArgs.Empty); // this app's replication restart (App.CouchbaseController exists nowhere)
@@ -433,6 +433,12 @@ namespace ZalmeDex
             {
                 await modalPage.DismissAsync();
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }

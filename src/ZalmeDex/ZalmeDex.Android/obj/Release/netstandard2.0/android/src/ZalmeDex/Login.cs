@@ -394,7 +394,7 @@ namespace ZalmeDex
 				}
 
 
-				MessagingCenter.Subscribe<App> ((App)Xamarin.Forms.Application.Current, "OnConnectionChanged", (sender) => {
+				MessagingCenter.Subscribe<App> (this, "OnConnectionChanged", (sender) => {
 					try {
 						LoginInfoDataAccess ldata = new LoginInfoDataAccess();
 						if (CrossConnectivity.Current.IsConnected) {
@@ -458,6 +458,12 @@ namespace ZalmeDex
 				
 			} catch (Exception err) {
 			}
+		}
+
+		protected override void OnDisappearing()
+		{
+			base.OnDisappearing();
+			MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
 		}
 	}
 }
