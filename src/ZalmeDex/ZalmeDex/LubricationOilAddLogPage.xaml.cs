@@ -1428,6 +1428,7 @@ namespace ZalmeDex
             }
             catch (Exception ex)
             {
+                DisplayAlert("Alert", "The record could not be saved.", "OK");
             }
         }
 

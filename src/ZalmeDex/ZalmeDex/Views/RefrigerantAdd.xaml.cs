@@ -1659,6 +1659,7 @@ namespace ZalmeDex
             }
             catch (Exception exception)
             {
+                DisplayAlert("Alert", "The record could not be saved.", "OK");
             }
         }
 

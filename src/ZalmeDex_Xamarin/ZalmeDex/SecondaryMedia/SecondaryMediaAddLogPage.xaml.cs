@@ -382,7 +382,7 @@ namespace ZalmeDex
                 CouchbaseReplicator.database.Save(mutable);
                 Navigation.PopAsync();
             }
-            catch (Exception) { }
+            catch (Exception) { DisplayAlert("Alert", "The record could not be saved.", "OK"); }
         }
         public static MutableDocument CreateSecondaryMediaLogDocument(SecondaryMediaLogsModel data)
         {
