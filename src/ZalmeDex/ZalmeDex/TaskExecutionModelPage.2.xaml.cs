@@ -121,7 +121,7 @@ namespace ZalmeDex
                                 {
                                     if (comment[i1].Key == "comment")
                                     {
-                                        Commentdata = comment[i1].Value.ToString();
+                                        Commentdata = comment[i1].Value?.ToString() ?? "";
                                         break;
                                     }
                                 }

@@ -189,7 +189,7 @@ namespace ZalmeDex
                                                 {
                                                     if (enum1[k].Key == "comment")
                                                     {
-                                                        commentsdata = enum1[k].Value.ToString();
+                                                        commentsdata = enum1[k].Value?.ToString() ?? "";
                                                         break;
 
                                                     }
@@ -207,7 +207,7 @@ namespace ZalmeDex
                                                 {
                                                     if (enum1[k].Key == "data")
                                                     {
-                                                        data =enum1[k].Value.ToString();
+                                                        data =enum1[k].Value?.ToString() ?? "";
                                                         break;
 
                                                     }
