@@ -84,12 +84,15 @@ namespace ZalmeDex.Tests
             TestApp.LogIn();
             TestApp.Do("tap Button_Contractors");
             TestApp.Do("tap ic_searchbar.png");
+            // A contractor kept for another user doesn't come up, even where its category matches.
+            DependencyService.Get<IDatabaseConnection>().DbConnection().Insert(new ContractorDashboardDBModel { UserId = "another-user", contractorcompanyname = "Kept For Another User", categoryName = "Welding" });
             var s = TestApp.Do("enter ContractorsSearch Bright");
             Assert.Contains("Company Name: Brightline Electric", s);
             Assert.DoesNotContain("Acme", s);
             s = TestApp.Do("enter ContractorsSearch Welding");
             Assert.Contains("Company Name: Acme Mechanical LLC", s);
             Assert.DoesNotContain("Brightline", s);
+            Assert.DoesNotContain("Kept For Another User", s);
             Assert.DoesNotContain("Company Name:", TestApp.Do("enter ContractorsSearch bright")); // the match is case-sensitive
             s = TestApp.Do("enter ContractorsSearch ");
             Assert.Contains("Acme", s);
@@ -134,6 +137,8 @@ namespace ZalmeDex.Tests
             Assert.Contains("SelectEmployees: \"Lee Chen(Electrical)\"", s);
             Assert.Contains("SelectCategory: \"Electrical\"", s);
             Assert.Contains(": \"Sam Visitor\"", s); // the draft's name not on the approved list
+            TestApp.Do("tap btnSave");
+            Assert.Equal("2024-03-01T00:00:00.000Z", Doc(Draft).GetString("dateCreated")); // saving again keeps when it was created
         }
 
         [Fact]

@@ -114,6 +114,12 @@ namespace ZalmeDex.Tests
             screen = TestApp.Do("tap Button_WorkPermite");
             Assert.Contains("Entry txtFacility: \"South Plant\"", screen);
             FillPermit("Boiler flue", 0, 1);
+            // A reading typed with its unit is refused with a message, not a crash.
+            TestApp.Do("enter txtLELReading 5%");
+            TestApp.Do("tap btnCompleted");
+            Assert.Equal("Please enter a valid LEL reading.", TextScreen.Pending?.Message);
+            TestApp.Do("answer OK");
+            TestApp.Do("enter txtLELReading 4.5");
             TestApp.Do("tap btnCompleted");
             var permit = CouchbaseReplicator.database.GetDocument(AppData.HotWorkPermit[0].id);
             Assert.Equal((South, "South Plant"), (permit.GetString("facilityId"), permit.GetString("facilityName")));
