@@ -190,7 +190,7 @@ namespace ZalmeDex
                             }
                             /*Additional fields -- start*/
                             var oth = others;
-                            if (oth.Count > 0)
+                            if (oth != null && oth.Count > 0)
                             {
                                 foreach (DictionaryObject oth1 in oth)
                                 {
@@ -651,10 +651,16 @@ namespace ZalmeDex
              
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>((App)Application.Current, "OnConnectionChanged", async sender =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
             {
               
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         #endregion Event
     }

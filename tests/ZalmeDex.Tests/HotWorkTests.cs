@@ -83,7 +83,7 @@ namespace ZalmeDex.Tests
             Assert.Equal(("Compressor room weld", 4.5, "10 ppm"), ((string)permit["workArea"], (double)permit["lelReading"], (string)permit["ammonia"]));
             Assert.Equal(("yes", "no", "na"), ((string)permit["answerAreaGasTest"], (string)permit["answerEquipmentDepressEvacPurged"], (string)permit["answerFRCRequired"]));
             Assert.Equal(("a0000000-0000-4000-8000-000000000001", "a0000000-0000-4000-8000-000000000002"), ((string)permit["personResponsibleId"], (string)permit["maintenanceManagerId"]));
-            Assert.Equal((North, North), ((string)permit["facilityId"], (string)permit["facilityName"]));
+            Assert.Equal((North, "North Plant"), ((string)permit["facilityId"], (string)permit["facilityName"]));
         }
 
         [Fact]
@@ -114,9 +114,15 @@ namespace ZalmeDex.Tests
             screen = TestApp.Do("tap Button_WorkPermite");
             Assert.Contains("Entry txtFacility: \"South Plant\"", screen);
             FillPermit("Boiler flue", 0, 1);
+            // A reading typed with its unit is refused with a message, not a crash.
+            TestApp.Do("enter txtLELReading 5%");
+            TestApp.Do("tap btnCompleted");
+            Assert.Equal("Please enter a valid LEL reading.", TextScreen.Pending?.Message);
+            TestApp.Do("answer OK");
+            TestApp.Do("enter txtLELReading 4.5");
             TestApp.Do("tap btnCompleted");
             var permit = CouchbaseReplicator.database.GetDocument(AppData.HotWorkPermit[0].id);
-            Assert.Equal((South, South), (permit.GetString("facilityId"), permit.GetString("facilityName")));
+            Assert.Equal((South, "South Plant"), (permit.GetString("facilityId"), permit.GetString("facilityName")));
             Assert.Equal(("Sam Ortiz (demo.supervisor@zalmefoods.example)", "Lee Chen (lee.chen@zalmefoods.example)"), (permit.GetString("personResponsible"), permit.GetString("maintenanceManager")));
         }
 
@@ -135,7 +141,7 @@ namespace ZalmeDex.Tests
 
             Assert.Contains("=== < Hot Work Permit ===", screen);
             var permit = Permits().Single(p => p.GetDictionary("document")?.GetString("filename") == "permit-0042.pdf");
-            Assert.Equal(North, permit.GetString("facilityId"));
+            Assert.Equal((North, "North Plant"), (permit.GetString("facilityId"), permit.GetString("facilityName")));
             var attachment = TestApp.OnServer(permit.GetDictionary("document").GetString("fileid"));
             Assert.Equal("%PDF-1.4 hot work permit scan", Encoding.UTF8.GetString(Convert.FromBase64String((string)attachment["File"])));
             Assert.Equal("application/pdf", permit.GetDictionary("document").GetString("filetype"));

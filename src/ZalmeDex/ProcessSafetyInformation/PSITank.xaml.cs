@@ -151,7 +151,7 @@ namespace ZalmeDex
 
                         var additionalsList = item[CouchbaseReplicator.dbName].Dictionary.GetArray("others");
 
-                        if (additionalsList.Count > 0)
+                        if (additionalsList != null && additionalsList.Count > 0)
                         {
                             foreach (Couchbase.Lite.DictionaryObject item1 in additionalsList)
                             {
@@ -478,7 +478,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async sender =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
             {
 
                 if (CrossConnectivity.Current.IsConnected)
@@ -494,6 +494,12 @@ namespace ZalmeDex
 
             });
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 

@@ -174,7 +174,7 @@ namespace ZalmeDex
 
                         Couchbase.Lite.ArrayObject fildsArray = resultItem[CouchbaseReplicator.dbName].Dictionary.GetArray("others");
 
-                        if (fildsArray.Count > 0)
+                        if (fildsArray != null && fildsArray.Count > 0)
                         {
                             foreach (var item in fildsArray)
                             {
@@ -459,9 +459,15 @@ await Task.Delay(700);
                 test.IsVisible = true;
             
             }
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async sender =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async sender =>
             {
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 

@@ -96,7 +96,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>((App)Xamarin.Forms.Application.Current, "OnConnectionChanged", (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", (sender) =>
             {
                 try
                 {
@@ -145,6 +145,12 @@ namespace ZalmeDex
                 }
             });
                 RefreshList();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
         public Tuple<List<string>, List<string>> GetCompanyFacilityUserId()
         {
@@ -229,6 +235,8 @@ namespace ZalmeDex
                         List<Result> RefrigerationOilLogslist = query.Execute().AllResults();
                         foreach (var item in RefrigerationOilLogslist)
                         {
+                            try
+                            {
                             string unitname = string.Empty;
                             string typeoil = item[CouchbaseReplicator.dbName].Dictionary.GetString("typeoil");
                             Guid id = Guid.Parse(item[CouchbaseReplicator.dbName].Dictionary.GetValue("id").ToString());
@@ -292,6 +300,10 @@ namespace ZalmeDex
                                     UnitName = unitname,
                                 };
                                 AppData.RefOilLogsList.Add(refrigerationOilLogsModel);
+                            }
+                            }
+                            catch (Exception ex)
+                            {
                             }
                         }
                     }

@@ -121,6 +121,7 @@ namespace ZalmeDex
                         }
                     }
                 }
+                MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
                 MessagingCenter.Subscribe<App, List<string>>(this, "ImagesSelected", (s, images) =>
                 {
                     if (Device.OS == TargetPlatform.iOS)
@@ -475,6 +476,7 @@ namespace ZalmeDex
         {
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<App, List<string>>(this, "ImagesSelected");
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
             try
             {
                 SavePerson(currentstepsIndex, currentstepsIndex + 1);

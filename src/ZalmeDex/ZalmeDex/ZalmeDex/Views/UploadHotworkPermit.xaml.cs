@@ -27,7 +27,7 @@ namespace ZalmeDex
             base.OnAppearing();
             test.IsVisible = !CrossConnectivity.Current.IsConnected;
 
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) =>
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) =>
             {
                 try
                 {
@@ -71,6 +71,12 @@ namespace ZalmeDex
             });
         }
 
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
+        }
+
         async void SelectFile_Clicked(object sender, EventArgs e)
         {
             try
@@ -94,7 +100,7 @@ namespace ZalmeDex
             try
             {
                 UserModel user = AppData.RegisterUser.Where(s => s.UserName == AppData.Username).FirstOrDefault();
-                string userid = user?.Id, now = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+                string userid = user?.Id, now = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                 string fileid = Guid.NewGuid().ToString();
                 string filename = Path.GetFileName(SelectedFilePath);
                 using (var document = new MutableDocument(fileid))
@@ -108,7 +114,7 @@ namespace ZalmeDex
                 {
                     id = Guid.NewGuid().ToString(),
                     permitDate = now,
-                    facilityName = AppData.Facilityid,
+                    facilityName = AppData.Facilityname,
                     facilityId = AppData.Facilityid,
                     companyId = user?.CompanyId,
                     document = new FilesModel { attachmenttype = "mobile", fileid = fileid, filename = filename, filetitle = filename, filetype = filetype },

@@ -30,7 +30,7 @@ namespace ZalmeDex
             {
                 test.IsVisible = true;
             }
-            MessagingCenter.Subscribe<App>(Application.Current, "OnConnectionChanged", async (sender) => {
+            MessagingCenter.Subscribe<App>(this, "OnConnectionChanged", async (sender) => {
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     Handle_NHCI_9YearTests_Clicked(sender, EventArgs.Empty); // this app's replication restart (App.CouchbaseController exists nowhere)
@@ -424,15 +424,21 @@ namespace ZalmeDex
 
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    await DisplayAlert("Error", ex.Message, "OK");
                 }
             }
             finally
             {
                 await modalPage.DismissAsync();
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(this, "OnConnectionChanged");
         }
     }
 }
