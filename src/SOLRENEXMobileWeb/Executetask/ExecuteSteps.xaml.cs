@@ -410,23 +410,7 @@ namespace ZalmeDex
                 {
                     ansPicker.SelectedIndex = Convert.ToInt32(0);
                 }
-                string nextResult = AppData.MITaskExecutionList[ind].steps[newIndex].stepResult;
-                if (nextResult == "no")
-                {
-                    ansPicker.SelectedIndex = 1;
-                }
-                else if (nextResult == "na")
-                {
-                    ansPicker.SelectedIndex = 2;
-                }
-                else if (nextResult == "yes")
-                {
-                    ansPicker.SelectedIndex = 0;
-                }
-                else
-                {
-                    ansPicker.SelectedIndex = Convert.ToInt32(nextResult);
-                }
+                ansPicker.SelectedIndex = StepResultIndex(AppData.MITaskExecutionList[ind].steps[newIndex].stepResult, ansPicker.SelectedIndex);
             }
             catch (Exception ex)
             {
