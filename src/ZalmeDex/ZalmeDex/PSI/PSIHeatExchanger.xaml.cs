@@ -184,7 +184,7 @@ namespace ZalmeDex
                         var air_yearManufactured = row[CouchbaseReplicator.dbName].Dictionary.GetString("air_yearManufactured");
                         var air_serialNumber = row[CouchbaseReplicator.dbName].Dictionary.GetString("air_serialNumber");
                         var maxDesignPressure = row[CouchbaseReplicator.dbName].Dictionary.GetString("maxDesignPressure");
-                        var isAddEditDel_maxDesignPressureUnits = row[CouchbaseReplicator.dbName].Dictionary.GetString("maxDesignPressureUnits");
+                        var maxDesignPressureUnits = row[CouchbaseReplicator.dbName].Dictionary.GetString("maxDesignPressureUnits");
                         var air_desCode = row[CouchbaseReplicator.dbName].Dictionary.GetString("air_desCode");
                         var air_motar_type = row[CouchbaseReplicator.dbName].Dictionary.GetString("air_motar_type");
                         var air_speed = row[CouchbaseReplicator.dbName].Dictionary.GetString("air_speed");
@@ -288,7 +288,7 @@ namespace ZalmeDex
                             air_yearManufactured = air_yearManufactured,
                             air_serialNumber = air_serialNumber,
                             maxDesignPressure = maxDesignPressure,
-                            maxDesignPressureUnits = isAddEditDel_maxDesignPressureUnits,
+                            maxDesignPressureUnits = maxDesignPressureUnits,
                             air_desCode = air_desCode,
                             air_motar_type = air_motar_type,
                             air_speed = air_speed,
