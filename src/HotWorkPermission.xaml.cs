@@ -538,7 +538,7 @@ namespace ZalmeDex
             return doc;
         }
        
-#if false // left out: ZalmeDex/Views/Permits/HotWorkPermission.xaml.cs holds the built OnAppearing
+#if false // left out: HotWorkPermission.Appearing.cs holds the built OnAppearing
         protected override void OnAppearing()
         {
             base.OnAppearing();

@@ -18,7 +18,7 @@ namespace ZalmeDex.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContractorEmployeesEvaluationList : ContentPage
     {
-#if false // left out: xBackup/ZalmeDex-main_Updated_11-Aug-22/ZalmeDex/Views/ContractorEmployeesEvaluationList.xaml.cs holds the built ctor
+#if false // left out: Views/ContractorEmployeesEvaluationList.xaml.cs holds the built ctor
         public ContractorEmployeesEvaluationList()
         {
             InitializeComponent();

@@ -19,7 +19,7 @@ namespace Plugin.Media.Abstractions
         public bool SaveToAlbum { get; set; }
     }
 
-    // Only named by a using alias of the app (Filter/ExecuteSteps.xaml.cs).
+    // Only named by a using alias of the app (ExecuteSteps.Layout.cs).
     public class CameraMediaStorageOptions : StoreMediaOptions { }
 
     public sealed class MediaFile : IDisposable
