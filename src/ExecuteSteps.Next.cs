@@ -400,15 +400,15 @@ namespace ZalmeDex
 
                 if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "no")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(1);
+                    ansPicker.SelectedIndex = 1;
                 }
                 else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "na")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(2);
+                    ansPicker.SelectedIndex = 2;
                 }
                 else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "yes")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(0);
+                    ansPicker.SelectedIndex = 0;
                 }
                 ansPicker.SelectedIndex = StepResultIndex(AppData.MITaskExecutionList[ind].steps[newIndex].stepResult, ansPicker.SelectedIndex);
             }

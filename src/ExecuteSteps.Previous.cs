@@ -272,7 +272,7 @@ namespace ZalmeDex
                 stepsId.Text = "Step" + (currentstepsIndex + 1).ToString();
                     int step_No = currentstepsIndex + 1;
 
-                    step_Id.Text = step_No.ToString().ToString() + " / " + AppData.MITaskExecutionList[ind].steps.Count.ToString();
+                    step_Id.Text = step_No.ToString() + " / " + AppData.MITaskExecutionList[ind].steps.Count.ToString();
 
                     text.Text = "This is question for Steps" + (currentstepsIndex + 1).ToString();
                     text.Text = item1.step;
@@ -281,21 +281,21 @@ namespace ZalmeDex
 
                 if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "no")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(1);
+                    ansPicker.SelectedIndex = 1;
                 }
                 else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "na")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(2);
+                    ansPicker.SelectedIndex = 2;
                 }
 
 
                 else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "yes")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(0);
+                    ansPicker.SelectedIndex = 0;
                 }
                 else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "4")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(4);
+                    ansPicker.SelectedIndex = 4;
                 }
                 if (item1.imagefile.Count > 0)
                 {
@@ -428,21 +428,21 @@ namespace ZalmeDex
 
                 if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "no")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(1);
+                    ansPicker.SelectedIndex = 1;
                 }
                 else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "na")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(2);
+                    ansPicker.SelectedIndex = 2;
                 }
 
 
                 else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "yes")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(0);
+                    ansPicker.SelectedIndex = 0;
                 }
                 else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "4")
                 {
-                    ansPicker.SelectedIndex = Convert.ToInt32(4);
+                    ansPicker.SelectedIndex = 4;
                         ansPicker.ItemsSource = new string[] { "Complete        ", "Incomplete          ", "N/A         " };
                 }
 

@@ -285,20 +285,20 @@ namespace ZalmeDex
 
                     if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "no")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(1);
+                        ansPicker.SelectedIndex = 1;
 
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "na")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(2);
+                        ansPicker.SelectedIndex = 2;
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "yes")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(0);
+                        ansPicker.SelectedIndex = 0;
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "4")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(4);
+                        ansPicker.SelectedIndex = 4;
                     }
                 }
                 else if (size == 1)
@@ -350,20 +350,20 @@ namespace ZalmeDex
                     txtAdditionalInformation.Text = AppData.MITaskExecutionList[ind].steps[currentstepsIndex].additionalInformation;
                     if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "no")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(1);
+                        ansPicker.SelectedIndex = 1;
 
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "na")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(2);
+                        ansPicker.SelectedIndex = 2;
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "yes")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(0);
+                        ansPicker.SelectedIndex = 0;
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "4")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(4);
+                        ansPicker.SelectedIndex = 4;
                     }
                 }
                 else
@@ -418,19 +418,19 @@ namespace ZalmeDex
                     }
                     if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "no")
                     {
-                       ansPicker.SelectedIndex = Convert.ToInt32(1);
+                       ansPicker.SelectedIndex = 1;
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "na")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(2);
+                        ansPicker.SelectedIndex = 2;
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "yes")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(0);
+                        ansPicker.SelectedIndex = 0;
                     }
                     else if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].stepResult == "4")
                     {
-                        ansPicker.SelectedIndex = Convert.ToInt32(4);
+                        ansPicker.SelectedIndex = 4;
                     }
                 }
                 if (AppData.MITaskExecutionList[ind].steps[currentstepsIndex].imagefile.Count > 0)
