@@ -1,6 +1,7 @@
 using SQLite;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace ZalmeDex
@@ -19,8 +20,9 @@ namespace ZalmeDex
 
         public void RememberCredential(string un, string pass)
         {
-            Credentials credentials = new Credentials { Id = 1, UserName = un, Password = pass };
+            Credentials credentials = new Credentials { Id = 1, UserName = un };
             Credentials credentialsExist = GetCredentials();
+            SecureStorage.SetAsync("rememberedPassword", pass ?? "").Wait();
             lock (collisionLock)
             {
                 if (credentialsExist != null)
@@ -42,6 +44,7 @@ namespace ZalmeDex
                 if (credentials != null)
                 {
                     database.Delete(credentials);
+                    SecureStorage.Remove("rememberedPassword");
                 }
             }
         }
@@ -50,7 +53,10 @@ namespace ZalmeDex
         {
             lock (collisionLock)
             {
-                return database.Table<Credentials>().FirstOrDefault(creds => creds.Id == 1);
+                Credentials credentials = database.Table<Credentials>().FirstOrDefault(creds => creds.Id == 1);
+                if (credentials != null)
+                    credentials.Password = SecureStorage.GetAsync("rememberedPassword").Result;
+                return credentials;
             }
 
         }

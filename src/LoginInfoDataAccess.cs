@@ -1,6 +1,7 @@
 using SQLite;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace ZalmeDex
@@ -20,6 +21,9 @@ namespace ZalmeDex
         public void UpdateLoginInfo(LoginInfo loginInfo)
         {
             LoginInfo loginInfoExist = GetLoginInfo();
+            string password = loginInfo.password;
+            SecureStorage.SetAsync("loginPassword", password).Wait();
+            loginInfo.password = null;
             lock (collisionLock)
             {
                 if (loginInfoExist != null)
@@ -31,6 +35,7 @@ namespace ZalmeDex
                     database.Insert(loginInfo);
                 }
             }
+            loginInfo.password = password;
         }
 
         public void RemoveLoginInfo()
@@ -49,7 +54,10 @@ namespace ZalmeDex
         {
             lock (collisionLock)
             {
-                return database.Table<LoginInfo>().FirstOrDefault(linfo => linfo.Id == 1);
+                LoginInfo loginInfo = database.Table<LoginInfo>().FirstOrDefault(linfo => linfo.Id == 1);
+                if (loginInfo != null)
+                    loginInfo.password = SecureStorage.GetAsync("loginPassword").Result;
+                return loginInfo;
             }
 
         }

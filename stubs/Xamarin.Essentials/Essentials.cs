@@ -117,6 +117,7 @@ namespace Xamarin.Essentials
     {
         static readonly JsonStore store = new JsonStore("secure_storage.json");
         public static Task<string> GetAsync(string key) => Task.FromResult(store.Get(key));
+        public static Task SetAsync(string key, string value) { store.Set(key, value); return Task.CompletedTask; }
         public static bool Remove(string key) { var had = store.Get(key) != null; store.Set(key, null); return had; }
     }
 

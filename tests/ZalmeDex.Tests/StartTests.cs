@@ -84,6 +84,9 @@ namespace ZalmeDex.Tests
             TestApp.Do("enter Entry_Password demo123");
             TestApp.Do("tap Checkbox_Rememberme");
             TestApp.Do("tap Button_Login");
+            // The password is kept in the device's secure storage, not in the app's database.
+            var db = DependencyService.Get<IDatabaseConnection>().DbConnection();
+            Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Login where Password is not null") + db.ExecuteScalar<int>("select count(*) from LoginInfo where password is not null"));
 
             string screen = TestApp.Launch();
             Assert.Contains("Entry Entry_Username: \"demo.user\"", screen);
