@@ -220,7 +220,7 @@ namespace ZalmeDex
                     }
                     catch(Exception ex)
                     {
-
+                        await DisplayAlert("Alert", "Some logs could not be read.", "OK");
                     }
 
                 }
@@ -306,7 +306,7 @@ namespace ZalmeDex
                     }
                     catch (Exception ex)
                     {
-
+                        await DisplayAlert("Alert", "Some logs could not be read.", "OK");
                     }
 
                 }
@@ -390,7 +390,7 @@ namespace ZalmeDex
                 }
                 catch(Exception ex)
                 {
-
+                    await DisplayAlert("Alert", "Some logs could not be read.", "OK");
                 }
             }
 

@@ -42,6 +42,21 @@ namespace ZalmeDex.Tests
             Assert.Contains("Mira Browse", found);
         }
 
+        // A record without its channels stops the reading of the list: the page says so.
+        [Fact]
+        public void A_record_that_cannot_be_read_is_told()
+        {
+            TestApp.LogIn();
+            TestApp.Do("network off"); // the broken record stays on the device
+            var id = Guid.NewGuid().ToString();
+            TestApp.Save(id, new { id, documentType = "Contractor Injury", year = DateTime.Now.Year, unitId = EngineRoom, nameOfInjured = "No Channels", isDeleted = false });
+            TestApp.Do("tap Button_Logs");
+            TestApp.Do("tap Contractor Injury and Illness");
+            Assert.Equal("Some logs could not be read.", TextScreen.Pending?.Message);
+            TestApp.Do("answer OK");
+            CouchbaseReplicator.database.Delete(CouchbaseReplicator.database.GetDocument(id));
+        }
+
         [Fact]
         public void Record_a_case_checks_the_fields_and_saves_and_pushes_the_document()
         {
