@@ -343,6 +343,7 @@ namespace ZalmeDex
             }
             catch (Exception ex)
             {
+                await DisplayAlert("Alert", "The round could not be saved.", "OK");
             }
         }
 

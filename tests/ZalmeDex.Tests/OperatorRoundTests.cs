@@ -89,6 +89,20 @@ namespace ZalmeDex.Tests
             Assert.Equal("checked_checkbox.png", pump.IsOutofserviceImageSource);
         }
 
+        // A round that is gone from the device when its readings are saved: the page says the save failed.
+        [Fact]
+        public void Job40_a_partial_save_that_fails_is_told()
+        {
+            var id = PostDailyRound("Gone-Round");
+            TestApp.LogIn();
+            TestApp.Do("tap Button_OR");
+            OpenRound("Gone-Round");
+            TestApp.Do("network off");
+            CouchbaseReplicator.database.Delete(CouchbaseReplicator.database.GetDocument(id));
+            TestApp.Do("tap btnImComplete");
+            Assert.Equal("The round could not be saved.", TextScreen.Pending?.Message);
+        }
+
         [Fact]
         public void Job41_equipment_out_of_service()
         {
