@@ -502,7 +502,7 @@ namespace ZalmeDex
             }
             catch (Exception ex)
             {
-
+                DisplayAlert("Alert", "The action item could not be saved.", "OK");
             }
         }
 
