@@ -21,7 +21,7 @@ namespace ZalmeDex
         string Key1 = "";
         List<List<string>> lst_lstPAndId_pandId = new List<List<string>>();
         List<List<string>> lst_lstPAndId_id = new List<List<string>>();
-        List<string> typelist, servicelist, MotiveDriverlist, connctionTypelist, HeadUnitslist, MaxWorkingPressureunit, Temperaturelist, Viscositylist, MotorTypelist, Powerunitlist, Voltageunitlist;
+        List<string> typelist, servicelist, MotiveDriverlist, connctionTypelist, HeadUnitslist, DutyFlowUnitslist, MaxWorkingPressureunit, Temperaturelist, Viscositylist, MotorTypelist, Powerunitlist, Voltageunitlist;
         public ProcessSaftyInformation(string Key, string equipment)
         {
             InitializeComponent();
@@ -33,6 +33,7 @@ namespace ZalmeDex
             MotiveDriverlist = new List<string>() { "Motor", "Engine", "Turbine" };
             connctionTypelist = new List<string>() { "Flange", "Threaded", "Weld-in-Line" };
             HeadUnitslist = new List<string>() { "in", "ft", "mm", "m" };
+            DutyFlowUnitslist = new List<string>() { "lb/m", "lb/hr", "g/m", "g/hr", "kg/m", "kg/hr", "GPM" };
             MaxWorkingPressureunit = new List<string>() { "PSIA", "PSIG", "Pa", "kPa", "ATM", "Torr", "in-Hg", "Bar", "mBar", "mm-hg", "mm-H₂O", "in-H₂O" };
             Temperaturelist = new List<string>() { "°C", "℉" };
             Viscositylist = new List<string>() { "cP", "cSt", "SSU" };
@@ -443,7 +444,7 @@ namespace ZalmeDex
                             Pump_DutyFlow.Text = pumpdata.dutyFlow;
                             if (!string.IsNullOrEmpty(pumpdata.dutyFlowUnit))
                             {
-                                DutyFlow.Text = "Duty Flow(" + MaxWorkingPressureunit[Convert.ToInt32(pumpdata.dutyFlowUnit) - 1] + "):";
+                                DutyFlow.Text = "Duty Flow(" + DutyFlowUnitslist[Convert.ToInt32(pumpdata.dutyFlowUnit) - 1] + "):";
                             }
                             Pump_Head.Text = pumpdata.head;
                             if (!string.IsNullOrEmpty(pumpdata.headUnit))

@@ -45,6 +45,30 @@ namespace ZalmeDex.Tests
                 "Pump_Type1: Centrifugal", "Pump_Service: Ammonia", "Pump_Pid: " + Pids, "Pump_MotorType: DC", "PumpVoltage: Voltage(milivolts):", Others);
             // The head is a length, in the units of the inlet and outlet.
             Assert.Contains("Head: Head(" + new[] { "in", "ft", "mm", "m" }[int.Parse(Document(1).GetString("headUnit")) - 1] + "):", screen);
+            // The duty flow is a flow.
+            Assert.Contains("DutyFlow: Duty Flow(" + new[] { "lb/m", "lb/hr", "g/m", "g/hr", "kg/m", "kg/hr", "GPM" }[int.Parse(Document(1).GetString("dutyFlowUnits")) - 1] + "):", screen);
+        }
+
+        // A value missing from a list of the document (a stage's inlet pressure, a P&ID's title) stops its reading: the page says so.
+        [Fact]
+        public void A_document_that_cannot_be_read_is_told()
+        {
+            TestApp.LogIn();
+            TestApp.Do("tap Button_MITasks");
+            TestApp.Do("network off"); // the broken copies stay on the device
+            foreach (var (n, list, key, page, message) in new (int, string, string, Func<string, Page>, string)[] {
+                (6, "stageDetails", "inletPressure", id => new PSICompressor(id, "Compressor", "c0000000-0000-4000-8000-000000000001"), "The compressor data could not be read."),
+                (2, "pAndId", "pandID_Title", id => new PSIVessel(id, "Vessel"), "The vessel data could not be read.") })
+            {
+                var copy = new Couchbase.Lite.MutableDocument(Guid.NewGuid().ToString(), Document(n).ToDictionary());
+                copy.GetArray(list).GetDictionary(0).SetString(key, null);
+                CouchbaseReplicator.database.Save(copy);
+                TextScreen.Invoke(() => Application.Current.MainPage.Navigation.PushAsync(page(copy.Id)));
+                TestApp.Do("show");
+                Assert.Equal(message, TextScreen.Pending?.Message);
+                TestApp.Do("answer OK");
+                CouchbaseReplicator.database.Delete(CouchbaseReplicator.database.GetDocument(copy.Id));
+            }
         }
 
         [Fact]
