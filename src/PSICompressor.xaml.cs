@@ -441,6 +441,7 @@ namespace ZalmeDex
             }
             catch (Exception e)
             {
+                Device.BeginInvokeOnMainThread(() => DisplayAlert("Alert", "The compressor data could not be read.", "OK"));
             }
         }
 

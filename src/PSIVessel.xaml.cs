@@ -247,6 +247,7 @@ namespace ZalmeDex
             }
             catch (Exception ex)
             {
+                Device.BeginInvokeOnMainThread(() => DisplayAlert("Alert", "The vessel data could not be read.", "OK"));
             }
         }
 
